@@ -1,0 +1,9 @@
+namespace Bundle
+{
+    public enum BundleServiceType
+    {
+        AssetDatabase,
+        Local,
+        Remote
+    }
+}

@@ -1,0 +1,12 @@
+namespace Controllers
+{
+    /// <summary>
+    /// Arrow trajectory kinds a shot can use.
+    /// </summary>
+    public enum ArrowType
+    {
+        Reflection,
+        Penetration,
+        HighAngle,
+    }
+}

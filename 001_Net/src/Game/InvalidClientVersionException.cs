@@ -1,0 +1,14 @@
+using System;
+
+namespace Game
+{
+    /// <summary>
+    /// Carries only a message. It adds no extra data to the base exception.
+    /// </summary>
+    public class InvalidClientVersionException : Exception
+    {
+        public InvalidClientVersionException(string s) : base(s)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Graphics quality levels, ordered from lowest to highest.
+/// </summary>
+public enum GraphicOption
+{
+    Low,
+    Middle,
+    High,
+}
