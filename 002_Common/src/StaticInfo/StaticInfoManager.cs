@@ -14,6 +14,10 @@ using Common.StaticData.SummonerAction;
 using Common.StaticData.Tooltip;
 using Common.Types;
 using Common.Utility;
+using EffectInfo = Common.StaticData.EffectInfo;
+using SoundInfo = Common.StaticData.SoundInfo;
+using EventInfo = Common.StaticData.Shop.EventInfo;
+using Cube = Common.StaticData.Cube;
 
 namespace Common.StaticInfo {
     /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using Common.NLog;
+using Logger = Common.NLog.Logger;
 
 namespace Common.StaticInfo {
     /// <summary>

@@ -7,6 +7,7 @@ using UnityEngine;
 using Common.NLog;
 using Common.StaticData;
 using Common.Utility;
+using Logger = Common.NLog.Logger;
 
 namespace Common.StaticInfo {
     /// <summary>

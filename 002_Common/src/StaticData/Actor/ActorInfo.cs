@@ -14,6 +14,7 @@ namespace Common.StaticData.Actor
         /// settings.
         /// </summary>
         public ActorType Type;
+        public Common.Locale.LocaleType CharacterName;
 		public EffectInfo Effect = new EffectInfo();
 		public SoundInfo Sound = new SoundInfo();
 		public String MoveInfoId;

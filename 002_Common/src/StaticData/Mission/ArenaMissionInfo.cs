@@ -18,6 +18,8 @@ namespace Common.StaticData.Mission
 		/// 전투 종류
 		/// </summary>
 		public ArenaMissionType MissionType;
+		public LocaleType Header;
+		public LocaleType Title;
 		/// <summary>
 		/// 선공 진영
 		/// </summary>

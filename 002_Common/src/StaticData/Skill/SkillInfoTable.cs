@@ -97,6 +97,7 @@ namespace Common.StaticData.Skill
         // flags combine to None rebuilds the value on every read.
         private InstantSkillType _instantSkillType = InstantSkillType.None;
 
+        public Common.Locale.LocaleType Name;
         public int OwnerActorId;
         public bool IsTrap;
 

@@ -8,6 +8,9 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Xml.Serialization;
+using ChainSlash = Common.StaticData.SlingAction.ChainSlash;
+using Slash = Common.StaticData.SlingAction.Slash;
+using Rush = Common.StaticData.SlingAction.Rush;
 
 namespace Common.StaticData.Tooltip
 {

@@ -1,0 +1,2 @@
+namespace Common.Locale.Objects {
+}

@@ -1,0 +1,6 @@
+namespace Common.StaticData.Action {
+    public interface IPercentDamagable {
+        float GetPercentDamageForActor();
+        float GetPercentDamageForSummoner();
+    }
+}

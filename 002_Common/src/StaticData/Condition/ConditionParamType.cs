@@ -1,0 +1,5 @@
+namespace Common.StaticData.Condition {
+    public enum ConditionParamType {
+        None
+    }
+}

@@ -1,0 +1,5 @@
+namespace Common.StaticData {
+    public interface IStaticData<T> {
+        T Key { get; }
+    }
+}

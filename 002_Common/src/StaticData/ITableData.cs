@@ -1,0 +1,5 @@
+namespace Common.StaticData {
+    public interface ITableData<T> {
+        T Key { get; }
+    }
+}

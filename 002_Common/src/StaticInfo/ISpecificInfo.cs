@@ -1,0 +1,5 @@
+namespace Common.StaticInfo {
+    public interface ISpecificInfo {
+        void Init(string resourcePath, bool isBinary, bool isReload);
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Common.Types {
+    [Flags]
+    public enum InstantSkillType {
+        None = 0
+    }
+}

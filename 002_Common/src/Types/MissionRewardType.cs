@@ -1,0 +1,6 @@
+namespace Common.Types {
+    public enum MissionRewardType {
+        ArenaMatch,
+        FirstWinBattle
+    }
+}

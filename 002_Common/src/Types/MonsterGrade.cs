@@ -1,0 +1,8 @@
+namespace Common.Types {
+    public enum MonsterGrade {
+        Common,
+        Rare,
+        Epic,
+        Legendary
+    }
+}

@@ -1,0 +1,29 @@
+namespace Common.Types {
+    public enum MonsterTooltipType {
+        HitCount,
+        Distance,
+        Radius,
+        LaserRadius,
+        LaserDistance,
+        DamageForActor,
+        AreaDamageForActor,
+        DamageForSummoner,
+        AreaDamageForSummoner,
+        AliveTurn,
+        MinionCount,
+        MinionHp,
+        SealComboActionTurn,
+        MaxChainCount,
+        ReturnDistance,
+        GainMp,
+        Shield,
+        PercentDamageForActor,
+        PercentDamageForSummoner,
+        Width,
+        Height,
+        NormalDamageRate,
+        AliveGainMp,
+        Count,
+        MaxShootCount
+    }
+}

@@ -1,0 +1,5 @@
+namespace Common.Types {
+    public enum ShopTabType {
+        None
+    }
+}

@@ -1,0 +1,9 @@
+namespace Common.Types {
+    public enum SkillParamType {
+        Damage,
+        SubDamage,
+        Hp,
+        HpRate,
+        Shield
+    }
+}

@@ -1,0 +1,4 @@
+namespace Common.Utility {
+    public static class String {
+    }
+}
