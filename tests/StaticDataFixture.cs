@@ -1,0 +1,18 @@
+using Common.StaticInfo;
+using Xunit;
+
+/// <summary>
+/// Loads the shipped design data once, as the program does, for every test that reads it.
+/// </summary>
+public class StaticDataFixture
+{
+    public StaticDataFixture()
+    {
+        StaticInfoManager.Instance.Init("StaticData/");
+    }
+}
+
+[CollectionDefinition("StaticData")]
+public class StaticDataCollection : ICollectionFixture<StaticDataFixture>
+{
+}
