@@ -33,6 +33,7 @@ public class StaticDataTests
         Assert.Equal(3, Manager.MissionInfos.GetList().Count);
         Assert.True(Manager.MissionRewardInfos.Exist(1103));
         Assert.Null(Manager.MissionRewardInfos[1104]);
+        Assert.Equal(0.75f, Manager.OrbInfos[1].CommonRate);
 
         var hitWall = Manager.EffectInfo.HitWallEffectPath.GetValue();
         Assert.Equal("effect:HitWall", hitWall.Visual);
