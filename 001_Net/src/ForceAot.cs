@@ -2,11 +2,9 @@ using System;
 using Common;
 using Common.StaticData;
 using Common.StaticData.Actor;
-using Common.StaticData.DamageInfo;
+using static Common.StaticData.DamageInfo;
 using Common.StaticData.Shop;
-using Common.StaticData.Skill.General;
 using Common.StaticData.Skill.Projectile;
-using Common.StaticData.Skill.Warrior;
 using Common.SkillTooltip;
 using Object = UnityEngine.Object;
 

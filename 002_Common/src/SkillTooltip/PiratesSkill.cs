@@ -8,12 +8,19 @@ using Common.Types;
 namespace Common.SkillTooltip
 {
     /// <summary>
-    /// Tooltip figures for the pirates skill: one missile plus splash hits. No constructor here
-    /// sets _staticInfo, so every derived figure depends on it being assigned before it is read.
+    /// Tooltip figures for the pirates skill: one missile plus splash hits.
     /// </summary>
     class PiratesSkill : ISkillTooltip
     {
         private Common.StaticData.Skill.PiratesSkill _staticInfo = null;
+
+        public PiratesSkill(Common.StaticData.Skill.PiratesSkill info, int level, bool isMono)
+        {
+            this.dt = info;
+            this._staticInfo = info;
+            this._level = level;
+            this._isMono = isMono;
+        }
         
         public override float NormalAttackDamageRate => 0;
         public override float SlingActionDamageRate => 0;

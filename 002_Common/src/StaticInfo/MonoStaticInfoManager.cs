@@ -30,6 +30,18 @@ namespace Common.StaticInfo {
             get { return _instance; }
         }
 
+        /// <summary>
+        /// Loads the five tables from the same file names as StaticInfoManager's, under this
+        /// mode's own root, which must end with '/'.
+        /// </summary>
+        public void Init(string resourcePath, bool isBinary = false, bool truncate = true, bool isReload = false) {
+            _slingActionTable.Init(resourcePath, isBinary, truncate, isReload);
+            _comboActionTable.Init(resourcePath, isBinary, truncate, isReload);
+            _minionTable.Init(resourcePath, isBinary, truncate, isReload);
+            _skillTable.Init(resourcePath, isBinary, truncate, isReload);
+            _buffTable.Init(resourcePath, isBinary, truncate, isReload);
+        }
+
         public StaticTableInfo<ActionKeyType, SlingActionParam> SlingActionParamTable {
             get { return _slingActionTable; }
         }
