@@ -2,13 +2,14 @@ using Common.StaticInfo;
 using Xunit;
 
 /// <summary>
-/// Loads the shipped design data once, as the program does, for every test that reads it.
+/// Loads the shipped design data and the mono tables once, as the program does, for every test that reads it.
 /// </summary>
 public class StaticDataFixture
 {
     public StaticDataFixture()
     {
         StaticInfoManager.Instance.Init("StaticData/");
+        MonoStaticInfoManager.Instance.Init("StaticData/Mono/");
     }
 }
 
