@@ -60,10 +60,13 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        /// <summary>Destroys the object at the end of the current frame.</summary>
+        /// <summary>Destroys the object at the end of the current frame; null is ignored, as in Unity.</summary>
         public static void Destroy(Object obj)
         {
-            Runtime.DestroyQueue.Add(obj);
+            if (obj != null)
+            {
+                Runtime.DestroyQueue.Add(obj);
+            }
         }
 
         public static void DontDestroyOnLoad(Object target)
