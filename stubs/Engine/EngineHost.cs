@@ -20,9 +20,10 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
 
-        /// <summary>Runs one frame of the given length in seconds.</summary>
+        /// <summary>Runs one frame of the given length in seconds; the calling thread is the main thread.</summary>
         public static void Step(float deltaTime)
         {
+            System.Threading.SynchronizationContext.SetSynchronizationContext(MainThreadContext.Instance);
             Runtime.Frame(deltaTime);
         }
 

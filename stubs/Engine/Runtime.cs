@@ -20,7 +20,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Scene operations, Start, FixedUpdate for each whole fixed step, Start, Update, tweens,
-        /// coroutines, LateUpdate, then the destroys asked for during the frame.
+        /// coroutines, awaits resumed, LateUpdate, then the destroys asked for during the frame.
         /// </summary>
         internal static void Frame(float deltaTime)
         {
@@ -38,6 +38,7 @@ namespace UnityEngine
             Send("Update");
             DG.Tweening.Tween.UpdateAll(deltaTime);
             Coroutine.ResumeAll();
+            MainThreadContext.Instance.Run();
             Send("LateUpdate");
             while (DestroyQueue.Count > 0)
             {
