@@ -1,0 +1,11 @@
+using Utility;
+
+namespace Effect
+{
+    public class EffectManager : SingletonMonoBehaviour<EffectManager>
+    {
+        public void Clear()
+        {
+        }
+    }
+}

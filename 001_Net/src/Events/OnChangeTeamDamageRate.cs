@@ -1,0 +1,12 @@
+namespace Events
+{
+    public class OnChangeTeamDamageRate : EventParamType
+    {
+        public float Rate;
+
+        public OnChangeTeamDamageRate(float rate)
+        {
+            Rate = rate;
+        }
+    }
+}
