@@ -24,8 +24,8 @@ namespace Dratavex.Network.Protocol {
       byte[] descriptorData = global::System.Convert.FromBase64String(
           string.Concat(
             "ChBBcmVuYVJlYWR5LnByb3RvIikKCkFyZW5hUmVhZHkSCwoDcGlkGAEgASgD",
-            "Eg4GCaVxp44RTWvHFKEtUZOomaDFA5KhhKqxfo0AGKG1d0ZaEbDux1AfO84k",
-            "YgZwcm90bzM="));
+            "Eg4KBnJvb21JZBgCIAEoBUIcqgIZRHJhdGF2ZXguTmV0d29yay5Qcm90b2Nv",
+            "bGIGcHJvdG8z"));
       // The name array lists CLR property names in the descriptor's field order. It must stay in
       // step with the Pid and RoomId properties, or reflection lookups fail.
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,

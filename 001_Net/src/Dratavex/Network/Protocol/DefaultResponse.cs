@@ -19,8 +19,8 @@ public static class DefaultResponseReflection {
     byte[] descriptorData = global::System.Convert.FromBase64String(
         string.Concat(
           "ChVEZWZhdWx0UmVzcG9uc2UucHJvdG8iJAoPRGVmYXVsdFJlc3BvbnNlEhEK",
-          "CWVngt3jH14tDHpATYXeXTQrinRKC4UooIynhr4WSZF4k0WsFmIxm6XsM50o",
-          "YgZwcm90bzM="));
+          "CWVycm9yQ29kZRgBIAEoBUIcqgIZRHJhdGF2ZXguTmV0d29yay5Qcm90b2Nv",
+          "bGIGcHJvdG8z"));
     // The name "ErrorCode" must match the property of that name for reflection to bind it.
     descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
         new pbr::FileDescriptor[] { },

@@ -18,8 +18,8 @@ public static class DiscardArenaStartReflection {
     byte[] descriptorData = global::System.Convert.FromBase64String(
         string.Concat(
           "ChdEaXNjYXJkQXJlbmFTdGFydC5wcm90byIjChFEaXNjYXJkQXJlbmFTdGFy",
-          "dBIOXjEcp18gWDJNFSSUHQFEP0uJGNEcg6YlDX4xOlC2q65lll2Mqj48i3Cr",
-          "bGIGcHJvdG8z"));
+          "dBIOCgZyb29tSWQYASABKAVCHKoCGURyYXRhdmV4Lk5ldHdvcmsuUHJvdG9j",
+          "b2xiBnByb3RvMw=="));
     // The schema has no dependencies. The single name "RoomId" must match the DiscardArenaStart
     // property of that name for reflection to bind it.
     descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,

@@ -13,6 +13,8 @@ namespace Dratavex.Network.Protocol {
   public enum TeamType {
     [pbr::OriginalName("Black")] Black = 0,
     [pbr::OriginalName("White")] White = 1,
+    [pbr::OriginalName("Unknown", PreferredAlias = false)] Unknown = 0,
+    [pbr::OriginalName("Attack", PreferredAlias = false)] Attack = 0,
   }
 }
 

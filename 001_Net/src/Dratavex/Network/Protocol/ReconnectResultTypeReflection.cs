@@ -1,0 +1,35 @@
+#pragma warning disable 1591, 0612, 3021
+#region Designer generated code
+
+using pb = global::Google.Protobuf;
+using pbc = global::Google.Protobuf.Collections;
+using pbr = global::Google.Protobuf.Reflection;
+using scg = global::System.Collections.Generic;
+namespace Dratavex.Network.Protocol {
+
+  /// <summary>Holder for reflection information generated from ReconnectResultType.proto</summary>
+  public static class ReconnectResultTypeReflection {
+
+    #region Descriptor
+    /// <summary>File descriptor for ReconnectResultType.proto</summary>
+    public static pbr::FileDescriptor Descriptor {
+      get { return descriptor; }
+    }
+    private static pbr::FileDescriptor descriptor;
+
+    static ReconnectResultTypeReflection() {
+      byte[] descriptorData = global::System.Convert.FromBase64String(
+          string.Concat(
+            "ChlSZWNvbm5lY3RSZXN1bHRUeXBlLnByb3RvKjAKE1JlY29ubmVjdFJlc3Vs",
+            "dFR5cGUSCwoHU3VjY2VzcxAAEgwKCE5lZWRBdXRoEAFCHKoCGURyYXRhdmV4",
+            "Lk5ldHdvcmsuUHJvdG9jb2xiBnByb3RvMw=="));
+      descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
+          new pbr::FileDescriptor[] { },
+          new pbr::GeneratedClrTypeInfo(new[] {typeof(global::Dratavex.Network.Protocol.ReconnectResultType), }, null, null));
+    }
+    #endregion
+
+  }
+}
+
+#endregion Designer generated code
