@@ -32,7 +32,7 @@ namespace Net.Dispatcher
         /// </summary>
         private readonly Dictionary<IMessageHandler, IDispatchCheckHandler> _dispatchCheckers = new Dictionary<IMessageHandler, IDispatchCheckHandler>();
 
-        private readonly Logger _logger = LogManager.GetCurrentClassLogger();
+        private readonly global::Common.NLog.Logger _logger = LogManager.GetCurrentClassLogger();
 
         /// <summary>
         /// Countdown that limits the "Can not dispatch" log to once every 5 unscaled seconds while
