@@ -1,0 +1,19 @@
+using Common.StaticInfo;
+using Xunit;
+
+/// <summary>
+/// Loads the shipped design data and the mono tables once, as the program does, for every test that reads it.
+/// </summary>
+public class StaticDataFixture
+{
+    public StaticDataFixture()
+    {
+        StaticInfoManager.Instance.Init("StaticData/");
+        MonoStaticInfoManager.Instance.Init("StaticData/Mono/");
+    }
+}
+
+[CollectionDefinition("StaticData")]
+public class StaticDataCollection : ICollectionFixture<StaticDataFixture>
+{
+}
