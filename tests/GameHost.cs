@@ -14,7 +14,7 @@ using Xunit;
 /// </summary>
 public static class GameHost
 {
-    private static readonly LobbyServer Lobby = new LobbyServer();
+    public static readonly LobbyServer Lobby = new LobbyServer();
     private static bool _started;
 
     public static void Start()

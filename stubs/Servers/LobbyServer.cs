@@ -6,6 +6,10 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
+using Common.StaticData;
+using Common.StaticData.Actor;
+using Common.StaticInfo;
+using Common.Types;
 using Net.WWW.Model;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -25,14 +29,24 @@ namespace Servers
         private readonly Dictionary<string, long> _pidByDevice = new Dictionary<string, long>();
         private readonly Dictionary<long, Player> _players = new Dictionary<long, Player>();
         private readonly List<KeyValuePair<Regex, Func<Player, JObject, DefaultResponseModel>>> _playerApis;
+        private readonly SpecificInfo<MakeCubeInfo> _makeCubeInfo = new SpecificInfo<MakeCubeInfo>("Cube/MakeCubeInfo.json");
+        private readonly SpecificInfo<GameLogicInfo> _gameLogicInfo = new SpecificInfo<GameLogicInfo>("GameLogicInfo.json");
+        private readonly StaticInfo<int, ActorInfo> _actorInfos = new StaticInfo<int, ActorInfo>("ActorInfo.xml");
+        private readonly Random _random = new Random();
 
         public LobbyServer()
         {
             _playerApis = new List<KeyValuePair<Regex, Func<Player, JObject, DefaultResponseModel>>>
             {
                 Api("/player/(\\d+)", (player, body) => player.State),
+                Api("/player/(\\d+)/battery", (player, body) => player.State.Battery),
+                Api("/player/(\\d+)/cube/make", (player, body) => MakeCube(player.State, (int)body["level"], (bool)body["jewel"])),
+                Api("/player/(\\d+)/cube/open", (player, body) => OpenCube(player.State)),
             };
         }
+
+        /// <summary>While set, every request is answered as under maintenance.</summary>
+        public bool CheckingServer { get; set; }
 
         private static KeyValuePair<Regex, Func<Player, JObject, DefaultResponseModel>> Api(string path, Func<Player, JObject, DefaultResponseModel> answer)
         {
@@ -41,6 +55,9 @@ namespace Servers
 
         public void Start()
         {
+            _makeCubeInfo.Init("StaticData/");
+            _gameLogicInfo.Init("StaticData/");
+            _actorInfos.Init("StaticData/");
             _listener.Prefixes.Add(Settings.LobbyPrefix);
             _listener.Start();
             Console.WriteLine("Lobby listening on " + Settings.LobbyPrefix);
@@ -84,6 +101,10 @@ namespace Servers
         private DefaultResponseModel Answer(string path, string sessionKey, JObject body)
         {
             Console.WriteLine("Lobby " + path);
+            if (CheckingServer)
+            {
+                return new DefaultResponseModel { ErrorCode = LobbyErrors.CheckingServer };
+            }
             if (path == "/login")
             {
                 return Login((string)body["deviceId"]);
@@ -130,13 +151,95 @@ namespace Servers
                     Nickname = "Player" + pid,
                     UsingDeck = 1,
                     SummonerId = 1,
-                    NumericPlayerInfo = new NumericPlayerInfoModel { Level = 1, Gold = 1000, Elixir = 500 }
+                    NumericPlayerInfo = new NumericPlayerInfoModel { Level = 1, Gold = 1000, Elixir = 500, Jewel = 100 }
                 },
                 Battery = new BatteryModel { count = 5, maxCount = 5, lastReceive = DateTime.UtcNow },
                 EmptyCube = new EmptyCubeModel { count = 3, maxCount = 5 },
                 Achievement = new AchievementModel(),
+                Cubes = new List<CubeModel>(),
+                MonsterList = new List<MonsterCapsuleModel>(),
                 CompletedMissions = new Dictionary<int, bool>()
             };
+        }
+    
+        /// <summary>
+        /// Takes the level's gold and elixir, an empty cube and a battery. What the player lacks
+        /// fails with the first shortfall's error, or with payWithJewel costs jewels at the design
+        /// data's rates; an empty cube or a battery bought so is not taken from the count.
+        /// </summary>
+        private MakeCubeResultModel MakeCube(LoginInfoModel state, int level, bool payWithJewel)
+        {
+            var info = _makeCubeInfo.Get().ConsumeElixirInfos.Find(x => x.Level == level);
+            if (info == null)
+            {
+                return new MakeCubeResultModel { ErrorCode = LobbyErrors.StaticDataNotFound };
+            }
+            var numerics = _gameLogicInfo.Get().Numerics;
+            var player = state.PlayerInfo.NumericPlayerInfo;
+            var shortfalls = new List<LobbyErrors>();
+            var needJewel = 0;
+            if (state.EmptyCube.count == 0)
+            {
+                shortfalls.Add(LobbyErrors.NotEnoughEmptyCube);
+                needJewel += numerics.EmptyCubeJewelCost;
+            }
+            if (state.Battery.count == 0)
+            {
+                shortfalls.Add(LobbyErrors.NotEnoughBattery);
+                var seconds = (state.Battery.lastReceive.AddSeconds(numerics.BatteryChargeIntervalSecond) - DateTime.UtcNow).TotalSeconds;
+                needJewel += Math.Max(1, (int)Math.Ceiling(seconds / Math.Max(1, numerics.BatteryJewelCostUnitSecond))) * numerics.BatteryJewelCostForUnit;
+            }
+            if (info.Gold > player.Gold)
+            {
+                shortfalls.Add(LobbyErrors.NotEnoughGold);
+                needJewel += (int)Math.Ceiling((info.Gold - player.Gold) * numerics.GoldJewelExchange);
+            }
+            if (info.Elixir > player.Elixir)
+            {
+                shortfalls.Add(LobbyErrors.NotEnoughElixir);
+                needJewel += (int)Math.Ceiling((info.Elixir - player.Elixir) * numerics.ElixirJewelExchange);
+            }
+            if (shortfalls.Count > 0 && !payWithJewel)
+            {
+                return new MakeCubeResultModel { ErrorCode = shortfalls[0] };
+            }
+            if (needJewel > player.Jewel)
+            {
+                return new MakeCubeResultModel { ErrorCode = LobbyErrors.NotEnoughJewel };
+            }
+            player.Jewel -= needJewel;
+            player.Gold = Math.Max(0, player.Gold - info.Gold);
+            player.Elixir = Math.Max(0, player.Elixir - info.Elixir);
+            state.EmptyCube.count = Math.Max(0, state.EmptyCube.count - 1);
+            state.Battery.count = Math.Max(0, state.Battery.count - 1);
+            state.Cubes.Add(new CubeModel { Grade = info.Grade, Level = info.Level });
+            return new MakeCubeResultModel { Result = info.Grade, NumericPlayerInfo = player, EmptyCubeCount = state.EmptyCube.count };
+        }
+
+        /// <summary>
+        /// Opens the oldest cube: as many capsules as its level of one monster drawn from the
+        /// design data's shown monsters of the matching grade (Bronze gives Common, Silver Rare).
+        /// </summary>
+        private OpenCubeResultModel OpenCube(LoginInfoModel state)
+        {
+            if (state.Cubes.Count == 0)
+            {
+                return new OpenCubeResultModel { ErrorCode = LobbyErrors.NoRecord };
+            }
+            var cube = state.Cubes[0];
+            state.Cubes.RemoveAt(0);
+            var monsters = _actorInfos.GetList().FindAll(a => a.Type == ActorType.Monster && !a.IsHide && (int)a.MonsterGrade == (int)cube.Grade - 1);
+            var reward = new MonsterCapsuleModel { Id = monsters[_random.Next(monsters.Count)].Id, Level = 1, Count = cube.Level };
+            var owned = state.MonsterList.Find(m => m.Id == reward.Id);
+            if (owned == null)
+            {
+                state.MonsterList.Add(new MonsterCapsuleModel { Id = reward.Id, Level = 1, Count = reward.Count });
+            }
+            else
+            {
+                owned.Count += reward.Count;
+            }
+            return new OpenCubeResultModel { Grade = cube.Grade, Level = cube.Level, RewardList = new List<MonsterCapsuleModel> { reward } };
         }
     }
 }

@@ -10,11 +10,17 @@ namespace UI2.Lobby
     {
         public static LobbyModel Instance { get; } = new LobbyModel();
 
+        public int ArenaPoint { get; set; }
         public int BestArenaPoint { get; set; }
         public NumericPlayerInfoModel NumericPlayerInfo { get; set; }
         public BatteryModel Battery { get; set; }
         public EmptyCubeModel EmptyCube { get; set; }
         public AchievementModel Achievement { get; set; }
+        /// <summary>
+        /// Made cubes not yet opened, the oldest first.
+        /// </summary>
+        public List<CubeModel> Cubes { get; set; }
+        public List<MonsterCapsuleModel> MonsterList { get; set; }
         /// <summary>
         /// Cleared mission ids, the value telling whether the reward was taken.
         /// </summary>

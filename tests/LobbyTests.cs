@@ -1,0 +1,130 @@
+using System.Threading;
+using Common.Types;
+using DynamicInfo;
+using Events;
+using Net.WWW;
+using Types;
+using UI2.Common;
+using UI2.Lobby;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("Engine")]
+public class LobbyTests
+{
+    public class Replies
+    {
+        public OnMakeCubeParam Made;
+        public OnOpenCubeParam Opened;
+
+        [Event(EventAttributeType.OnMakeCube)]
+        public void OnMakeCube(OnMakeCubeParam param)
+        {
+            Made = param;
+        }
+
+        [Event(EventAttributeType.OnOpenCube)]
+        public void OnOpenCube(OnOpenCubeParam param)
+        {
+            Opened = param;
+        }
+    }
+
+    private readonly Replies _replies = new Replies();
+
+    [Fact]
+    public void RepliesReachTheirHandlerUnlessTheSessionExpiredOrTheServerIsChecked()
+    {
+        GameHost.EnterLobby();
+        var handler = Object.FindObjectOfType<LobbyHandler>();
+        EventSystem.Instance.Register(_replies);
+        handler.MakeCube(99, false);
+        GameHost.StepUntil(() => _replies.Made != null);
+        Assert.Equal(LobbyErrors.StaticDataNotFound, _replies.Made.ErrorCode);
+
+        var key = WebClient.Instance.SessionKey;
+        WebClient.Instance.SessionKey = "expired";
+        _replies.Made = null;
+        handler.MakeCube(1, false);
+        GameHost.StepUntil(() => MessageBox.Instance.gameObject.activeSelf);
+        WebClient.Instance.SessionKey = key;
+        Assert.Null(_replies.Made);
+        Assert.Equal("Your session has expired. Please restart the game.", MessageBox.Instance.transform.Find("Message").GetComponent<Text>().text);
+        MessageBox.Instance.GetComponentInChildren<Button>().onClick.Invoke();
+        Assert.True(EngineHost.QuitRequested);
+
+        GameHost.Lobby.CheckingServer = true;
+        handler.OpenCube();
+        GameHost.StepUntil(() => MyInfo.Instance.CheckingServer);
+        GameHost.Lobby.CheckingServer = false;
+        GameHost.Step();
+        Assert.Equal("TitleScene", SceneManager.GetActiveScene().name);
+        Assert.Null(_replies.Opened);
+        EventSystem.Instance.Unregister(_replies);
+
+        // The title scene replaced the loading scene too; a new loader brings it back.
+        MyInfo.Instance.CheckingServer = false;
+        Object.Destroy(AsyncSceneLoader.Instance.gameObject);
+        GameHost.Step();
+        GameHost.EnterLobby();
+    }
+
+    [Fact]
+    public void MadeAndOpenedCubesComeBackAsEventsAndChangeTheModel()
+    {
+        GameHost.EnterLobby();
+        var model = LobbyModel.Instance;
+        var gold = model.NumericPlayerInfo.Gold;
+        var elixir = model.NumericPlayerInfo.Elixir;
+        var emptyCubes = model.EmptyCube.count;
+        var battery = model.Battery;
+        var cubes = model.Cubes.Count;
+        EventSystem.Instance.Register(_replies);
+
+        Object.FindObjectOfType<LobbyHandler>().MakeCube(1, false);
+        GameHost.StepUntil(() => _replies.Made != null && model.Battery != battery);
+        Assert.Equal(LobbyErrors.Success, _replies.Made.ErrorCode);
+        Assert.Equal(ConsumeGrade.Bronze, _replies.Made.Result);
+        Assert.Equal(gold - 100, model.NumericPlayerInfo.Gold);
+        Assert.Equal(elixir - 10, model.NumericPlayerInfo.Elixir);
+        Assert.Equal(emptyCubes - 1, model.EmptyCube.count);
+        Assert.Equal(battery.count - 1, model.Battery.count);
+        Assert.Equal(cubes + 1, model.Cubes.Count);
+
+        var capsules = model.MonsterList.Find(m => m.Id == 101)?.Count ?? 0;
+        while (model.Cubes.Count > 0)
+        {
+            _replies.Opened = null;
+            Object.FindObjectOfType<LobbyHandler>().OpenCube();
+            GameHost.StepUntil(() => _replies.Opened != null);
+            Assert.Equal(LobbyErrors.Success, _replies.Opened.ErrorCode);
+        }
+        Assert.Equal(101, _replies.Opened.RewardList[0].Id);
+        Assert.True(model.MonsterList.Find(m => m.Id == 101).Count > capsules);
+
+        _replies.Opened = null;
+        Object.FindObjectOfType<LobbyHandler>().OpenCube();
+        GameHost.StepUntil(() => _replies.Opened != null);
+        EventSystem.Instance.Unregister(_replies);
+        Assert.Equal(LobbyErrors.NoRecord, _replies.Opened.ErrorCode);
+    }
+
+    [Fact]
+    public void AnActionQueuedFromAnotherThreadRunsOnTheMainThreadNextFrame()
+    {
+        GameHost.EnterLobby();
+        var mainThread = Thread.CurrentThread.ManagedThreadId;
+        var ranOn = 0;
+
+        var handler = Object.FindObjectOfType<LobbyHandler>();
+        var thread = new Thread(() => handler.AddQueue(() => ranOn = Thread.CurrentThread.ManagedThreadId));
+        thread.Start();
+        thread.Join();
+        Assert.Equal(0, ranOn);
+        GameHost.Step();
+
+        Assert.Equal(mainThread, ranOn);
+    }
+}
