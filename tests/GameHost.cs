@@ -7,6 +7,9 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
+// The engine and the design data are global state, so test collections run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// Plays the start program's part for tests: the game's assets, the stand-in servers on 127.0.0.1
 /// and frames stepped on the test's thread. The engine is global, so every test that steps frames
@@ -15,6 +18,7 @@ using Xunit;
 public static class GameHost
 {
     private static readonly LobbyServer Lobby = new LobbyServer();
+    public static readonly GameServer Game = new GameServer();
     private static bool _started;
 
     public static void Start()
@@ -26,6 +30,7 @@ public static class GameHost
         _started = true;
         GameAssets.Register();
         Lobby.Start();
+        Game.Start();
     }
 
     public static void Step()

@@ -16,6 +16,8 @@ public static class GameAssets
             Child(Child(panel, "ProgressBar"), "Fill").AddComponent<AnimatedProgressBar>();
         });
         EngineHost.AddScene("Lobby", () => new GameObject("LobbyHandler").AddComponent<LobbyHandler>());
+        EngineHost.AddScene("Stage1", () => { });
+        EngineHost.AddScene("InGame", () => new GameObject("InGame").AddComponent<UI2.InGame.InGameManager>());
     }
 
     private static GameObject Child(GameObject parent, string name)

@@ -28,8 +28,12 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 
     public override void Init()
     {
-        StaticInfoManager.Instance.Init("StaticData/");
-        MonoStaticInfoManager.Instance.Init("StaticData/Mono/");
+        // The tables load once per process; a second load would find their keys taken.
+        if (StaticInfoManager.Instance.ResourcePath == null)
+        {
+            StaticInfoManager.Instance.Init("StaticData/");
+            MonoStaticInfoManager.Instance.Init("StaticData/Mono/");
+        }
         Debug.Log("Design data loaded");
         _arenaStageId = StaticInfoManager.Instance.StageInfo.FallbackStageId;
     }
@@ -72,7 +76,9 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         AsyncSceneLoader.Instance.DisableLoadingScene = lobby;
         AsyncSceneLoader.Instance.Do(subScenes.ToArray(), mainScene, () =>
         {
-            _context = new LobbySceneContext(mainScene, FindObjectOfType<LobbyHandler>(), new ServerSelector());
+            _context = lobby
+                ? (AbstractSceneContext)new LobbySceneContext(mainScene, FindObjectOfType<LobbyHandler>(), new ServerSelector())
+                : new ArenaSceneContext(mainScene, subScenes, new ServerSelector());
             _context.Enter();
         });
     }

@@ -1,6 +1,7 @@
 // Starts the stand-in lobby and game servers on 127.0.0.1 until Ctrl+C.
 using System;
 using System.Threading;
+using Common.StaticInfo;
 
 namespace Servers
 {
@@ -8,8 +9,11 @@ namespace Servers
     {
         public static void Main()
         {
+            StaticInfoManager.Instance.Init("StaticData/");
             var lobby = new LobbyServer();
+            var game = new GameServer();
             lobby.Start();
+            game.Start();
             var stopped = new ManualResetEventSlim();
             Console.CancelKeyPress += (sender, e) =>
             {
@@ -17,6 +21,7 @@ namespace Servers
                 stopped.Set();
             };
             stopped.Wait();
+            game.Stop();
             lobby.Stop();
         }
     }

@@ -19,6 +19,10 @@ namespace DynamicInfo
         public long Pid { get; set; }
         public PlayerInfoModel Playerinfo { get; set; }
         public ArenaMatchType MatchType { get; set; }
+        /// <summary>
+        /// The lobby's match for a Reserved match type, used once by the next authentication.
+        /// </summary>
+        public MatchingResult NormalMatchInfo { get; set; }
         public int SelectedMissionId { get; set; }
         public int LastClearedTutorialArena { get; set; }
         public ReconnectStateInfo CheckReconnect { get; set; }
@@ -56,6 +60,11 @@ namespace DynamicInfo
         public bool IsOurTeam(TeamType team)
         {
             return (int)Team == (int)team;
+        }
+
+        public bool IsOurTeam(ActorBase actor)
+        {
+            return IsOurTeam(actor.Team);
         }
     }
 }

@@ -1,4 +1,5 @@
 using Dratavex.Network.Protocol;
+using TeamType = Dratavex.Network.Protocol.TeamType;
 using Common.Types;
 using DynamicInfo;
 using Effect;

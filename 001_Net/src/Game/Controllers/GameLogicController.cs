@@ -1,5 +1,6 @@
 using Net.Dispatcher;
 using Dratavex.Network.Protocol;
+using TeamType = Dratavex.Network.Protocol.TeamType;
 using Common.Types;
 using DynamicInfo;
 using Effect;

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common.Types;
+using DynamicInfo;
+using Events;
+using UI2.Common;
+using UI2.Lobby;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using TeamType = Dratavex.Network.Protocol.TeamType;
+
+[Collection("Engine")]
+public class ArenaFlowTests
+{
+    public class RecoveryListener
+    {
+        public readonly List<bool> Finished = new List<bool>();
+
+        [Event(EventAttributeType.OnArenaRecovering)]
+        public void OnArenaRecovering(OnArenaRecoveringParam param)
+        {
+            Finished.Add(param.IsFinished);
+        }
+    }
+
+    private static void EnterArena(ArenaMatchType matchType)
+    {
+        MyInfo.Instance.MatchType = matchType;
+        MyInfo.Instance.Team = TeamType.White;
+        GameManager.Instance.LoadGameContext(GameContextType.MatchGame);
+        GameHost.StepUntil(() => MyInfo.Instance.Team == TeamType.Black);
+    }
+
+    [Fact]
+    public void AMatchStartsOnTheGameServerAndAGivenUpWaitReturnsToTheLobby()
+    {
+        GameHost.EnterLobby();
+
+        EnterArena(ArenaMatchType.Single);
+        Assert.True(UnityEngine.Object.FindObjectOfType<LobbyHandler>() == null);
+        Assert.NotNull(GameObject.Find("InGame"));
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<ArenaEntity>());
+        Assert.True(GameManager.Instance.IsConnected);
+        Assert.Equal(1f, GameObject.Find("LoadingPanel").GetComponent<CanvasGroup>().alpha);
+
+        MyInfo.Instance.MatchType = ArenaMatchType.SingleRanking;
+        MyInfo.Instance.SelectedMissionId = 999999;
+        MyInfo.Instance.CheckReconnect = MyInfo.ReconnectStateInfo.None;
+        LobbyModel.Instance.NumericPlayerInfo = null;
+        GameManager.Instance.LoadGameContext(GameContextType.MatchGame);
+        GameHost.StepUntil(() => LobbyModel.Instance.NumericPlayerInfo != null);
+        Assert.Equal(MyInfo.ReconnectStateInfo.NoNeedReconnect, MyInfo.Instance.CheckReconnect);
+        Assert.True(UnityEngine.Object.FindObjectOfType<ArenaEntity>() == null);
+    }
+
+    [Fact]
+    public void AFailedConnectionOpensTheMessageBoxWhoseButtonReturnsToTheLobby()
+    {
+        GameHost.EnterLobby();
+        GameHost.Game.Stop();
+        try
+        {
+            MyInfo.Instance.MatchType = ArenaMatchType.Single;
+            GameManager.Instance.LoadGameContext(GameContextType.MatchGame);
+            GameHost.StepUntil(() => MessageBox.Instance.gameObject.activeSelf);
+            var texts = MessageBox.Instance.GetComponentsInChildren<Text>().Select(t => t.text).ToList();
+            Assert.Contains("Disconnected from the game server." + Environment.NewLine + "Returning to the lobby.", texts);
+            Assert.Contains("OK", texts);
+
+            LobbyModel.Instance.NumericPlayerInfo = null;
+            MessageBox.Instance.GetComponentInChildren<Button>().onClick.Invoke();
+            GameHost.StepUntil(() => LobbyModel.Instance.NumericPlayerInfo != null);
+            Assert.False(MessageBox.Instance.gameObject.activeSelf);
+            Assert.Equal(MyInfo.ReconnectStateInfo.NoNeedReconnect, MyInfo.Instance.CheckReconnect);
+        }
+        finally
+        {
+            GameHost.Game.Start();
+        }
+    }
+
+    [Fact]
+    public void AReconnectAuthenticatesAgainWithoutAMatchAndRecoversWithOne()
+    {
+        GameHost.EnterLobby();
+        var pid = MyInfo.Instance.Pid;
+        var listener = new RecoveryListener();
+        EventSystem.Instance.Register(listener);
+        try
+        {
+            MyInfo.Instance.Pid = pid + 1000 + DateTime.UtcNow.Ticks % 1000;
+            MyInfo.Instance.CheckReconnect = MyInfo.ReconnectStateInfo.Reconnect;
+            EnterArena(ArenaMatchType.Single);
+            Assert.Equal(MyInfo.ReconnectStateInfo.None, MyInfo.Instance.CheckReconnect);
+            var arena = UnityEngine.Object.FindObjectOfType<ArenaEntity>();
+
+            MyInfo.Instance.CheckReconnect = MyInfo.ReconnectStateInfo.Reconnect;
+            GameManager.Instance.LoadGameContext(GameContextType.MatchGame);
+            GameHost.StepUntil(() => listener.Finished.Count > 0);
+            Assert.Equal(new[] { false }, listener.Finished);
+            Assert.True(arena == null);
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<ArenaEntity>());
+        }
+        finally
+        {
+            EventSystem.Instance.Unregister(listener);
+            MyInfo.Instance.Pid = pid;
+        }
+    }
+
+    [Fact]
+    public void LeavingTheArenaClosesTheConnection()
+    {
+        GameHost.EnterLobby();
+        GameHost.StepUntil(() => GameHost.Game.ConnectionCount == 0);
+
+        EnterArena(ArenaMatchType.Single);
+        Assert.Equal(1, GameHost.Game.ConnectionCount);
+
+        GameHost.EnterLobby();
+        GameHost.StepUntil(() => GameHost.Game.ConnectionCount == 0);
+    }
+}
