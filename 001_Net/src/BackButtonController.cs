@@ -17,4 +17,15 @@ public class BackButtonController
     {
         _backActions.Remove(action);
     }
+
+    /// <summary>
+    /// The back key: runs the latest action, if any.
+    /// </summary>
+    public void OnBack()
+    {
+        if (_backActions.Count > 0)
+        {
+            _backActions[_backActions.Count - 1]();
+        }
+    }
 }

@@ -1,0 +1,20 @@
+using Common.StaticInfo;
+
+namespace UI2
+{
+    public static class StageSelector
+    {
+        /// <summary>
+        /// The stage that single arenas and AI matches are played on.
+        /// </summary>
+        public static string GetStageIdInSingleArena()
+        {
+            return StaticInfoManager.Instance.StageInfo.SingleArenaStageId;
+        }
+    }
+}
+
+// Named by a using of AIMatchPopup; none of its types is in the code yet.
+namespace UI2.Stages
+{
+}
