@@ -84,11 +84,15 @@ public class LobbyScreenTests
         Click("Craft/OpenButton");
         GameHost.StepUntil(() => !cube.activeSelf);
 
+        model.EmptyCube.count = 0;
+        model.Battery.count = 0;
+        model.Battery.lastReceive = System.DateTime.UtcNow;
         model.NumericPlayerInfo.Gold = 50;
+        model.NumericPlayerInfo.Elixir = 0;
         Click("Craft/CraftButton1");
         var box = Object.FindObjectOfType<BuyMessageBox>();
-        Assert.Contains("50 more gold needed.", TextOf(box.transform, "Message"));
-        Assert.Equal("1", TextOf(box.transform, "JemCube"));
+        Assert.EndsWith("No empty cube left.\nNo battery left.\n50 more gold needed.\n10 more elixir needed.", TextOf(box.transform, "Message"));
+        Assert.Equal("13", TextOf(box.transform, "JemCube"));
         box.transform.Find("JemCube").GetComponent<Button>().onClick.Invoke();
         GameHost.StepUntil(() => cube.activeSelf);
         Assert.True(box == null);
