@@ -97,6 +97,11 @@ namespace UnityEngine
         {
             private Color _color;
 
+            public Color color
+            {
+                get { return _color; }
+            }
+
             public static implicit operator MinMaxGradient(Color color)
             {
                 return new MinMaxGradient { _color = color };

@@ -44,10 +44,6 @@ namespace Effect
 
         void Init()
         {
-            // The object stays inactive until StartEffect, so nothing renders before the start
-            // time.
-            this.gameObject.SetActive(false);
-
             this.transform.position = Vector3.zero;
             this.transform.localPosition = Vector3.zero;
 
@@ -55,6 +51,10 @@ namespace Effect
             Anim = this.GetComponentInChildren<Animation>();
             Audio = this.GetComponentInChildren<AudioSource>();
             Trail = this.GetComponentInChildren<TrailRenderer>();
+
+            // The object stays inactive until StartEffect, so nothing renders before the start
+            // time.
+            this.gameObject.SetActive(false);
 
 
             // The appliers are rebuilt on every Init because a pooled object may be reused for a

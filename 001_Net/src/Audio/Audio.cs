@@ -1,0 +1,4 @@
+// AudioController imports this namespace; the game's sound classes live in Effect.
+namespace Audio
+{
+}
