@@ -25,6 +25,8 @@ public static class GameAssets
             new GameObject("LobbyHandler").AddComponent<LobbyHandler>();
             SetField(new GameObject("BgmPlayer").AddComponent<BgmPlayer>(), "_path", StaticInfoManager.Instance.SoundInfo.Bgm.LobbyBgmPath);
         });
+        EngineHost.AddScene("Stage1", () => { });
+        EngineHost.AddScene("InGame", () => new GameObject("InGame").AddComponent<UI2.InGame.InGameManager>());
         RegisterEffects();
     }
 
