@@ -12,11 +12,6 @@ using Xunit;
 [Collection("Engine")]
 public class EffectTests
 {
-    private class Owner : MonoBehaviour, ITeamMember
-    {
-        public Common.Types.TeamType Team { get; set; }
-    }
-
     private static void StepFor(float seconds)
     {
         for (var i = 0; i < seconds * 60f; i++)
@@ -41,7 +36,6 @@ public class EffectTests
     public void AnEffectFollowsItsBoneStartsItsPartsInTurnAndReturnsThemToThePool()
     {
         GameHost.EnterLobby();
-        MyInfo.Instance.Team = Dratavex.Network.Protocol.TeamType.Black;
         EngineHost.AddAsset("effect:Composite", () =>
         {
             var prefab = new GameObject("Composite");
@@ -60,6 +54,8 @@ public class EffectTests
         });
         var target = Target();
         var path = new VAPathInfo { Visual = "effect:Composite" };
+        // Playing White (Blue), offsets are mirrored on x and z, and a Black actor is an enemy.
+        MyInfo.Instance.Team = Dratavex.Network.Protocol.TeamType.White;
 
         var serial = EffectManager.Instance.Attach(target, path);
         GameHost.Step();
@@ -70,12 +66,12 @@ public class EffectTests
         Assert.True(glow.gameObject.activeSelf);
         Assert.False(spark.gameObject.activeSelf);
         Assert.Same(target.transform.FindRecursive("Hand"), glow.parent.parent);
-        Assert.True(glow.position == new Vector3(5f, 1f, 1f));
+        Assert.True(glow.position == new Vector3(5f, 1f, -1f));
         Assert.True(glow.forward == new Vector3(1f, 0f, 0f));
         Assert.True(glow.localScale == new Vector3(2f, 2f, 2f));
         target.transform.position = new Vector3(8f, 0f, 0f);
         GameHost.Step();
-        Assert.True(glow.position == new Vector3(8f, 1f, 1f));
+        Assert.True(glow.position == new Vector3(8f, 1f, -1f));
 
         StepFor(0.5f);
         Assert.True(spark.gameObject.activeSelf);
@@ -84,8 +80,7 @@ public class EffectTests
         Assert.Null(spark.parent);
 
         var particle = glow.GetComponent<ParticleSystem>();
-        var enemy = new GameObject("Enemy").AddComponent<Owner>();
-        enemy.Team = Common.Types.TeamType.White;
+        var enemy = new GameObject("Enemy").AddComponent<ActorBase>();
         EffectManager.Instance.TryApplyTeamColor(serial, enemy.gameObject);
         effect.SetSpeed(2f);
         Assert.Equal(Color.red, particle.main.startColor.color);

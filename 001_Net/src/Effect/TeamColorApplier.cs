@@ -14,8 +14,8 @@ namespace Effect
 
         public void Apply(Transform teamObject, ParticleSystem ps, bool needLog)
         {
-            var member = teamObject.GetComponent<ITeamMember>();
-            if (member == null)
+            var actor = teamObject.GetComponent<ActorBase>();
+            if (actor == null)
             {
                 if (needLog)
                     Debug.LogWarning($"{teamObject.name} has no team, so {name} keeps its colour.");
@@ -23,7 +23,7 @@ namespace Effect
             }
 
             var main = ps.main;
-            main.startColor = MyInfo.Instance.IsOurTeam(member.Team) ? OurTeamColor : EnemyTeamColor;
+            main.startColor = MyInfo.Instance.IsOurTeam(actor) ? OurTeamColor : EnemyTeamColor;
         }
     }
 }
