@@ -1,7 +1,9 @@
-using System;
 using System.Reflection;
+using Bgm;
+using Common.StaticData;
 using Common.StaticInfo;
 using Common.Types;
+using Effect;
 using UI2.Lobby.Battle.View;
 using UI2.Lobby.Common;
 using UI2.Lobby.Craft;
@@ -27,18 +29,57 @@ public static class GameAssets
         EngineHost.AddScene("Stage1", () => { });
         EngineHost.AddScene("InGame", () => new GameObject("InGame").AddComponent<UI2.InGame.InGameManager>());
         EngineHost.AddAsset("ui2/common:AIMatchPopup", AIMatchPopup);
-        foreach (var grade in Enum.GetNames(typeof(ConsumeGrade)))
+        foreach (var grade in System.Enum.GetNames(typeof(ConsumeGrade)))
         {
             EngineHost.AddAsset("atlas/lobbyui:LobbyAtlas_Cube_" + grade, () => new Sprite());
+        }
+        RegisterEffects();
+    }
+
+    /// <summary>
+    /// A blank effect for each path of the visual effect list and a silent sound for each path of
+    /// the audio effect list, plus the sounds that the code plays from the sound table.
+    /// </summary>
+    private static void RegisterEffects()
+    {
+        var visuals = new VAStaticInfoList<VisualEffectInfo>("VisualEffectInfoList.xml", "Visual");
+        visuals.Init("StaticData/");
+        foreach (var info in visuals.Infos.Values)
+        {
+            EngineHost.AddAsset(info.Path, () =>
+            {
+                var prefab = new GameObject(info.Id);
+                var controller = prefab.AddComponent<EffectController>();
+                controller.PlayTime = 1f;
+                controller.EffectMutationList.Add(new EffectMutation { EffectPrefab = new GameObject(info.Id + "Part"), PlayTime = 1f });
+                return prefab;
+            });
+        }
+
+        var audios = new VAStaticInfoList<AudioEffectInfo>("AudioEffectInfoList.xml", "Audio");
+        audios.Init("StaticData/");
+        foreach (var info in audios.Infos.Values)
+        {
+            AddSound(info.Path, false);
+        }
+
+        var soundTable = new SpecificInfo<SoundInfo>("SoundInfo.xml");
+        soundTable.Init("StaticData/");
+        var sounds = soundTable.Get();
+        AddSound(sounds.Bgm.LobbyBgmPath, true);
+        foreach (var path in new[] { sounds.CommonButtonSfxPath, sounds.ClearPopupSfxPath, sounds.LosePopupSfxPath, sounds.StepClearSfxPath, sounds.StepFailSfxPath })
+        {
+            AddSound(path, false);
         }
     }
 
     /// <summary>
-    /// The lobby handler, the menu and the craft screen it shows.
+    /// The lobby handler, its music, the menu and the craft screen it shows.
     /// </summary>
     private static void Lobby()
     {
         new GameObject("LobbyHandler").AddComponent<LobbyHandler>();
+        SetField(new GameObject("BgmPlayer").AddComponent<BgmPlayer>(), "_path", StaticInfoManager.Instance.SoundInfo.Bgm.LobbyBgmPath);
 
         var craft = new GameObject("Craft");
         var manager = craft.AddComponent<CraftManager>();
@@ -53,20 +94,20 @@ public static class GameAssets
             buttons[i].ElixirTextField = Child(button, "Elixir").AddComponent<Text>();
             buttons[i].BatteryTextField = Child(button, "Battery").AddComponent<Text>();
         }
-        Link(view, "_craftButtons", buttons);
-        Link(view, "_openButton", Child(craft, "OpenButton").AddComponent<Button>());
-        Link(view, "_arenaPointField", Child(craft, "ArenaPoint").AddComponent<Text>());
+        SetField(view, "_craftButtons", buttons);
+        SetField(view, "_openButton", Child(craft, "OpenButton").AddComponent<Button>());
+        SetField(view, "_arenaPointField", Child(craft, "ArenaPoint").AddComponent<Text>());
         var motion = craft.AddComponent<CraftMotion>();
         var cube = Child(craft, "Cube");
-        Link(motion, "_cube", cube);
-        Link(motion, "_cubeIcon", Child(cube, "Icon").AddComponent<Image>());
-        Link(motion, "_gradeField", Child(cube, "Grade").AddComponent<Text>());
+        SetField(motion, "_cube", cube);
+        SetField(motion, "_cubeIcon", Child(cube, "Icon").AddComponent<Image>());
+        SetField(motion, "_gradeField", Child(cube, "Grade").AddComponent<Text>());
         craft.SetActive(false);
 
         var menu = new GameObject("BottomMenu").AddComponent<BottomMenu>();
-        Link(menu, "_battleButton", Child(menu.gameObject, "Battle").AddComponent<Button>());
-        Link(menu, "_craftButton", Child(menu.gameObject, "Craft").AddComponent<Button>());
-        Link(menu, "_craft", manager);
+        SetField(menu, "_battleButton", Child(menu.gameObject, "Battle").AddComponent<Button>());
+        SetField(menu, "_craftButton", Child(menu.gameObject, "Craft").AddComponent<Button>());
+        SetField(menu, "_craft", manager);
     }
 
     /// <summary>
@@ -77,34 +118,56 @@ public static class GameAssets
         var popup = new GameObject("AIMatchPopup").AddComponent<AIMatchPopup>();
         var grid = Child(popup.gameObject, "Grid");
         grid.AddComponent<RectTransform>();
-        Link(popup, "_grid", grid.AddComponent<GridLayoutGroup>());
-        Link(popup, "_closeButton", Child(popup.gameObject, "CloseButton").AddComponent<Button>());
-        Link(popup, "_blank", Child(popup.gameObject, "Blank").AddComponent<Button>());
+        SetField(popup, "_grid", grid.AddComponent<GridLayoutGroup>());
+        SetField(popup, "_closeButton", Child(popup.gameObject, "CloseButton").AddComponent<Button>());
+        SetField(popup, "_blank", Child(popup.gameObject, "Blank").AddComponent<Button>());
 
         var row = Hidden(popup.gameObject, "Element");
         var element = row.AddComponent<AIMatchElement>();
-        Link(element, "_button", row.AddComponent<UIButton>());
+        SetField(element, "_button", row.AddComponent<UIButton>());
         foreach (var field in new[] { "_rewardGold", "_rewardElixir", "_rewardJewel", "_rewardCube" })
         {
             var reward = Hidden(row, field);
             Hidden(reward, "Double");
             Child(reward, "Count").AddComponent<Text>();
             Child(reward, "Icon").AddComponent<Image>();
-            Link(element, field, reward);
+            SetField(element, field, reward);
         }
         foreach (var field in new[] { "_rewardEmptyCube", "_rewardBattry", "_clearMark", "_newbieMark", "_lock" })
         {
-            Link(element, field, Hidden(row, field));
+            SetField(element, field, Hidden(row, field));
         }
         foreach (var field in new[] { "_descField", "_titleField", "_lockTitleField", "_lockDescField" })
         {
-            Link(element, field, Child(row, field).AddComponent<Text>());
+            SetField(element, field, Child(row, field).AddComponent<Text>());
         }
         var stageMark = Hidden(Child(row, "StageMarks"), "_stageMark");
         Hidden(stageMark, "Check");
-        Link(element, "_stageMark", stageMark);
-        Link(popup, "_element", element);
+        SetField(element, "_stageMark", stageMark);
+        SetField(popup, "_element", element);
         return popup.gameObject;
+    }
+
+    /// <summary>
+    /// A sound of one variant whose silent clip lasts a second.
+    /// </summary>
+    private static void AddSound(string path, bool loop)
+    {
+        EngineHost.AddAsset(path, () =>
+        {
+            var prefab = new GameObject(path.Substring(path.IndexOf(':') + 1));
+            var mutation = new AudioMutation { Clip = new AudioClip { length = 1f }, IsLoop = loop };
+            prefab.AddComponent<AudioController>().AudioMutationList.Add(mutation);
+            return prefab;
+        });
+    }
+
+    /// <summary>
+    /// Sets a field that the engine would fill from the scene file.
+    /// </summary>
+    private static void SetField(Object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     private static GameObject Child(GameObject parent, string name)
@@ -119,13 +182,5 @@ public static class GameAssets
         var child = Child(parent, name);
         child.SetActive(false);
         return child;
-    }
-
-    /// <summary>
-    /// Sets a serialized private field, as the editor does.
-    /// </summary>
-    private static void Link(Component component, string field, object value)
-    {
-        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
     }
 }
