@@ -1,17 +1,371 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using Common.Simulation;
+using Common.StaticData;
+using Common.StaticInfo;
 using Common.Types;
+using Controllers;
+using Dratavex.Network.Protocol;
+using DynamicInfo;
+using Effect;
+using Pool;
+using Rule;
 using UnityEngine;
+using PositionInfo = Controllers.PositionInfo;
+using TeamType = Common.Types.TeamType;
 
 /// <summary>
-/// A summoner or monster that takes shots.
+/// A summoner or monster that takes shots. It plays the moves and hits of a shot in the frames of
+/// the FrameController.
 /// </summary>
 public class Actor : ActorBase
 {
+    private class Buff
+    {
+        public int RemainTurn;
+        public int EffectSerial;
+    }
+
+    private readonly Dictionary<string, Buff> _buffs = new Dictionary<string, Buff>();
+    private NormalHitController _normalHitController;
+    private PressController _pressController;
+    private ScaleController _scaleController;
+    private bool _isShotable;
+    private int _shotableEffectSerial;
+    private Vector3 _othersArrowDownPosition;
+
+    public int PId { get; set; }
+
+    public ActorStaticInfo Info { get; private set; }
+
+    public int PositionIndex { get; private set; }
+
+    public bool IsSummoner
+    {
+        get { return Info.ActorInfo.Type == ActorType.Summoner; }
+    }
+
     /// <summary>
-    /// Shows the other player's aim as it arrives.
+    /// This actor shoots in the turn being played.
+    /// </summary>
+    public bool IsActiveTurn { get; private set; }
+
+    /// <summary>
+    /// This actor's team holds the turn.
+    /// </summary>
+    public bool IsActiveTeam { get; private set; }
+
+    /// <summary>
+    /// A move without damping hits hard.
+    /// </summary>
+    public bool IsStrongNormalHit
+    {
+        get { return MoveController.StaticInfo is ParabolicInfo; }
+    }
+
+    public float DefenseSize
+    {
+        get { return Info.ActorInfo.DefenseSize; }
+    }
+
+    public SphereCollider DefenseCollider { get; private set; }
+
+    /// <summary>
+    /// Null for a monster.
+    /// </summary>
+    public SummonerFaintController SummonerFaintController { get; private set; }
+
+    public AnimationController AnimationController { get; private set; }
+
+    public MoveController MoveController { get; private set; }
+
+    /// <summary>
+    /// The effect this actor's hits show on their target instead of the target's own.
+    /// </summary>
+    public VAPathInfo OverrideDefenderHitEffect { get; set; }
+
+    /// <summary>
+    /// A dead actor, as a recovery may bring, stays out of play until it is revived.
+    /// </summary>
+    public override void Init(ActorContainer actorContainer, IStatusController statusController, int serial, int id, int level,
+        TeamType team, int hp, int shield, int positionIndex)
+    {
+        base.Init(actorContainer, statusController, serial, id, level, team, hp, shield, positionIndex);
+        var actorInfo = StaticInfoManager.Instance.ActorInfos[id];
+        Info = new ActorStaticInfo
+        {
+            ActorInfo = actorInfo,
+            MoveInfo = StaticInfoManager.Instance.MoveInfos[Convert.ToInt32(actorInfo.MoveInfoId)]
+        };
+        PositionIndex = positionIndex;
+        MaxHp = (int)statusController.GetMaxHp(this);
+        DefenseCollider = GetComponent<SphereCollider>();
+        DefenseCollider.radius = DefenseSize;
+        AnimationController = new AnimationController(GetComponent<Animator>());
+        if (IsSummoner)
+        {
+            SummonerFaintController = new SummonerFaintController(this);
+        }
+        MoveController = new MoveController(this);
+        MoveController.Init();
+        _normalHitController = new NormalHitController(this);
+        _pressController = new PressController(this);
+        _scaleController = new ScaleController(this);
+        FrameController.Instance.OnFixedFrame += OnFixedFrame;
+        gameObject.SetActive(!IsDead);
+    }
+
+    private void OnDestroy()
+    {
+        FrameController.Instance.OnFixedFrame -= OnFixedFrame;
+    }
+
+    private void OnFixedFrame(float deltaTime, int frameCount)
+    {
+        MoveController.FixedUpdate(deltaTime, frameCount);
+        _normalHitController.FixedUpdate(frameCount);
+    }
+
+    /// <summary>
+    /// Plays a shot of this actor: its path and the paths of those it pushes, and its hits.
+    /// </summary>
+    public void Go(ShotResult shotResult)
+    {
+        MoveController.Go(shotResult);
+        _normalHitController.GoHit(shotResult);
+    }
+
+    public bool IsAllActionEnd()
+    {
+        return !MoveController.IsMoving && _normalHitController.IsEnd;
+    }
+
+    public void Rotate(Quaternion rotation)
+    {
+        transform.rotation = rotation;
+    }
+
+    /// <summary>
+    /// Takes this actor's effects off before it leaves the board.
+    /// </summary>
+    public void Clear()
+    {
+        EffectManager.Instance.Detach(_shotableEffectSerial);
+        foreach (var buff in _buffs.Values)
+        {
+            EffectManager.Instance.Detach(buff.EffectSerial);
+        }
+        _buffs.Clear();
+    }
+
+    public void ChangeMode(bool isActiveTeam, bool isCurrentTurnActor, bool isActiveTurn)
+    {
+        IsActiveTeam = isActiveTeam;
+        IsActiveTurn = isActiveTurn;
+    }
+
+    public void BeginNextTurn(TeamType currentTurnTeam)
+    {
+        IsActiveTeam = Team == currentTurnTeam;
+    }
+
+    /// <summary>
+    /// Forgets the last shot's path, and at the end of its own team's turn counts down its buffs.
+    /// </summary>
+    public void TurnEnd(TeamType currentTurnTeam)
+    {
+        MoveController.TurnChanged();
+        if (currentTurnTeam != Team)
+        {
+            return;
+        }
+        foreach (var pair in new List<KeyValuePair<string, Buff>>(_buffs))
+        {
+            if (pair.Value.RemainTurn > 0 && --pair.Value.RemainTurn == 0)
+            {
+                EffectManager.Instance.Detach(pair.Value.EffectSerial);
+                _buffs.Remove(pair.Key);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Shows the buff until its turns run out, or for good when it is permanent or its data gives
+    /// it no turns; a buff already on is renewed. What a buff does to damage is the server's part.
+    /// </summary>
+    public void AddBuff(string buffId, int level, int stackCount, bool isPermanent)
+    {
+        var info = StaticInfoManager.Instance.BuffInfos[buffId];
+        Buff buff;
+        if (!_buffs.TryGetValue(buffId, out buff))
+        {
+            _buffs[buffId] = buff = new Buff { EffectSerial = EffectManager.Instance.Attach(gameObject, info.EffectPath?.GetValue()) };
+        }
+        buff.RemainTurn = isPermanent ? 0 : info.AliveTurn;
+    }
+
+    public void Appear(float delay)
+    {
+        if (!IsDead)
+        {
+            StartCoroutine(AppearRoutine(delay));
+        }
+    }
+
+    private IEnumerator AppearRoutine(float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        EffectManager.Instance.Attach(gameObject, Info.ActorInfo.Effect.AppearEffectPath?.GetValue());
+    }
+
+    /// <summary>
+    /// Back in play with the given share of its max hp, appearing unless told to skip the effect.
+    /// </summary>
+    public void Revive(bool skipEffect, float hpRate)
+    {
+        gameObject.SetActive(true);
+        ChangeHp((int)(MaxHp * hpRate) - Hp);
+        if (!skipEffect)
+        {
+            Appear(0f);
+        }
+    }
+
+    /// <summary>
+    /// A dead monster leaves the board until it is revived; a dead summoner stays for the end.
+    /// </summary>
+    protected override void OnDead()
+    {
+        base.OnDead();
+        EffectManager.Instance.Attach(gameObject, Info.ActorInfo.Effect.DeadEffectPath?.GetValue());
+        ShowShotableEffect(false);
+        if (!IsSummoner)
+        {
+            gameObject.SetActive(false);
+        }
+    }
+
+    public void SetShotable(bool isShotable)
+    {
+        _isShotable = isShotable;
+    }
+
+    /// <summary>
+    /// Marks a living monster of the local player's team as able to shoot or not.
+    /// </summary>
+    public void ShowShotableEffect(bool isShow)
+    {
+        EffectManager.Instance.Detach(_shotableEffectSerial);
+        _shotableEffectSerial = 0;
+        if (isShow && !IsDead && MyInfo.Instance.IsOurTeam(this))
+        {
+            var effectInfo = StaticInfoManager.Instance.EffectInfo;
+            _shotableEffectSerial = EffectManager.Instance.Attach(gameObject, (_isShotable
+                ? effectInfo.OurTeamShotableMonsterEffectPath : effectInfo.OurTeamNotShotableMonsterEffectPath)?.GetValue());
+        }
+    }
+
+    public void SetRenderQueue(int renderQueue)
+    {
+        // Nothing is drawn in this build, so there is no material queue to set.
+    }
+
+    public void ReservePositionInfos(List<PositionInfo> positionInfos)
+    {
+        MoveController.Reserve(positionInfos);
+    }
+
+    public void SetMoveFreezeInfo(List<MoveFreezeInfo> freezeInfos)
+    {
+        MoveController.SetFreezeInfo(freezeInfos);
+    }
+
+    public void SetMoveExtendInfo(List<MoveExtendInfo> extendInfos)
+    {
+        MoveController.SetExtendInfo(extendInfos);
+    }
+
+    public void Arrived()
+    {
+        // The owner's skills hear of it once they are played here (issue 11).
+    }
+
+    public void SetMoveSpeedRate(float moveSpeedRate)
+    {
+        // No move animation plays in this build, so there is no speed to set.
+    }
+
+    /// <summary>
+    /// Shows the hit on the target and takes the damage off it.
+    /// </summary>
+    public void Hit(ActorBase target, float damage, AttackType type, VAPathInfo hitEffectPath = null, int skillId = 0)
+    {
+        var defender = target as Actor;
+        if (hitEffectPath == null && OverrideDefenderHitEffect == null && defender != null)
+        {
+            var effect = defender.Info.ActorInfo.Effect;
+            hitEffectPath = ((type & AttackType.BackAttack) != 0 ? effect.BackHitEffectPath : effect.HitEffectPath)?.GetValue();
+        }
+        EffectManager.Instance.Attach(target.gameObject, hitEffectPath ?? OverrideDefenderHitEffect);
+        target.ChangeHp(-(int)damage);
+    }
+
+    public void RecoverHp(int hp)
+    {
+        ChangeHp(hp);
+    }
+
+    public void SealComboAction(int turn)
+    {
+        throw new NotImplementedException("Combo actions are played by issue 11.");
+    }
+
+    public void ChangeModelSize(AnimationCurve curve, float scale, bool isReverse, ScaleController.ScaleType scaleType)
+    {
+        _scaleController.Change(curve, scale, isReverse, scaleType);
+    }
+
+    /// <summary>
+    /// Turns to the other player's aim as it arrives: away from where the pull has gone since it
+    /// started on the actor.
     /// </summary>
     public void SyncOthersArrow(SyncArrowState state, Vector3 worldPosition)
     {
-        throw new NotImplementedException();
+        if (state == SyncArrowState.Down)
+        {
+            _othersArrowDownPosition = worldPosition;
+            return;
+        }
+        var pull = _othersArrowDownPosition - worldPosition;
+        if (pull != Vector3.zero)
+        {
+            Rotate(Quaternion.LookRotation(pull));
+        }
+    }
+
+    public void SetArrowSharer(ArrowSharer arrowSharer)
+    {
+        // The sling input controller takes the sharer (issue 10); nothing else uses it.
+    }
+
+    public void SetShotDraggablePosition(Vector3 position)
+    {
+        // The sling input controller takes the position (issue 10); nothing else uses it.
+    }
+
+    public void Press(Vector3 worldPosition)
+    {
+        throw new NotImplementedException("The sling input controller is issue 10's.");
+    }
+
+    public bool Drag(Vector3 worldPosition)
+    {
+        throw new NotImplementedException("The sling input controller is issue 10's.");
+    }
+
+    public bool Release(Vector3 worldPosition, out Vector3 direction, out float speedRate, out Vector3 position)
+    {
+        throw new NotImplementedException("The sling input controller is issue 10's.");
     }
 }

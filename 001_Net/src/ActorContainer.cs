@@ -10,6 +10,7 @@ using Pool;
 using Rule;
 using UnityEngine;
 using Utility;
+using TeamType = Common.Types.TeamType;
 
 /// <summary>
 /// アクターのリスト
@@ -127,7 +128,7 @@ public class ActorContainer
     {
 	    _onInitActorParam = new OnInitActorParam();
 
-        var teamType = monster.Team;
+        var teamType = (TeamType)monster.Team;
         if (!_monsters.ContainsKey(teamType))
         {
             // One list per team is created the first time a team is seen. A duplicate summoner for
@@ -637,9 +638,9 @@ public class ActorContainer
         {
             if (lhs.transform.position.z > rhs.transform.position.z)
             {
-                return MyInfo.Instance.Team == TeamType.A ? -1 : 1;
+                return MyInfo.Instance.IsOurTeam(TeamType.A) ? -1 : 1;
             }
-            return MyInfo.Instance.Team == TeamType.A ? 1 : -1;
+            return MyInfo.Instance.IsOurTeam(TeamType.A) ? 1 : -1;
         });
 
         for (var i = 0; i < actorList.Count; i++)

@@ -2,10 +2,17 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using AI;
+using Common.StaticInfo;
+using Controllers;
 using Dratavex.Network.Protocol;
+using DynamicInfo;
+using Effect;
+using Events;
 using Google.Protobuf.Collections;
 using Input;
 using Mission;
+using Pool;
+using Rule;
 using UnityEngine;
 using ChangeMpReason = Common.Types.ChangeMpReason;
 using ToggleSkillResult = Common.Types.ToggleSkillResult;
@@ -16,200 +23,362 @@ using ToggleSkillResult = Common.Types.ToggleSkillResult;
 /// </summary>
 public class ArenaEntity : MonoBehaviour
 {
+    private readonly TurnController _turnController = new TurnController();
+    private readonly List<int> _reservedSkillIds = new List<int>();
+    private ActorContainer _actorContainer;
+    private PickShotController _pickShotController;
+    private InputHandler _inputHandler;
+    private GameObject _shotTimer;
+
     public event Action OnArenaInit;
 
     public string StageSceneId { get; set; }
     public int RoomId { get; set; }
 
+    /// <summary>
+    /// Set once the loading screen has gone, the camera has zoomed in and the actors have appeared.
+    /// </summary>
     public bool IsGameStartReady { get; private set; }
-    public bool IsTurnProcessing { get; private set; }
-    public bool IsChangeTurnProcessing { get; set; }
-    public bool IsAllActionEnd { get; private set; }
-    public bool ShotAllowable { get; private set; }
-    public bool MissionResetDone { get; private set; }
 
-    public Actor CurrentTurnActor { get; private set; }
-    public int TurnCount { get; private set; }
-    public float TurnElapsedTime { get; private set; }
+    /// <summary>
+    /// A shot or a skipped turn is playing.
+    /// </summary>
+    public bool IsTurnProcessing { get; private set; }
+
+    public bool IsChangeTurnProcessing { get; set; }
+
+    public bool IsAllActionEnd
+    {
+        get { return _actorContainer == null || _actorContainer.IsAllEnd(); }
+    }
+
+    /// <summary>
+    /// Set when the in-game countdown has finished, cleared when input is disabled.
+    /// </summary>
+    public bool ShotAllowable { get; private set; }
+
+    public bool MissionResetDone { get; private set; } = true;
+
+    /// <summary>
+    /// The local player's mp.
+    /// </summary>
+    public int Mp { get; private set; }
+
+    public Actor CurrentTurnActor
+    {
+        get { return _actorContainer?.CurrentTurnActor; }
+    }
+
+    public int TurnCount
+    {
+        get { return _turnController.TurnCount; }
+    }
+
+    public float TurnElapsedTime
+    {
+        get { return (float)(DateTime.UtcNow - _turnController.TurnStartTime).TotalSeconds; }
+    }
 
     public static ArenaEntity CreateArena()
     {
         return new GameObject("ArenaEntity").AddComponent<ArenaEntity>();
     }
 
+    /// <summary>
+    /// Spawns both teams under an actor parent at the origin and prepares input and shot picking.
+    /// </summary>
     public void Init(ArenaInfo info)
     {
-        throw new NotImplementedException();
+        var actorParent = new GameObject("Actors");
+        actorParent.transform.SetParent(transform, false);
+        _actorContainer = new ActorContainer(actorParent, new StatusController(), new ArrowSharer());
+        _actorContainer.OnCurrentTurnActorChange += OnCurrentTurnActorChange;
+        _actorContainer.Init(info.TeamBlack, info.TeamWhite);
+        _inputHandler = gameObject.AddComponent<InputHandler>();
+        _pickShotController = new PickShotController(_actorContainer, _turnController, _inputHandler);
+        StartCoroutine(GameStartRoutine());
+        OnArenaInit?.Invoke();
+    }
+
+    private IEnumerator GameStartRoutine()
+    {
+        yield return new WaitUntil(() => AsyncSceneLoader.Instance.DisableLoadingScene);
+        var zoomIn = StaticInfoManager.Instance.DirectingInfo.Camera.ZoomIn;
+        yield return new WaitForSeconds(zoomIn.StartTime + zoomIn.Time);
+        yield return new WaitForSeconds(_actorContainer.ShowAppearEffects());
+        IsGameStartReady = true;
+    }
+
+    private void OnCurrentTurnActorChange(Actor prev, Actor current)
+    {
+        if (_shotTimer != null)
+        {
+            _shotTimer.transform.SetParent(current.transform, false);
+        }
     }
 
     public void AddTouchHandler(ITouchHandler handler)
     {
-        throw new NotImplementedException();
+        _inputHandler.AddTouchHandler(handler);
     }
 
     public void AddMissionHandler(IMissionHandler handler)
     {
-        throw new NotImplementedException();
+        // The mission runner of a single mission takes the handler (issue 12); other matches have none.
     }
 
     public void AddAIHandler(IAIHandler handler)
     {
-        throw new NotImplementedException();
+        // The computer opponent of a single mission takes the handler (issue 12); other matches have none.
     }
 
     public void CountDownFinish()
     {
-        throw new NotImplementedException();
+        ShotAllowable = true;
     }
 
     public void DisableInput()
     {
-        throw new NotImplementedException();
+        ShotAllowable = false;
+        _inputHandler.SetCant();
     }
 
+    /// <summary>
+    /// The losing summoner falls, and the winners hold for the win directing time.
+    /// </summary>
     public IEnumerator StageEnd(TeamType won)
     {
-        throw new NotImplementedException();
+        var directing = StaticInfoManager.Instance.DirectingInfo;
+        var loser = _actorContainer.GetSummoner(won == TeamType.Black ? Common.Types.TeamType.White : Common.Types.TeamType.Black);
+        loser.AnimationController.Play(directing.MotionAnimation.SummonerDead, directing.WinDirectingDelayTime);
+        yield return loser.AnimationController.WaitUntilAnimationFinish();
     }
 
     public void Snapping(SnappingResult result)
     {
-        throw new NotImplementedException();
+        _actorContainer.Snapping((Common.Types.TeamType)result.Team, new List<SnappingResult.Types.Position>(result.Positions));
     }
 
+    /// <summary>
+    /// The team's summoner speaks the emote: its sound plays and the UI hears of it.
+    /// </summary>
     public void Speech(SpeechInfo speechInfo)
     {
-        throw new NotImplementedException();
+        var summoner = _actorContainer.GetSummoner((Common.Types.TeamType)speechInfo.Team);
+        var emotion = StaticInfoManager.Instance.EmotionInfos[summoner.Id].States.Find(state => state.Id == speechInfo.Speech);
+        EffectManager.Instance.PlayUISound(emotion.SpeechSoundPath);
+        EventSystem.Instance.SendMessage(EventAttributeType.OnEmotionSpeech, new OnEmotionSpeechParam(summoner.Serial, emotion));
     }
 
+    /// <summary>
+    /// The skills toggled on for the next shot; a new turn clears them.
+    /// </summary>
     public IEnumerable<int> GetReservedSkillId()
     {
-        throw new NotImplementedException();
+        return _reservedSkillIds;
     }
 
     public ActiveInstanceSkill CreateActiveInstantSkillInfo(int monsterSerial)
     {
-        throw new NotImplementedException();
+        throw new NotImplementedException("Instant skills are issue 11's.");
     }
 
     public void SetMonsterHeader(GameObject header, int serial)
     {
-        throw new NotImplementedException();
+        var monster = _actorContainer.GetMonster(serial);
+        var offset = monster.Info.ActorInfo.Model.HeaderOffset;
+        header.transform.SetParent(monster.transform, false);
+        header.transform.localPosition = new Vector3(offset.X, offset.Y, offset.Z);
     }
 
     public void SetSummonerDamageUI(GameObject summonerDamageUI, bool isMyTeam)
     {
-        throw new NotImplementedException();
+        var team = (Common.Types.TeamType)MyInfo.Instance.Team;
+        if (!isMyTeam)
+        {
+            team = team == Common.Types.TeamType.Black ? Common.Types.TeamType.White : Common.Types.TeamType.Black;
+        }
+        summonerDamageUI.transform.SetParent(_actorContainer.GetSummoner(team).transform, false);
     }
 
     public ToggleSkillResult ToggleSkill(int skillId)
     {
-        throw new NotImplementedException();
+        throw new NotImplementedException("Instant skills are issue 11's.");
     }
 
     public void SetReservedActiveSkillId(int skillId, ToggleSkillResult result)
     {
-        throw new NotImplementedException();
+        if (result == ToggleSkillResult.ActiveOn)
+        {
+            _reservedSkillIds.Add(skillId);
+        }
+        else
+        {
+            _reservedSkillIds.Remove(skillId);
+        }
     }
 
+    /// <summary>
+    /// From the next change of shooter on, the timer goes along with the shooter.
+    /// </summary>
     public void SetShotTimer(GameObject timer)
     {
-        throw new NotImplementedException();
+        _shotTimer = timer;
     }
 
     public void OnRetryMission()
     {
-        throw new NotImplementedException();
+        throw new NotImplementedException("Retrying a mission step is the mission runner's (issue 12).");
     }
 
+    /// <summary>
+    /// A recovery's state: each actor's hp and position.
+    /// </summary>
     public void Sync(PlayerSyncInfo playerSyncInfo)
     {
-        throw new NotImplementedException();
+        foreach (var info in playerSyncInfo.MonsterSyncInfos)
+        {
+            var actor = _actorContainer.GetActor(info.Serial);
+            actor.ChangeHp((int)info.Hp - actor.Hp);
+            actor.SyncPosition(new Vector3(info.Position.X, 0f, info.Position.Y));
+        }
     }
 
+    /// <summary>
+    /// One shot plays at a time, and not while the turn changes.
+    /// </summary>
     public bool CanDoShotResult(ShotResult shotResult)
     {
-        throw new NotImplementedException();
+        return !IsTurnProcessing && !IsChangeTurnProcessing;
     }
 
     public void ChangeShotActor(int serial)
     {
-        throw new NotImplementedException();
+        _pickShotController.ChangeShotActor(serial, false);
     }
 
+    /// <summary>
+    /// The local player's own change, made before the server hears of it.
+    /// </summary>
     public void OnChangeShotActor(int serial)
     {
-        throw new NotImplementedException();
+        _pickShotController.ChangeShotActor(serial, false);
     }
 
     public void ChangeMp(int mp, ChangeMpReason reason)
     {
-        throw new NotImplementedException();
+        Mp = mp;
     }
 
     public void ApplyChangeTurn(TeamType turn, DateTime turnStartTime)
     {
-        throw new NotImplementedException();
+        _turnController.ChangeTurn((Common.Types.TeamType)turn, turnStartTime);
+        _reservedSkillIds.Clear();
     }
 
+    /// <summary>
+    /// Revives the dead monsters the server names, one after another, each called up by its summoner.
+    /// </summary>
     public IEnumerator ReviveAndPickCapsuledMonsters(TeamType turn, List<int> dropCapsuleGettableMonsterSerials)
     {
-        throw new NotImplementedException();
+        foreach (var serial in dropCapsuleGettableMonsterSerials)
+        {
+            var monster = _actorContainer.GetMonster(serial);
+            yield return _actorContainer.ReviveMonster(monster.Team, monster);
+            yield return new WaitForSeconds(StaticInfoManager.Instance.DirectingInfo.Revive.MonsterReviveInterval);
+        }
     }
 
+    /// <summary>
+    /// Sets who may shoot and the shooter the server chose, then begins the team's turn.
+    /// </summary>
     public IEnumerator NextTurn(TeamType turn, int currentTurnSerial, int nextTurnChangeMpAmount, Dictionary<int, int> blackTeamRemainShots,
         Dictionary<int, int> whiteTeamRemainShots, bool turnSkipped, int specialItemMp)
     {
-        throw new NotImplementedException();
+        var team = (Common.Types.TeamType)turn;
+        _pickShotController.SetShotableMonsters(team, blackTeamRemainShots, whiteTeamRemainShots, TurnCount);
+        _pickShotController.ChangeShotActor(currentTurnSerial, true);
+        _actorContainer.BeginNextTurn(team);
+        yield break;
     }
 
+    /// <summary>
+    /// A turn without a shot: it holds for the skip time, then ends.
+    /// </summary>
     public IEnumerator SkipTurnProcess(ShotResult skipTurnResult)
     {
-        throw new NotImplementedException();
+        IsTurnProcessing = true;
+        _inputHandler.SetCant();
+        yield return new WaitForSeconds(StaticInfoManager.Instance.DirectingInfo.SkipTurnTime);
+        _actorContainer.TurnEnd(_turnController.Turn);
+        IsTurnProcessing = false;
     }
 
+    /// <summary>
+    /// The buffs land once the turn change under way has finished.
+    /// </summary>
     public IEnumerator AddBuffs(List<BuffInfo> buffInfos, Coroutine nextTurnCoroutine)
     {
-        throw new NotImplementedException();
+        yield return nextTurnCoroutine;
+        foreach (var info in buffInfos)
+        {
+            ((Actor)_actorContainer.GetActor(info.TargetSerial)).AddBuff(info.BuffId, info.Level, 1, false);
+        }
     }
 
+    /// <summary>
+    /// Plays the shot from frame 1 until every actor has ended its moves and hits, then ends the
+    /// turn and sets the summoners' faint turns.
+    /// </summary>
     public IEnumerator ShotCoroutine(ShotResult shotResult)
     {
-        throw new NotImplementedException();
+        IsTurnProcessing = true;
+        _inputHandler.SetCant();
+        FrameController.Instance.Restart();
+        _actorContainer.GetMonster(shotResult.MonsterSerial).Go(shotResult);
+        yield return new WaitUntil(() => _actorContainer.IsAllEnd());
+        _actorContainer.GetSummoner(Common.Types.TeamType.Black)?.SummonerFaintController.SetFaintTurn(shotResult.TeamBlackFaintTurn);
+        _actorContainer.GetSummoner(Common.Types.TeamType.White)?.SummonerFaintController.SetFaintTurn(shotResult.TeamWhiteFaintTurn);
+        _actorContainer.TurnEnd(_turnController.Turn);
+        IsTurnProcessing = false;
     }
 
+    /// <summary>
+    /// The summoner of the team whose time ran out loses the hp.
+    /// </summary>
     public void TimeOver(int deltaHp)
     {
-        throw new NotImplementedException();
+        _actorContainer.GetSummoner(_turnController.Turn).ChangeHp(deltaHp);
+        EventSystem.Instance.SendMessage(EventAttributeType.OnTurnTimeOver, new EventParamType());
     }
 
     public void ActiveSkill(int ownerSerial, int skillId, int skillSerial, RepeatedField<SkillResultInfo> results)
     {
-        throw new NotImplementedException();
+        throw new NotImplementedException("Instant skills are issue 11's.");
     }
 
     public void RemoveAlive(int serial)
     {
-        throw new NotImplementedException();
+        throw new NotImplementedException("A single arena's reset is issue 12's.");
     }
 
     public void AddMonster(ArenaInfo.Types.Monster monster, int positionIndex)
     {
-        throw new NotImplementedException();
+        throw new NotImplementedException("A single arena's reset is issue 12's.");
     }
 
     public void SyncAlive(ShotResult.Types.MonsterSyncInfo syncInfo)
     {
-        throw new NotImplementedException();
+        throw new NotImplementedException("A single arena's reset is issue 12's.");
     }
 
     public void SetShotableMonsters(Common.Types.TeamType team, Dictionary<int, int> blackTeamRemainTurns, Dictionary<int, int> whiteTeamRemainTurns)
     {
-        throw new NotImplementedException();
+        throw new NotImplementedException("A single arena's reset is issue 12's.");
     }
 
     public void OnResetMission(int stepIndex)
     {
-        throw new NotImplementedException();
+        throw new NotImplementedException("A single arena's reset is issue 12's.");
     }
 }

@@ -26,8 +26,39 @@ public static class GameAssets
             Child(Child(panel, "ProgressBar"), "Fill").AddComponent<AnimatedProgressBar>();
         });
         EngineHost.AddScene("Lobby", Lobby);
-        EngineHost.AddScene("Stage1", () => { });
-        EngineHost.AddScene("InGame", () => new GameObject("InGame").AddComponent<UI2.InGame.InGameManager>());
+        EngineHost.AddScene("Stage1", () =>
+        {
+            var camera = new GameObject("Main Camera").AddComponent<Camera>();
+            camera.transform.position = new Vector3(0f, 10f, -10f);
+            camera.transform.rotation = Quaternion.LookRotation(new Vector3(0f, -1f, 1f));
+            // The walls of a 12 by 20 board around the origin, as the game server stand-in's.
+            Wall(new Vector3(-6.5f, 0f, 0f), new Vector3(1f, 2f, 22f));
+            Wall(new Vector3(6.5f, 0f, 0f), new Vector3(1f, 2f, 22f));
+            Wall(new Vector3(0f, 0f, -10.5f), new Vector3(14f, 2f, 1f));
+            Wall(new Vector3(0f, 0f, 10.5f), new Vector3(14f, 2f, 1f));
+        });
+        EngineHost.AddScene("InGame", () =>
+        {
+            var inGame = new GameObject("InGame").AddComponent<UI2.InGame.InGameManager>().gameObject;
+            foreach (var button in new[] { "CountdownFinish", "Emotion", "ActiveSkill", "Retry", "Surrender" })
+            {
+                Child(inGame, button).AddComponent<Button>();
+            }
+        });
+        EngineHost.AddAsset("prefab:Actor", () =>
+        {
+            var actor = new GameObject("Actor") { layer = LayerMask.NameToLayer("Actor") };
+            actor.AddComponent<SphereCollider>();
+            actor.AddComponent<Animator>();
+            return actor.AddComponent<Actor>().gameObject;
+        });
+        EngineHost.AddAsset("prefab:Minion", () => new GameObject("Minion").AddComponent<Minion>().gameObject);
+        EngineHost.AddAsset("prefab:HeightGraph", () =>
+        {
+            var graph = new GameObject("HeightGraph").AddComponent<Utility.AnimationCurve>();
+            graph.Curve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 2f), new Keyframe(1f, 0f));
+            return graph.gameObject;
+        });
         EngineHost.AddAsset("ui2/common:AIMatchPopup", AIMatchPopup);
         foreach (var grade in System.Enum.GetNames(typeof(ConsumeGrade)))
         {
@@ -168,6 +199,13 @@ public static class GameAssets
     private static void SetField(Object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    private static void Wall(Vector3 position, Vector3 size)
+    {
+        var wall = new GameObject("Wall") { layer = LayerMask.NameToLayer("Stage") };
+        wall.transform.position = position;
+        wall.AddComponent<BoxCollider>().size = size;
     }
 
     private static GameObject Child(GameObject parent, string name)

@@ -45,8 +45,8 @@ namespace UnityEngine
 
     public struct Ray
     {
-        internal Vector3 origin;
-        internal Vector3 direction;
+        public Vector3 origin;
+        public Vector3 direction;
     }
 
     public struct RaycastHit

@@ -1,4 +1,8 @@
 using System;
+using System.Collections;
+using Common.StaticData;
+using Common.StaticInfo;
+using UnityEngine;
 using Utility;
 
 namespace Cameras
@@ -10,14 +14,37 @@ namespace Cameras
     {
         public CameraDirector Director { get; } = new CameraDirector();
 
+        /// <summary>
+        /// The camera of the loaded stage.
+        /// </summary>
+        public Camera GetActiveCamera()
+        {
+            return Camera.main;
+        }
+
         public class CameraDirector
         {
             /// <summary>
-            /// Moves the camera in to the arena, then calls onFinish.
+            /// Moves the camera in to the arena as the design data says, then calls onFinish.
             /// </summary>
             public void ZoomIn(Action onFinish)
             {
-                throw new NotImplementedException();
+                Instance.StartCoroutine(Move(StaticInfoManager.Instance.DirectingInfo.Camera.ZoomIn, onFinish));
+            }
+
+            private static IEnumerator Move(DirectingInfo.CameraMoveInfo move, Action onFinish)
+            {
+                yield return new WaitForSeconds(move.StartTime);
+                var camera = Instance.GetActiveCamera().transform;
+                var start = new Vector3(move.StartPosition.X, move.StartPosition.Y, move.StartPosition.Z);
+                var end = new Vector3(move.EndPosition.X, move.EndPosition.Y, move.EndPosition.Z);
+                for (var time = 0f; time < move.Time; time += Time.deltaTime)
+                {
+                    camera.position = start + (end - start) * (time / move.Time);
+                    yield return null;
+                }
+                camera.position = end;
+                onFinish();
             }
         }
     }

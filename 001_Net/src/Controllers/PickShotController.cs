@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Common.Types;
 using Events;
-using UI;
-using UI.GameCommunities;
 using UnityEngine;
 using UnityEngine.Scripting;
 using Utility;

@@ -64,7 +64,7 @@ namespace DynamicInfo
 
         public bool IsOurTeam(ActorBase actor)
         {
-            return IsOurTeam(actor.Team);
+            return actor != null && IsOurTeam(actor.Team);
         }
     }
 }

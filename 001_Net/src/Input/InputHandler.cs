@@ -5,7 +5,6 @@ using Utility;
 using Cameras;
 using Common;
 using DynamicInfo;
-using Puzzle.Scripts;
 
 namespace Input
 {

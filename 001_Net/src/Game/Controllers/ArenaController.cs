@@ -153,7 +153,7 @@ namespace Game.Controllers
 
         /// <summary>
         /// The order matters: init and the touch handler come first, effects are preloaded, and
-        /// ArenaReady goes out last, once the entity no longer reports IsGameStartReady.
+        /// ArenaReady goes out last, once the entity reports IsGameStartReady.
         /// </summary>
         IEnumerator ArenaInitRoutine(ArenaInfo info)
         {
@@ -186,9 +186,9 @@ namespace Game.Controllers
             EventSystem.Instance.SendMessage(EventAttributeType.OnArenaMatchResult,
                 matchResult);
 
-            // ArenaReady waits for this flag to clear, so the server never starts the match while
+            // ArenaReady waits for this flag to be set, so the server never starts the match while
             // this client is still loading.
-            yield return new Utility.WaitUntil(() => !_arenaEntity.IsGameStartReady);
+            yield return new Utility.WaitUntil(() => _arenaEntity.IsGameStartReady);
             //gamecenter, googleplaygame, sendbird이니셜라이즈들 끝나서 카메라가 줌인을 끝냈으면(이로직을 타면 사운드와 이미지가 다 로딩된상태) ready를 보내라요
             _netSender.Send(new ArenaReady { Pid = MyInfo.Instance.Pid, RoomId = _arenaEntity.RoomId }, true);
             

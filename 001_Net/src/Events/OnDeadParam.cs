@@ -1,0 +1,12 @@
+namespace Events
+{
+    public class OnDeadParam : EventParamType
+    {
+        public int Serial;
+
+        public OnDeadParam(int serial)
+        {
+            Serial = serial;
+        }
+    }
+}
