@@ -1,6 +1,6 @@
 // Stands in for the game's game server: TCP frames through the project's own FrameDecoder and
 // MessageEncoder, and the session part: authentication, reconnection, one match per request and
-// the start of a recovery. Every answer is computed from what the client sent.
+// recovery; the matches themselves are Room's. Every answer is computed from what the client sent.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -28,7 +28,8 @@ namespace Servers
         private static readonly Dictionary<int, MessageParser> Parsers = new MessageDescriptor[]
         {
             WhoAmI.Descriptor, ReconnectInfo.Descriptor, SingleMatch.Descriptor, StartSingleArena.Descriptor,
-            QuickMatch.Descriptor, ReservedMatch.Descriptor, RequestArenaInfo.Descriptor
+            QuickMatch.Descriptor, ReservedMatch.Descriptor, RequestArenaInfo.Descriptor, ArenaReady.Descriptor, ShotInfo.Descriptor,
+            FinishTurn.Descriptor, SyncArrow.Descriptor, ChangeShotActor.Descriptor, SpeechInfo.Descriptor, Surrender.Descriptor
         }.ToDictionary(d => StringUtil.GetHashCode(d.FullName), d => d.Parser);
 
         /// <summary>One connection; Pid is 0 until it authenticates or reconnects.</summary>
@@ -69,13 +70,6 @@ namespace Servers
                     Console.WriteLine($"Game: send to {Pid} failed");
                 }
             }
-        }
-
-        /// <summary>A match; a single or computer match has no White player.</summary>
-        private sealed class Room
-        {
-            public int Id;
-            public readonly Dictionary<TeamType, long> Players = new Dictionary<TeamType, long>();
         }
 
         private readonly object _lock = new object();
@@ -200,7 +194,29 @@ namespace Servers
                         break;
                     case RequestArenaInfo m when _rooms.ContainsKey(m.Pid) && m.Pid == session.Pid:
                         session.Send(new StartRecovery { UtcServerTime = DateTime.UtcNow.ToBinary() });
+                        _rooms[m.Pid].Recover(m.Pid);
                         session.Send(new WaitForRecovery());
+                        break;
+                    case ArenaReady when _rooms.TryGetValue(session.Pid, out var room):
+                        room.Ready(session.Pid);
+                        break;
+                    case ShotInfo m when _rooms.TryGetValue(session.Pid, out var room):
+                        room.Shoot(session.Pid, m);
+                        break;
+                    case FinishTurn when _rooms.TryGetValue(session.Pid, out var room):
+                        room.FinishTurn(session.Pid);
+                        break;
+                    case ChangeShotActor m when _rooms.TryGetValue(session.Pid, out var room):
+                        room.ChangeShotActor(session.Pid, m.MonsterSerial);
+                        break;
+                    case SyncArrow m when _rooms.TryGetValue(session.Pid, out var room):
+                        room.Relay(session.Pid, m, false);
+                        break;
+                    case SpeechInfo m when _rooms.TryGetValue(session.Pid, out var room):
+                        room.Relay(session.Pid, m, true);
+                        break;
+                    case Surrender when _rooms.TryGetValue(session.Pid, out var room):
+                        room.Surrender(session.Pid);
                         break;
                     default:
                         session.Send(new WaitingArena { ErrorCode = 1 });
@@ -212,10 +228,26 @@ namespace Servers
         /// <summary>A match of one player against the computer or both sides; the player plays Black.</summary>
         private void Open(Session session)
         {
-            var room = new Room { Id = ++_roomCount };
+            var room = NewRoom();
             room.Players[TeamType.Black] = session.Pid;
             _rooms[session.Pid] = room;
             session.Send(new TeamInfo { Team = TeamType.Black });
+            room.Start();
+        }
+
+        private Room NewRoom()
+        {
+            return new Room(++_roomCount)
+            {
+                Send = (pid, message) => _sessions.LastOrDefault(s => s.Pid == pid)?.Send(message),
+                Schedule = (seconds, action) => Task.Delay(TimeSpan.FromSeconds(seconds)).ContinueWith(t =>
+                {
+                    lock (_lock)
+                    {
+                        action();
+                    }
+                })
+            };
         }
 
         /// <summary>
@@ -234,12 +266,13 @@ namespace Servers
             _waiting.Remove(key);
             var black = key == "quick" || other.Pid == blackPid ? other : session;
             var white = black == other ? session : other;
-            var room = new Room { Id = ++_roomCount };
+            var room = NewRoom();
             room.Players[TeamType.Black] = black.Pid;
             room.Players[TeamType.White] = white.Pid;
             _rooms[black.Pid] = _rooms[white.Pid] = room;
             black.Send(new TeamInfo { Team = TeamType.Black });
             white.Send(new TeamInfo { Team = TeamType.White });
+            room.Start();
         }
 
         private void GiveUp(string key, Session session)

@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Common.Types;
+using DynamicInfo;
+using Events;
+using Game.Controllers;
+using Google.Protobuf;
+using Net;
+using Net.Dispatcher;
+using Net.Utility;
+using Servers;
+using UnityEngine;
+using TeamType = Dratavex.Network.Protocol.TeamType;
+using Dratavex.Network.Protocol;
+
+/// <summary>
+/// An arena with its controllers on a local dispatcher, as the arena context wires them, for the
+/// local player on Black against a room of the game server stand-in answering in the process. The
+/// messages the client sends and the events it raises are kept.
+/// </summary>
+public sealed class ArenaRig : INetSender, IDisposable
+{
+    public readonly ArenaEntity Arena;
+    public readonly ArenaController ArenaController;
+    public readonly Room Room;
+    public readonly List<IMessage> Sent = new List<IMessage>();
+    public readonly List<IMessage> Received = new List<IMessage>();
+    public readonly List<KeyValuePair<EventAttributeType, EventParamType>> Events = new List<KeyValuePair<EventAttributeType, EventParamType>>();
+    private readonly LocalMessageDispatcher _dispatcher = new LocalMessageDispatcher();
+    private readonly GameObject _camera;
+
+    public ArenaRig()
+    {
+        GameHost.EnterLobby();
+        Arena = ArenaEntity.CreateArena();
+        Room = new Room(1);
+        _camera = new GameObject("Main Camera").AddComponent<Camera>().gameObject;
+        MyInfo.Instance.MatchType = ArenaMatchType.Single;
+        MyInfo.Instance.Team = TeamType.Black;
+        ArenaController = new ArenaController(this, Arena);
+        _dispatcher.RegisterHandler(ArenaController);
+        _dispatcher.RegisterHandler(new GameLogicController(this, Arena));
+        EventSystem.Instance.Register(this);
+        Room.Players[TeamType.Black] = MyInfo.Instance.Pid;
+        Room.Send = (pid, message) => Receive(message);
+        Room.Schedule = (seconds, action) => { };
+    }
+
+    public Actor Actor(int serial)
+    {
+        return UnityEngine.Object.FindObjectsOfType<Actor>().Single(a => a.Serial == serial);
+    }
+
+    public T Last<T>(EventAttributeType type) where T : EventParamType
+    {
+        return (T)Events.LastOrDefault(e => e.Key == type).Value;
+    }
+
+    public void Receive(IMessage message)
+    {
+        Received.Add(message);
+        _dispatcher.AddMessage(message, StringUtil.GetHashCode(message.Descriptor.FullName));
+    }
+
+    /// <summary>Starts the match and steps until the local player's first turn has begun.</summary>
+    public void StartMatch()
+    {
+        Room.Start();
+        StepUntil(() => Arena.CurrentTurnActor != null && !Arena.IsChangeTurnProcessing);
+    }
+
+    public void StepUntil(Func<bool> condition)
+    {
+        GameHost.StepUntil(() =>
+        {
+            _dispatcher.PollMessage();
+            return condition();
+        });
+    }
+
+    /// <summary>Keeps the message and hands it to the room as the game server would.</summary>
+    public void Send(IMessage message, bool isFlush = true)
+    {
+        Sent.Add(message);
+        var pid = MyInfo.Instance.Pid;
+        switch (message)
+        {
+            case ArenaReady _:
+                Room.Ready(pid);
+                break;
+            case ShotInfo shot:
+                Room.Shoot(pid, shot);
+                break;
+            case FinishTurn _:
+                Room.FinishTurn(pid);
+                break;
+            case Surrender _:
+                Room.Surrender(pid);
+                break;
+        }
+    }
+
+    [Event(EventAttributeType.OnArenaMatchResult)]
+    public void OnArenaMatchResult(EventParamType param) => Record(EventAttributeType.OnArenaMatchResult, param);
+
+    [Event(EventAttributeType.OnSetShotable)]
+    public void OnSetShotable(EventParamType param) => Record(EventAttributeType.OnSetShotable, param);
+
+    [Event(EventAttributeType.OnSetCurrentActor)]
+    public void OnSetCurrentActor(EventParamType param) => Record(EventAttributeType.OnSetCurrentActor, param);
+
+    [Event(EventAttributeType.OnChangeActorHp)]
+    public void OnChangeActorHp(EventParamType param) => Record(EventAttributeType.OnChangeActorHp, param);
+
+    [Event(EventAttributeType.OnTurnTimeOver)]
+    public void OnTurnTimeOver(EventParamType param) => Record(EventAttributeType.OnTurnTimeOver, param);
+
+    [Event(EventAttributeType.OnEmotionSpeech)]
+    public void OnEmotionSpeech(EventParamType param) => Record(EventAttributeType.OnEmotionSpeech, param);
+
+    [Event(EventAttributeType.OnStageEnd)]
+    public void OnStageEnd(EventParamType param) => Record(EventAttributeType.OnStageEnd, param);
+
+    [Event(EventAttributeType.OnStageResult)]
+    public void OnStageResult(EventParamType param) => Record(EventAttributeType.OnStageResult, param);
+
+    private void Record(EventAttributeType type, EventParamType param)
+    {
+        Events.Add(new KeyValuePair<EventAttributeType, EventParamType>(type, param));
+    }
+
+    public Task<ConnectResult> Connect(string host, int port) => Task.FromResult(ConnectResult.Success);
+
+    public Task Cleanup() => Task.CompletedTask;
+
+    public bool IsConnected => true;
+
+    public void Dispose()
+    {
+        EventSystem.Instance.Unregister(this);
+        UnityEngine.Object.Destroy(Arena.gameObject);
+        UnityEngine.Object.Destroy(_camera);
+        GameHost.Step();
+    }
+}

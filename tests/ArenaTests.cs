@@ -1,0 +1,197 @@
+using System.Collections.Generic;
+using System.Linq;
+using Common.StaticInfo;
+using Common.Types;
+using Controllers;
+using Dratavex.Network.Protocol;
+using DynamicInfo;
+using Events;
+using Input;
+using UI2.InGame;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using TeamType = Dratavex.Network.Protocol.TeamType;
+using Vector2 = Dratavex.Network.Protocol.Vector2;
+
+[Collection("Engine")]
+public class ArenaTests
+{
+    [Fact]
+    public void ArenaInfoSpawnsBothTeamsShowsTheIntroAndSendsArenaReadyOnceTheGameIsReady()
+    {
+        using var rig = new ArenaRig();
+        var info = rig.Room.Info();
+        rig.Receive(info);
+        rig.StepUntil(() => rig.Events.Count > 0);
+
+        var monsters = new[] { info.TeamBlack, info.TeamWhite }.SelectMany(t => t.Monsters.Append(t.Summoner)).ToList();
+        Assert.Equal(6, monsters.Count);
+        foreach (var monster in monsters)
+        {
+            var actor = rig.Actor(monster.MonsterUid);
+            Assert.Equal(new Vector3(monster.Position.X, 0f, monster.Position.Y), actor.transform.position);
+            Assert.Equal((int)monster.Team, (int)actor.Team);
+            Assert.Equal(monster.Id, actor.Id);
+        }
+        var intro = rig.Last<OnArenaMatchResultParam>(EventAttributeType.OnArenaMatchResult);
+        Assert.Equal("Player" + MyInfo.Instance.Pid, intro.MyUserInfo.NickName);
+        Assert.Equal(info.TeamWhite.Summoner.Id, intro.EnemyUserInfo.SummonerId);
+        Assert.False(rig.Arena.IsGameStartReady);
+        Assert.Empty(rig.Sent);
+
+        rig.StepUntil(() => rig.Sent.Count > 0);
+        Assert.True(rig.Arena.IsGameStartReady);
+        var ready = Assert.IsType<ArenaReady>(rig.Sent.Single());
+        Assert.Equal(MyInfo.Instance.Pid, ready.Pid);
+        Assert.Equal(info.RoomId, ready.RoomId);
+    }
+
+    [Fact]
+    public void BeginNextTurnSetsTheTurnAndASkippedTurnRevivesItsMonstersAndFinishesAfterItsSkip()
+    {
+        using var rig = new ArenaRig();
+        rig.StartMatch();
+
+        Assert.Equal(StaticInfoManager.Instance.MpInfo.TurnChange, rig.Arena.Mp);
+        Assert.Equal(1, rig.Arena.TurnCount);
+        Assert.Equal(2, rig.Arena.CurrentTurnActor.Serial);
+        Assert.True(rig.Arena.CurrentTurnActor.IsActiveTurn);
+        var shotable = rig.Last<OnSetShotableParam>(EventAttributeType.OnSetShotable);
+        Assert.Equal(new[] { 2, 3 }, shotable.BlackTeamRemainTurns.Keys.OrderBy(k => k));
+        Assert.Equal(new[] { 5, 6 }, shotable.WhiteTeamRemainTurns.Keys.OrderBy(k => k));
+
+        var dead = rig.Actor(5);
+        dead.ChangeHp(-dead.Hp);
+        Assert.False(dead.gameObject.activeSelf);
+        var skipped = new BeginNextTurn
+        {
+            CurrentTurnTeam = TeamType.White, TurnSkipped = true, UtcStartTime = System.DateTime.UtcNow.ToBinary(),
+            ReviveRemainTurn = new BeginNextTurn.Types.RemainTurnInfo { WhiteTeam = { new BeginNextTurn.Types.SerialTurn { Serial = 5 } } },
+            ShotRemainTurn = new BeginNextTurn.Types.RemainTurnInfo()
+        };
+        rig.Receive(skipped);
+        var start = Time.time;
+        rig.StepUntil(() => rig.Sent.OfType<FinishTurn>().Any());
+
+        Assert.True(Time.time - start >= StaticInfoManager.Instance.DirectingInfo.SkipTurnTime);
+        Assert.Equal(2, rig.Sent.OfType<FinishTurn>().Single().TurnCount);
+        Assert.True(dead.gameObject.activeSelf);
+        Assert.Equal(dead.MaxHp, dead.Hp);
+    }
+
+    [Fact]
+    public void AShotResultMovesAndHitsAtTheServersFramesWithTheClientsDampingThenFinishesTheTurn()
+    {
+        using var rig = new ArenaRig();
+        rig.StartMatch();
+        var positions = new Dictionary<int, Dictionary<int, Vector3>>();
+        var speeds = new Dictionary<int, float>();
+        var hps = new Dictionary<int, Dictionary<int, int>>();
+        var actors = Object.FindObjectsOfType<Actor>();
+        var shooter = rig.Actor(2);
+        System.Action<float, int> record = (dt, frame) =>
+        {
+            positions[frame] = actors.ToDictionary(a => a.Serial, a => a.transform.position);
+            speeds[frame] = shooter.MoveController.Speed;
+            hps[frame] = actors.ToDictionary(a => a.Serial, a => a.Hp);
+        };
+        FrameController.Instance.OnFixedFrame += record;
+        try
+        {
+            rig.ArenaController.OnShotReleased(Vector3.forward, 1f, rig.Actor(6).transform.position);
+            rig.StepUntil(() => rig.Sent.OfType<FinishTurn>().Any());
+        }
+        finally
+        {
+            FrameController.Instance.OnFixedFrame -= record;
+        }
+
+        var shot = rig.Received.OfType<ShotResult>().First();
+        Assert.Contains(shot.Positions, p => p.OwnerSerial == 6);
+        foreach (var entry in shot.Positions.Where(p => p.FrameCount > 0))
+        {
+            Assert.True(Vector3.Distance(new Vector3(entry.Position.X, 0f, entry.Position.Y), positions[entry.FrameCount][entry.OwnerSerial]) < 1e-4f);
+        }
+        var stop = shot.Positions.Last(p => p.OwnerSerial == 2);
+        Assert.Equal(0f, stop.Speed);
+        var extrapolated = positions[stop.FrameCount - 1][2]
+            + new Vector3(stop.Direction.X, 0f, stop.Direction.Y) * (speeds[stop.FrameCount - 1] * Time.fixedDeltaTime);
+        Assert.True(Vector3.Distance(new Vector3(stop.Position.X, 0f, stop.Position.Y), extrapolated) < 1e-3f);
+        Assert.Contains(shot.HitInfos, h => h.TargetSerial == 6);
+        foreach (var hit in shot.HitInfos)
+        {
+            Assert.Equal(hps[hit.FrameCount - 1][hit.TargetSerial] - hit.Damage, hps[hit.FrameCount][hit.TargetSerial]);
+        }
+        Assert.Equal(shot.HitInfos.Select(h => (h.TargetSerial, -h.Damage)),
+            rig.Events.Select(e => e.Value).OfType<OnChangeActorHpParam>().Select(e => (e.Serial, e.Delta)));
+        Assert.True(rig.Arena.IsAllActionEnd);
+        Assert.True(positions.Keys.Max() >= shot.Positions.Max(p => p.FrameCount));
+        Assert.Equal(1, rig.Sent.OfType<FinishTurn>().First().TurnCount);
+    }
+
+    [Fact]
+    public void TheShooterAimBuffsTimeOutSnappingAndSpeechFollowTheServer()
+    {
+        using var rig = new ArenaRig();
+        rig.StartMatch();
+        var shooter = rig.Actor(3);
+
+        rig.Receive(new ChangeShotActor { MonsterSerial = 3 });
+        var down = shooter.transform.position;
+        rig.Receive(new SyncArrow { MonsterSerial = 3, State = (int)SyncArrowState.Down, WorldPosition = new Vector2 { X = down.x, Y = down.z } });
+        rig.Receive(new SyncArrow { MonsterSerial = 3, State = (int)SyncArrowState.Sliding, WorldPosition = new Vector2 { X = down.x + 2f, Y = down.z } });
+        rig.Receive(new AddBuffInfo { ActiveBuffInfos = { new BuffInfo { TargetSerial = 3, BuffId = "Betray", Level = 1 } } });
+        var changeHp = new ChangeHp { Team = TeamType.Black, Reason = (int)ChangeHpReason.TimeOut };
+        changeHp.DeltaHps.Add(new ChangeHp.Types.SerialDeltaHpPair { Serial = 1, DeltaHp = -20 });
+        rig.Receive(changeHp);
+        rig.Receive(new SnappingResult { Team = TeamType.Black, Positions = { new SnappingResult.Types.Position { MonsterUid = 2, Position_ = new Vector2 { X = 1f, Y = -3f } } } });
+        rig.Receive(new SpeechInfo { Team = TeamType.White, Speech = "Hello" });
+        rig.StepUntil(() => rig.Events.Any(e => e.Key == EventAttributeType.OnEmotionSpeech) && rig.Actor(2).IsSyncPositionDone
+            && shooter.GetComponentsInChildren<Transform>().Any(t => t.name.StartsWith("Buff")));
+
+        Assert.Same(shooter, rig.Arena.CurrentTurnActor);
+        Assert.Equal(3, rig.Last<OnSetCurrentActorParam>(EventAttributeType.OnSetCurrentActor).Serial);
+        Assert.True(Vector3.Distance(new Vector3(-1f, 0f, 0f), shooter.transform.forward) < 1e-4f);
+        Assert.Equal(rig.Actor(1).MaxHp - 20, rig.Actor(1).Hp);
+        Assert.NotNull(rig.Last<EventParamType>(EventAttributeType.OnTurnTimeOver));
+        Assert.Equal(new Vector3(1f, 0f, -3f), rig.Actor(2).transform.position);
+        var speech = rig.Last<OnEmotionSpeechParam>(EventAttributeType.OnEmotionSpeech);
+        Assert.Equal(4, speech.Serial);
+        Assert.Equal("Hello", speech.Emotion.Id);
+    }
+
+    [Fact]
+    public void SurrenderFromTheInGameUIEndsTheStageAndShowsTheResultAfterItsDelay()
+    {
+        using var rig = new ArenaRig();
+        rig.StartMatch();
+        SceneManager.LoadScene("InGame", LoadSceneMode.Additive);
+        GameHost.Step();
+        var inGame = GameObject.Find("InGame");
+        try
+        {
+            inGame.GetComponent<InGameManager>().Init(rig.ArenaController);
+            Assert.Equal(InputHandler.State.Ready, rig.Arena.GetComponent<InputHandler>().CurrentState);
+            inGame.transform.Find("Surrender").GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(MyInfo.Instance.Pid, Assert.IsType<Surrender>(rig.Sent.Last()).Pid);
+
+            rig.StepUntil(() => rig.Events.Any(e => e.Key == EventAttributeType.OnStageEnd));
+            var end = Time.time;
+            Assert.Equal(InputHandler.State.Cant, rig.Arena.GetComponent<InputHandler>().CurrentState);
+            Assert.Equal(TeamType.White, rig.Last<OnStageEndParam>(EventAttributeType.OnStageEnd).WonTeam);
+            rig.StepUntil(() => rig.Events.Any(e => e.Key == EventAttributeType.OnStageResult));
+
+            var directing = StaticInfoManager.Instance.DirectingInfo;
+            Assert.True(Time.time - end >= directing.WinDirectingDelayTime + directing.UI.ArenaResultDelayTime);
+            var result = rig.Last<OnStageResultParam>(EventAttributeType.OnStageResult);
+            Assert.False(result.IsWin);
+            Assert.Equal(StaticInfoManager.Instance.GetCompleteEloMatchRewards(1).Gold, result.Gold);
+        }
+        finally
+        {
+            SceneManager.UnloadSceneAsync(Enumerable.Range(0, SceneManager.sceneCount).Select(SceneManager.GetSceneAt).Last(s => s.name == "InGame"));
+        }
+    }
+}
