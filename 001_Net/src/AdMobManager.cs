@@ -47,8 +47,6 @@ public class AdMobManager : SingletonMonoBehaviour<AdMobManager>
                         Debug.Log("AppId is empty.");
                         return;
                 }
-                _lobbyHandler = FindObjectOfType<LobbyHandler>();
-
                 MobileAds.Initialize(appid);
                 Debug.Log($"Initialize appId : {appid}");
 
@@ -75,6 +73,8 @@ public class AdMobManager : SingletonMonoBehaviour<AdMobManager>
                 {
                         return;
                 }
+                // The manager outlives the lobby scene, so each show takes the current scene's handler.
+                _lobbyHandler = FindObjectOfType<LobbyHandler>();
 
                 if (_rewardBasedVideo.IsLoaded())
                 {

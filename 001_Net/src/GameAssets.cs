@@ -7,6 +7,7 @@ using Effect;
 using UI2.Lobby.Battle.View;
 using UI2.Lobby.Common;
 using UI2.Lobby.Craft;
+using UI2.Lobby.Shop;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -74,7 +75,8 @@ public static class GameAssets
     }
 
     /// <summary>
-    /// The lobby handler, its music, the menu and the craft screen it shows.
+    /// The lobby handler, its music, the menu with the craft and shop screens it shows, and the
+    /// ads button.
     /// </summary>
     private static void Lobby()
     {
@@ -104,10 +106,20 @@ public static class GameAssets
         SetField(motion, "_gradeField", Child(cube, "Grade").AddComponent<Text>());
         craft.SetActive(false);
 
+        var shop = new GameObject("Shop").AddComponent<ShopView>();
+        var row = Hidden(shop.gameObject, "Row");
+        Child(row, "Price").AddComponent<Text>();
+        SetField(shop, "_row", row.AddComponent<Button>());
+        shop.gameObject.SetActive(false);
+
+        new GameObject("AdsButton").AddComponent<Button>().onClick.AddListener(() => AdMobManager.Instance.Show());
+
         var menu = new GameObject("BottomMenu").AddComponent<BottomMenu>();
         SetField(menu, "_battleButton", Child(menu.gameObject, "Battle").AddComponent<Button>());
         SetField(menu, "_craftButton", Child(menu.gameObject, "Craft").AddComponent<Button>());
         SetField(menu, "_craft", manager);
+        SetField(menu, "_shopButton", Child(menu.gameObject, "Shop").AddComponent<Button>());
+        SetField(menu, "_shop", shop);
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using Billing;
 using DynamicInfo;
 using Events;
 using Net.WWW;
@@ -57,6 +58,14 @@ public class LobbyHandler : MonoBehaviour
     public void OpenCube()
     {
         WebClient.Instance.Request("/player/{0}/cube/open", MessageData.Data(), MyInfo.Instance.Pid);
+    }
+
+    /// <summary>
+    /// Asks for the shop's list.
+    /// </summary>
+    public void ShopList()
+    {
+        WebClient.Instance.Request("/player/{0}/shop/list", MessageData.Data(), MyInfo.Instance.Pid);
     }
 
     public void _OnAdClosed()
@@ -157,5 +166,33 @@ public class LobbyHandler : MonoBehaviour
         {
             LobbyModel.Instance.Battery = battery;
         }
+    }
+
+    [HttpMessage("/player/{0}/shop/list")]
+    public void OnShopList(ShopListResponseModel result)
+    {
+        if (result.ErrorCode != LobbyErrors.Success)
+        {
+            Debug.LogError("Shop list failed : " + result.ErrorCode);
+            return;
+        }
+
+        EventSystem.Instance.SendMessage(EventAttributeType.OnShopInfo, new OnShopInfoParam { List = result.List });
+    }
+
+    /// <summary>
+    /// The lobby's answer to a store receipt: a purchase it verified is confirmed to the store.
+    /// </summary>
+    [HttpMessage("/player/{0}/shop/cashBuy")]
+    public void OnCashBuy(ShopBuyResponseModel result)
+    {
+        if (result.ErrorCode != LobbyErrors.Success)
+        {
+            EventSystem.Instance.SendMessage(EventAttributeType.OnShopCashBuyFailed, new OnShopCashBuyFailedParam(OnShopCashBuyFailedParam.ResultType.AfterPurchase, result.ErrorCode.ToString()));
+            return;
+        }
+
+        LobbyModel.Instance.NumericPlayerInfo = result.NumericPlayerInfo;
+        BillingManager.Instance.ConfirmProduct(result.ListId);
     }
 }

@@ -1,6 +1,7 @@
 // Stands in for the game's lobby server: the HTTP APIs the client calls, JSON in the shapes of
 // Net.WWW.Model, each player's state in memory. It never grants a purchase.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
@@ -8,6 +9,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Common.StaticData;
 using Common.StaticData.Actor;
+using Common.StaticData.Shop;
 using Common.StaticInfo;
 using Common.Types;
 using Net.WWW.Model;
@@ -32,6 +34,7 @@ namespace Servers
         private readonly SpecificInfo<MakeCubeInfo> _makeCubeInfo = new SpecificInfo<MakeCubeInfo>("Cube/MakeCubeInfo.json");
         private readonly SpecificInfo<GameLogicInfo> _gameLogicInfo = new SpecificInfo<GameLogicInfo>("GameLogicInfo.json");
         private readonly StaticInfo<int, ActorInfo> _actorInfos = new StaticInfo<int, ActorInfo>("ActorInfo.xml");
+        private readonly StaticInfo<int, ProductInfo> _productInfos = new StaticInfo<int, ProductInfo>("Shop/ProductInfo.json");
         private readonly Random _random = new Random();
 
         public LobbyServer()
@@ -42,11 +45,17 @@ namespace Servers
                 Api("/player/(\\d+)/battery", (player, body) => player.State.Battery),
                 Api("/player/(\\d+)/cube/make", (player, body) => MakeCube(player.State, (int)body["level"], (bool)body["jewel"])),
                 Api("/player/(\\d+)/cube/open", (player, body) => OpenCube(player.State)),
+                Api("/player/(\\d+)/shop/list", (player, body) => ShopList()),
+                // No store can verify a receipt here, so every cash purchase is refused.
+                Api("/player/(\\d+)/shop/cashBuy", (player, body) => new ShopBuyResponseModel { ErrorCode = LobbyErrors.InvalidRequest }),
             };
         }
 
         /// <summary>While set, every request is answered as under maintenance.</summary>
         public bool CheckingServer { get; set; }
+
+        /// <summary>Every request received, path and body, for tests to read.</summary>
+        public readonly ConcurrentQueue<KeyValuePair<string, JObject>> Requests = new ConcurrentQueue<KeyValuePair<string, JObject>>();
 
         private static KeyValuePair<Regex, Func<Player, JObject, DefaultResponseModel>> Api(string path, Func<Player, JObject, DefaultResponseModel> answer)
         {
@@ -58,6 +67,7 @@ namespace Servers
             _makeCubeInfo.Init("StaticData/");
             _gameLogicInfo.Init("StaticData/");
             _actorInfos.Init("StaticData/");
+            _productInfos.Init("StaticData/");
             _listener.Prefixes.Add(Settings.LobbyPrefix);
             _listener.Start();
             Console.WriteLine("Lobby listening on " + Settings.LobbyPrefix);
@@ -101,6 +111,7 @@ namespace Servers
         private DefaultResponseModel Answer(string path, string sessionKey, JObject body)
         {
             Console.WriteLine("Lobby " + path);
+            Requests.Enqueue(new KeyValuePair<string, JObject>(path, body));
             if (CheckingServer)
             {
                 return new DefaultResponseModel { ErrorCode = LobbyErrors.CheckingServer };
@@ -240,6 +251,13 @@ namespace Servers
                 owned.Count += reward.Count;
             }
             return new OpenCubeResultModel { Grade = cube.Grade, Level = cube.Level, RewardList = new List<MonsterCapsuleModel> { reward } };
+        }
+
+        /// <summary>An entry per product of the design data, its Id the product's.</summary>
+        private ShopListResponseModel ShopList()
+        {
+            var list = _productInfos.GetList().ConvertAll(p => new ShopListItem { Id = p.Id, ProductId = p.Id });
+            return new ShopListResponseModel { List = list, Histories = new List<ShopHistoryItem>() };
         }
     }
 }

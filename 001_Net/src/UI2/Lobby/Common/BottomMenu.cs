@@ -1,6 +1,7 @@
 using Events;
 using UI2.Lobby.Battle.View;
 using UI2.Lobby.Craft;
+using UI2.Lobby.Shop;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -22,13 +23,17 @@ namespace UI2.Lobby.Common
         [SerializeField] private Button _battleButton;
         [SerializeField] private Button _craftButton;
         [SerializeField] private CraftManager _craft;
+        [SerializeField] private Button _shopButton;
+        [SerializeField] private ShopView _shop;
 
         private bool _isCraftReady;
+        private bool _isShopReady;
 
         private void Awake()
         {
             _battleButton.onClick.AddListener(OnBattleButtonClick);
             _craftButton.onClick.AddListener(() => Move(SceneName.Craft));
+            _shopButton.onClick.AddListener(() => Move(SceneName.Shop));
             EventSystem.Instance.Register(this);
         }
 
@@ -50,7 +55,8 @@ namespace UI2.Lobby.Common
         }
 
         /// <summary>
-        /// The craft screen shows only under Craft and is set up the first time it shows.
+        /// The craft and shop screens show only under their own names and are set up the first
+        /// time they show.
         /// </summary>
         private void Move(SceneName scene)
         {
@@ -59,6 +65,12 @@ namespace UI2.Lobby.Common
             {
                 _isCraftReady = true;
                 _craft.Init();
+            }
+            _shop.gameObject.SetActive(scene == SceneName.Shop);
+            if (scene == SceneName.Shop && !_isShopReady)
+            {
+                _isShopReady = true;
+                _shop.Init();
             }
         }
     }
