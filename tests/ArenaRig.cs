@@ -99,6 +99,9 @@ public sealed class ArenaRig : INetSender, IDisposable
             case Surrender _:
                 Room.Surrender(pid);
                 break;
+            case ActiveInstanceSkill skill:
+                Room.InstantSkill(pid, skill);
+                break;
         }
     }
 
@@ -125,6 +128,15 @@ public sealed class ArenaRig : INetSender, IDisposable
 
     [Event(EventAttributeType.OnStageResult)]
     public void OnStageResult(EventParamType param) => Record(EventAttributeType.OnStageResult, param);
+
+    [Event(EventAttributeType.OnToggleSkillResult)]
+    public void OnToggleSkillResult(EventParamType param) => Record(EventAttributeType.OnToggleSkillResult, param);
+
+    [Event(EventAttributeType.OnShowSkillMarking)]
+    public void OnShowSkillMarking(EventParamType param) => Record(EventAttributeType.OnShowSkillMarking, param);
+
+    [Event(EventAttributeType.OnSkillAttack)]
+    public void OnSkillAttack(EventParamType param) => Record(EventAttributeType.OnSkillAttack, param);
 
     private void Record(EventAttributeType type, EventParamType param)
     {

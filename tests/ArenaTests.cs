@@ -120,11 +120,13 @@ public class ArenaTests
             + new Vector3(stop.Direction.X, 0f, stop.Direction.Y) * (speeds[stop.FrameCount - 1] * Time.fixedDeltaTime);
         Assert.True(Vector3.Distance(new Vector3(stop.Position.X, 0f, stop.Position.Y), extrapolated) < 1e-3f);
         Assert.Contains(shot.HitInfos, h => h.TargetSerial == 6);
-        foreach (var hit in shot.HitInfos)
+        var damages = shot.HitInfos.Select(h => (h.FrameCount, h.TargetSerial, h.Damage))
+            .Concat(shot.SlingActionDamages.Select(d => (d.FrameCount, d.TargetSerial, d.Damage))).ToList();
+        foreach (var (frame, target, _) in damages)
         {
-            Assert.Equal(hps[hit.FrameCount - 1][hit.TargetSerial] - hit.Damage, hps[hit.FrameCount][hit.TargetSerial]);
+            Assert.Equal(hps[frame - 1][target] - damages.Where(d => d.FrameCount == frame && d.TargetSerial == target).Sum(d => d.Damage), hps[frame][target]);
         }
-        Assert.Equal(shot.HitInfos.Select(h => (h.TargetSerial, -h.Damage)),
+        Assert.Equal(damages.OrderBy(d => d.FrameCount).Select(d => (d.TargetSerial, -d.Damage)),
             rig.Events.Select(e => e.Value).OfType<OnChangeActorHpParam>().Select(e => (e.Serial, e.Delta)));
         Assert.True(rig.Arena.IsAllActionEnd);
         Assert.True(positions.Keys.Max() >= shot.Positions.Max(p => p.FrameCount));

@@ -75,4 +75,38 @@ public class ShotSimulationTests
         Assert.Equal(0f, result.Positions.Last(p => p.OwnerSerial == 6).Speed);
         Assert.DoesNotContain(result.Positions, p => p.OwnerSerial == 6 && p.FrameCount > landing.FrameCount);
     }
+
+    /// <summary>
+    /// Passing within a teammate's combo size sets its combo action off on the enemies in its
+    /// reach, one damage per hit at its interval, pushing them if it pushes; the first enemy the
+    /// shooter hits sets its sling action off there; once all have stopped, the summoner strikes the
+    /// enemy monsters within its combo size. Every damage comes off the hp.
+    /// </summary>
+    [Fact]
+    public void AShotSetsOffItsTeammatesComboItsSlingOnItsFirstHitAndItsSummonersAction()
+    {
+        var bodies = new List<Body>
+        {
+            Body(1, TeamType.Black, 1, -4f, -9f), Body(2, TeamType.Black, 101, 2f, -4f), Body(3, TeamType.Black, 102, -1f, -6.5f),
+            Body(4, TeamType.White, 2, 0f, 8f), Body(5, TeamType.White, 101, -3f, -7f), Body(6, TeamType.White, 101, -4f, -4f)
+        };
+        var result = ShotSimulation.Run(bodies, bodies[1], new Vec(-1f, 0f), 1f, Vec.Zero);
+
+        var combo = result.ComboActionActivates.Single();
+        Assert.Equal(3, combo.TargetSerial);
+        var bomb = (Common.StaticData.ComboAction.Bomb)StaticInfoManager.Instance.ComboActionInfos[2];
+        var comboDamage = StaticInfoManager.Instance.ComboActionParamTable.Get(new ActionKeyType(2, 1, Common.Types.ActionTableType.Damage)).MonsterValue;
+        Assert.Equal(new[] { (combo.FrameCount, 5), (combo.FrameCount + (int)System.Math.Round(bomb.SplashInfos[0].HitInterval / UnityEngine.Time.fixedDeltaTime), 5) },
+            result.ComboActionDamages.Select(d => (d.FrameCount, d.TargetSerial)));
+        Assert.All(result.ComboActionDamages, d => Assert.Equal(comboDamage, d.Damage));
+        Assert.Equal(5, result.ComboActionExtends.Single().TargetSerial);
+        Assert.Contains(result.Positions, p => p.OwnerSerial == 5 && p.FrameCount == combo.FrameCount && p.Speed == bomb.SplashInfos[0].PushInfo.Speed);
+        var sling = result.SlingActionActivates.Single();
+        Assert.Equal((result.HitInfos[0].FrameCount, 6), (sling.FrameCount, sling.TargetSerial));
+        Assert.Equal(new[] { 6, 5 }.OrderBy(t => t), result.SlingActionDamages.Select(d => d.TargetSerial).OrderBy(t => t));
+        Assert.Equal(5, result.SummonerActionResults.Single().TargetSerial);
+        var five = bodies[4];
+        Assert.Equal(five.Table.Hp - result.ComboActionDamages.Sum(d => d.Damage) - result.SlingActionDamages.Where(d => d.TargetSerial == 5).Sum(d => d.Damage)
+            - result.SummonerActionResults.Sum(d => d.Damage), five.Hp);
+    }
 }

@@ -1,6 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Actions.ComboAction;
+using Actions.SlingAction;
+using Actions.SummonerAction;
 using Common.Simulation;
 using Common.StaticData;
 using Common.StaticInfo;
@@ -11,6 +14,7 @@ using DynamicInfo;
 using Effect;
 using Pool;
 using Rule;
+using Skill;
 using UnityEngine;
 using PositionInfo = Controllers.PositionInfo;
 using TeamType = Common.Types.TeamType;
@@ -28,12 +32,15 @@ public class Actor : ActorBase
     }
 
     private readonly Dictionary<string, Buff> _buffs = new Dictionary<string, Buff>();
+    private readonly List<SkillImpl> _skills = new List<SkillImpl>();
+    private readonly List<KeyValuePair<int, Action>> _reservedActions = new List<KeyValuePair<int, Action>>();
     private NormalHitController _normalHitController;
     private PressController _pressController;
     private ScaleController _scaleController;
     private bool _isShotable;
     private int _shotableEffectSerial;
     private Vector3 _othersArrowDownPosition;
+    private int _sealedComboTurn;
 
     public int PId { get; set; }
 
@@ -86,6 +93,15 @@ public class Actor : ActorBase
     public VAPathInfo OverrideDefenderHitEffect { get; set; }
 
     /// <summary>
+    /// Each is null when the actor's data gives it no such action.
+    /// </summary>
+    internal IComboAction ComboAction { get; private set; }
+
+    internal ISlingAction SlingAction { get; private set; }
+
+    internal ISummonerAction SummonerAction { get; private set; }
+
+    /// <summary>
     /// A dead actor, as a recovery may bring, stays out of play until it is revived.
     /// </summary>
     public override void Init(ActorContainer actorContainer, IStatusController statusController, int serial, int id, int level,
@@ -112,6 +128,19 @@ public class Actor : ActorBase
         _normalHitController = new NormalHitController(this);
         _pressController = new PressController(this);
         _scaleController = new ScaleController(this);
+        if (actorInfo.ComboActionInfoId != 0)
+        {
+            ComboAction = new ComboActionImpl(this, StaticInfoManager.Instance.ComboActionInfos[actorInfo.ComboActionInfoId]);
+        }
+        if (actorInfo.SlingActionInfoId != 0)
+        {
+            SlingAction = new SlingActionImpl(this, StaticInfoManager.Instance.SlingActionInfos[actorInfo.SlingActionInfoId]);
+        }
+        if (actorInfo.SummonerActionInfoId != 0)
+        {
+            SummonerAction = new SummonerActionImpl();
+            SummonerAction.Init(this);
+        }
         FrameController.Instance.OnFixedFrame += OnFixedFrame;
         gameObject.SetActive(!IsDead);
     }
@@ -125,6 +154,57 @@ public class Actor : ActorBase
     {
         MoveController.FixedUpdate(deltaTime, frameCount);
         _normalHitController.FixedUpdate(frameCount);
+        foreach (var action in _reservedActions.FindAll(a => a.Key <= frameCount))
+        {
+            _reservedActions.Remove(action);
+            action.Value();
+        }
+        ComboAction?.UpdateAction(frameCount);
+        SlingAction?.UpdateAction(frameCount);
+        foreach (var skill in _skills)
+        {
+            skill.UpdateAction(frameCount);
+        }
+    }
+
+    /// <summary>
+    /// Sets one of this actor's actions off at the frame of the shot.
+    /// </summary>
+    public void ReserveAction(int frameCount, Action action)
+    {
+        _reservedActions.Add(new KeyValuePair<int, Action>(frameCount, action));
+    }
+
+    /// <summary>
+    /// Sets a skill of this actor to work on the server's results, in an object of the skill's data
+    /// type beside the actors.
+    /// </summary>
+    public void ActiveSkill(int id, int level, int serial, List<Controllers.SkillResultInfo> results)
+    {
+        var gameObject = new GameObject("Skill" + id) { transform = { parent = transform.parent } };
+        SkillImpl skill;
+        switch (StaticInfoManager.Instance.SkillInfos[id])
+        {
+            case Common.StaticData.Skill.BoomShot _:
+                skill = gameObject.AddComponent<BoomShot>();
+                break;
+            case Common.StaticData.Skill.Betray _:
+                skill = gameObject.AddComponent<Betray>();
+                break;
+            case Common.StaticData.Skill.ChainFireBall _:
+                skill = gameObject.AddComponent<ChainFireBall>();
+                break;
+            case Common.StaticData.Skill.ChainLightning _:
+                skill = gameObject.AddComponent<ChainLightning>();
+                break;
+            default:
+                skill = gameObject.AddComponent<ChangeSize>();
+                break;
+        }
+        skill.SetInfo(id, level, serial);
+        skill.ActiveSkill(this);
+        skill.SetSkillResult(results);
+        _skills.Add(skill);
     }
 
     /// <summary>
@@ -138,7 +218,8 @@ public class Actor : ActorBase
 
     public bool IsAllActionEnd()
     {
-        return !MoveController.IsMoving && _normalHitController.IsEnd;
+        return !MoveController.IsMoving && _normalHitController.IsEnd && _reservedActions.Count == 0 && ComboAction?.IsDoing != true
+            && SlingAction?.IsDoing != true && !_skills.Exists(skill => skill.IsDoing);
     }
 
     public void Rotate(Quaternion rotation)
@@ -163,6 +244,8 @@ public class Actor : ActorBase
     {
         IsActiveTeam = isActiveTeam;
         IsActiveTurn = isActiveTurn;
+        ComboAction?.TurnStart(isActiveTeam && _sealedComboTurn == 0, isActiveTurn);
+        SlingAction?.TurnStart(isActiveTeam, isActiveTurn);
     }
 
     public void BeginNextTurn(TeamType currentTurnTeam)
@@ -171,14 +254,24 @@ public class Actor : ActorBase
     }
 
     /// <summary>
-    /// Forgets the last shot's path, and at the end of its own team's turn counts down its buffs.
+    /// Forgets the last shot's path and lets go of the skills that end with the turn; at the end of
+    /// its own team's turn counts down its buffs and the turns its combo action stays sealed.
     /// </summary>
     public void TurnEnd(TeamType currentTurnTeam)
     {
         MoveController.TurnChanged();
+        foreach (var skill in _skills)
+        {
+            skill.TurnEnd(currentTurnTeam);
+        }
+        _skills.RemoveAll(skill => skill.IsEnd);
         if (currentTurnTeam != Team)
         {
             return;
+        }
+        if (_sealedComboTurn > 0)
+        {
+            _sealedComboTurn--;
         }
         foreach (var pair in new List<KeyValuePair<string, Buff>>(_buffs))
         {
@@ -288,7 +381,11 @@ public class Actor : ActorBase
 
     public void Arrived()
     {
-        // The owner's skills hear of it once they are played here (issue 11).
+        SlingAction?.Arrived();
+        foreach (var skill in _skills)
+        {
+            skill.Arrived();
+        }
     }
 
     public void SetMoveSpeedRate(float moveSpeedRate)
@@ -297,7 +394,8 @@ public class Actor : ActorBase
     }
 
     /// <summary>
-    /// Shows the hit on the target and takes the damage off it.
+    /// Shows the hit on the target and takes the damage off it; this actor's skills hear of its
+    /// normal hits.
     /// </summary>
     public void Hit(ActorBase target, float damage, AttackType type, VAPathInfo hitEffectPath = null, int skillId = 0)
     {
@@ -309,6 +407,13 @@ public class Actor : ActorBase
         }
         EffectManager.Instance.Attach(target.gameObject, hitEffectPath ?? OverrideDefenderHitEffect);
         target.ChangeHp(-(int)damage);
+        if ((type & AttackType.Normal) != 0)
+        {
+            foreach (var skill in _skills)
+            {
+                skill.Hit(target, (type & AttackType.BackAttack) != 0);
+            }
+        }
     }
 
     public void RecoverHp(int hp)
@@ -316,9 +421,13 @@ public class Actor : ActorBase
         ChangeHp(hp);
     }
 
+    /// <summary>
+    /// The combo action is not ready for the turns of its own team to come.
+    /// </summary>
     public void SealComboAction(int turn)
     {
-        throw new NotImplementedException("Combo actions are played by issue 11.");
+        _sealedComboTurn = turn;
+        ComboAction?.TurnStart(false, IsActiveTurn);
     }
 
     public void ChangeModelSize(AnimationCurve curve, float scale, bool isReverse, ScaleController.ScaleType scaleType)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using AI;
 using Common.StaticInfo;
 using Controllers;
@@ -15,6 +16,9 @@ using Pool;
 using Rule;
 using UnityEngine;
 using ChangeMpReason = Common.Types.ChangeMpReason;
+using InstantSkillType = Common.Types.InstantSkillType;
+using SkillResultParameterType = Common.Types.SkillResultParameterType;
+using SkillResultInfo = Dratavex.Network.Protocol.SkillResultInfo;
 using ToggleSkillResult = Common.Types.ToggleSkillResult;
 
 /// <summary>
@@ -178,9 +182,25 @@ public class ArenaEntity : MonoBehaviour
         return _reservedSkillIds;
     }
 
+    /// <summary>
+    /// The instant skill toggled on goes to the picked monster: its toggle turns off and the request
+    /// for the server is made. Null when no instant skill is on.
+    /// </summary>
     public ActiveInstanceSkill CreateActiveInstantSkillInfo(int monsterSerial)
     {
-        throw new NotImplementedException("Instant skills are issue 11's.");
+        var skillId = _reservedSkillIds.Find(id => StaticInfoManager.Instance.SkillInfos[id].InstantSkillType != InstantSkillType.None);
+        if (skillId == 0)
+        {
+            return null;
+        }
+        SetReservedActiveSkillId(skillId, ToggleSkillResult.ActiveOff);
+        SetSkillPick(InstantSkillType.None);
+        EventSystem.Instance.SendMessage(EventAttributeType.OnToggleSkillResult,
+            new OnToggleSkillResultParam(skillId, ToggleSkillResult.ActiveOff, _reservedSkillIds));
+        return new ActiveInstanceSkill
+        {
+            Pid = MyInfo.Instance.Pid, OwnerSerial = CurrentTurnActor.Serial, SkillId = skillId, EnemySerial = monsterSerial
+        };
     }
 
     public void SetMonsterHeader(GameObject header, int serial)
@@ -201,9 +221,32 @@ public class ArenaEntity : MonoBehaviour
         summonerDamageUI.transform.SetParent(_actorContainer.GetSummoner(team).transform, false);
     }
 
+    /// <summary>
+    /// A skill toggled on goes with the next shot, or for an instant skill waits for a monster of
+    /// the other team to be picked; toggled again it is off. Whether it may be used is the server's
+    /// call.
+    /// </summary>
     public ToggleSkillResult ToggleSkill(int skillId)
     {
-        throw new NotImplementedException("Instant skills are issue 11's.");
+        var result = _reservedSkillIds.Contains(skillId) ? ToggleSkillResult.ActiveOff : ToggleSkillResult.ActiveOn;
+        SetSkillPick(result == ToggleSkillResult.ActiveOn ? StaticInfoManager.Instance.SkillInfos[skillId].InstantSkillType : InstantSkillType.None);
+        return result;
+    }
+
+    /// <summary>
+    /// While an instant skill waits for its target, the monsters of the team not in turn are on the
+    /// layer that the input picks skill targets on.
+    /// </summary>
+    private void SetSkillPick(InstantSkillType type)
+    {
+        _inputHandler.SetMonsterPickSkillType(type);
+        foreach (var team in new[] { Common.Types.TeamType.Black, Common.Types.TeamType.White })
+        {
+            foreach (var monster in _actorContainer.GetMonsters(team))
+            {
+                monster.gameObject.layer = LayerMask.NameToLayer(type != InstantSkillType.None && team != _turnController.Turn ? "ActorSkillPick" : "Actor");
+            }
+        }
     }
 
     public void SetReservedActiveSkillId(int skillId, ToggleSkillResult result)
@@ -274,6 +317,7 @@ public class ArenaEntity : MonoBehaviour
     {
         _turnController.ChangeTurn((Common.Types.TeamType)turn, turnStartTime);
         _reservedSkillIds.Clear();
+        SetSkillPick(InstantSkillType.None);
     }
 
     /// <summary>
@@ -327,16 +371,27 @@ public class ArenaEntity : MonoBehaviour
     }
 
     /// <summary>
-    /// Plays the shot from frame 1 until every actor has ended its moves and hits, then ends the
-    /// turn and sets the summoners' faint turns.
+    /// Plays the shot from frame 1 until every actor has ended its moves, hits, actions and skills,
+    /// then its summoner's action, then ends the turn and sets the summoners' faint turns.
     /// </summary>
     public IEnumerator ShotCoroutine(ShotResult shotResult)
     {
         IsTurnProcessing = true;
         _inputHandler.SetCant();
         FrameController.Instance.Restart();
-        _actorContainer.GetMonster(shotResult.MonsterSerial).Go(shotResult);
+        var shooter = _actorContainer.GetMonster(shotResult.MonsterSerial);
+        shooter.Go(shotResult);
+        ReserveActions(shooter, shotResult);
+        foreach (var info in shotResult.ActiveSkillInfos)
+        {
+            shooter.ActiveSkill(info.Id, info.Level, info.Serial, ToSkillResults(shotResult.SkillResults[info.Serial].Results));
+        }
         yield return new WaitUntil(() => _actorContainer.IsAllEnd());
+        if (shotResult.SummonerActionResults.Count > 0)
+        {
+            var summoner = _actorContainer.GetSummoner(shooter.Team);
+            yield return summoner.StartCoroutine(summoner.SummonerAction.DoSummonerAction(shotResult.SummonerActionResults.ToList()));
+        }
         _actorContainer.GetSummoner(Common.Types.TeamType.Black)?.SummonerFaintController.SetFaintTurn(shotResult.TeamBlackFaintTurn);
         _actorContainer.GetSummoner(Common.Types.TeamType.White)?.SummonerFaintController.SetFaintTurn(shotResult.TeamWhiteFaintTurn);
         _actorContainer.TurnEnd(_turnController.Turn);
@@ -352,9 +407,60 @@ public class ArenaEntity : MonoBehaviour
         EventSystem.Instance.SendMessage(EventAttributeType.OnTurnTimeOver, new EventParamType());
     }
 
+    /// <summary>
+    /// Each combo action the shot sets off, and the shooter's sling action, get their damages and
+    /// extends and go off at their activation frames.
+    /// </summary>
+    private void ReserveActions(Actor shooter, ShotResult shotResult)
+    {
+        foreach (var activate in shotResult.ComboActionActivates)
+        {
+            var owner = _actorContainer.GetMonster(activate.TargetSerial);
+            owner.ComboAction.Init(owner,
+                shotResult.ComboActionDamages.Where(d => d.OwnerSerial == owner.Serial).Select(d => new ActionDamageInfo
+                {
+                    Frame = d.FrameCount, Index = d.Index, Target = _actorContainer.GetActor(d.TargetSerial), Damage = d.Damage
+                }).ToList(),
+                shotResult.ComboActionExtends.Where(e => e.OwnerSerial == owner.Serial).Select(e => new ActionExtendInfo
+                {
+                    Frame = e.FrameCount, Index = e.Index, Target = _actorContainer.GetActor(e.TargetSerial), Position = new Vector3(e.Position.X, 0f, e.Position.Y)
+                }).ToList());
+            owner.ReserveAction(activate.FrameCount, () => owner.ComboAction.Activate(shooter));
+        }
+        foreach (var activate in shotResult.SlingActionActivates)
+        {
+            shooter.SlingAction.Init(shooter,
+                shotResult.SlingActionDamages.Select(d => new ActionDamageInfo
+                {
+                    Frame = d.FrameCount, Index = d.Index, Target = _actorContainer.GetActor(d.TargetSerial), Damage = d.Damage
+                }).ToList(),
+                shotResult.SlingActionExtends.Select(e => new ActionExtendInfo
+                {
+                    Frame = e.FrameCount, Index = e.Index, Target = _actorContainer.GetActor(e.TargetSerial), Position = new Vector3(e.Position.X, 0f, e.Position.Y)
+                }).ToList());
+            var target = _actorContainer.GetActor(activate.TargetSerial);
+            shooter.ReserveAction(activate.FrameCount, () => shooter.SlingAction.Activate(target));
+        }
+    }
+
+    private List<Controllers.SkillResultInfo> ToSkillResults(IEnumerable<SkillResultInfo> results)
+    {
+        return results.Select(r => new Controllers.SkillResultInfo
+        {
+            Param = new KeyValuePair<SkillResultParameterType, string>((SkillResultParameterType)r.Key, r.Value),
+            HitActor = _actorContainer.GetActor(r.HitSerial), FrameCount = r.FrameCount
+        }).ToList();
+    }
+
+    /// <summary>
+    /// An instant skill that the server let go ahead plays from the next fixed frame, at its
+    /// summoner's level.
+    /// </summary>
     public void ActiveSkill(int ownerSerial, int skillId, int skillSerial, RepeatedField<SkillResultInfo> results)
     {
-        throw new NotImplementedException("Instant skills are issue 11's.");
+        var owner = _actorContainer.GetMonster(ownerSerial);
+        FrameController.Instance.Restart();
+        owner.ActiveSkill(skillId, _actorContainer.GetSummoner(owner.Team).Level, skillSerial, ToSkillResults(results));
     }
 
     public void RemoveAlive(int serial)

@@ -19,7 +19,13 @@ public static class GameAssets
 {
     public static void Register()
     {
-        EngineHost.AddScene("TitleScene", () => new GameObject("GameManager").AddComponent<GameManager>());
+        EngineHost.AddScene("TitleScene", () =>
+        {
+            new GameObject("GameManager").AddComponent<GameManager>();
+            // A skill's change of size runs evenly from none of it to all of it.
+            new GameObject("ScriptableObjectSharer").AddComponent<Pool.ScriptableObjectSharer>().AnimationCurves =
+                new Pool.ScriptableObjectSharer.Curves { ChangeSizeCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f)) };
+        });
         EngineHost.AddScene("Loading", () =>
         {
             var panel = new GameObject("LoadingPanel");

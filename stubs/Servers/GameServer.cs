@@ -203,6 +203,9 @@ namespace Servers
                     case ShotInfo m when _rooms.TryGetValue(session.Pid, out var room):
                         room.Shoot(session.Pid, m);
                         break;
+                    case ActiveInstanceSkill m when _rooms.TryGetValue(session.Pid, out var room):
+                        room.InstantSkill(session.Pid, m);
+                        break;
                     case FinishTurn when _rooms.TryGetValue(session.Pid, out var room):
                         room.FinishTurn(session.Pid);
                         break;

@@ -34,6 +34,7 @@ namespace Servers
         private BeginNextTurn _turnBegun;
         private TeamType _turn;
         private int _turnCount;
+        private int _skillSerial;
         /// <summary>The turn's shot has been played, or the turn is skipped: FinishTurn is awaited.</summary>
         private bool _played;
         private bool _ended;
@@ -156,7 +157,7 @@ namespace Servers
             {
                 var shooter = Body(_shooter[turn]);
                 var target = _bodies.Where(b => b.Team != turn && !b.IsDead).OrderBy(b => Vec.Distance(b.Position, shooter.Position)).First();
-                Play(0, shooter, target.Position - shooter.Position, 1f, target.Position);
+                Play(0, shooter, target.Position - shooter.Position, 1f, target.Position, new int[0]);
             }
             else
             {
@@ -197,15 +198,50 @@ namespace Servers
             {
                 return;
             }
-            Play(pid, shooter, new Vec(shot.Direction.X, shot.Direction.Y), shot.Power, new Vec(shot.ArrivedPosition.X, shot.ArrivedPosition.Y));
+            Play(pid, shooter, new Vec(shot.Direction.X, shot.Direction.Y), shot.Power, new Vec(shot.ArrivedPosition.X, shot.ArrivedPosition.Y), shot.SkillIds);
         }
 
-        private void Play(long pid, Body shooter, Vec direction, float power, Vec arrived)
+        /// <summary>The skills sent with the shot that the stand-in plays work on what it struck, in the order sent.</summary>
+        private void Play(long pid, Body shooter, Vec direction, float power, Vec arrived, IEnumerable<int> skillIds)
         {
             _played = true;
             _shooter[_turn] = shooter.Serial;
             var result = ShotSimulation.Run(_bodies, shooter, direction, power, arrived);
+            var strikes = result.HitInfos.Select(h => (h.FrameCount, Body(h.TargetSerial))).ToList();
+            var stopFrame = result.Positions.Last(p => p.OwnerSerial == shooter.Serial).FrameCount;
+            foreach (var id in skillIds.Where(StaticInfoManager.Instance.SkillInfos.Exist))
+            {
+                var results = SkillSimulation.Run(StaticInfoManager.Instance.SkillInfos[id], _bodies, shooter, strikes, stopFrame);
+                if (results == null)
+                {
+                    continue;
+                }
+                var serial = ++_skillSerial;
+                result.ActiveSkillInfos.Add(new ShotResult.Types.ActiveSkillInfo { Serial = serial, Id = id, Level = 1 });
+                result.SkillResults.Add(serial, new SkillResultInfoList { Results = { results } });
+            }
             result.Pid = pid;
+            SendAll(result);
+        }
+
+        /// <summary>
+        /// The player of the turn uses an instant skill of its shooter on a living monster of the
+        /// other team; the skill costs no mp here. Anything else is refused to that player with a
+        /// result of skill id 0.
+        /// </summary>
+        public void InstantSkill(long pid, ActiveInstanceSkill skill)
+        {
+            var owner = Body(skill.OwnerSerial);
+            var target = Body(skill.EnemySerial);
+            var info = StaticInfoManager.Instance.SkillInfos.Exist(skill.SkillId) ? StaticInfoManager.Instance.SkillInfos[skill.SkillId] : null;
+            if (_ended || _played || !Players.TryGetValue(_turn, out var player) || player != pid || owner == null || owner.Team != _turn
+                || target == null || target.Team == _turn || target.IsDead || target.IsSummoner || info == null || info.InstantSkillType == InstantSkillType.None)
+            {
+                Send(pid, new ActiveInstanceSkillResult());
+                return;
+            }
+            var result = new ActiveInstanceSkillResult { OwnerSerial = owner.Serial, SkillId = info.Id, TargetSerial = target.Serial, SkillSerial = ++_skillSerial };
+            result.Results.AddRange(SkillSimulation.Run(info, _bodies, owner, new List<(int, Body)> { (0, target) }, 0));
             SendAll(result);
         }
 

@@ -5,11 +5,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common.StaticData;
+using Common.StaticData.Action;
 using Common.StaticData.Actor;
+using Common.StaticInfo;
 using Common.Types;
 using Dratavex.Network.Protocol;
 using Vec = System.Numerics.Vector2;
 using TeamType = Dratavex.Network.Protocol.TeamType;
+using Combo = Common.StaticData.ComboAction;
+using Sling = Common.StaticData.SlingAction;
 
 namespace Servers
 {
@@ -50,7 +54,10 @@ namespace Servers
         /// (summoners stay put) and hits those of the other team, which lose the damage of its level
         /// table. A parabolic shooter flies over everything at an even speed to the arrival point
         /// and hits and pushes what it lands on. Only the shooter hits; pushed actors slide and
-        /// bounce. A monster that dies takes its own summoner's hp loss for it with it.
+        /// bounce. A monster that dies takes its own summoner's hp loss for it with it. The shooter sets
+        /// off the combo action of each teammate it comes within the teammate's combo size of, and its
+        /// own sling action on the first enemy it hits; once all have stopped, its summoner's action
+        /// strikes the enemy monsters within the summoner's combo size.
         /// </summary>
         public static ShotResult Run(List<Body> bodies, Body shooter, Vec direction, float power, Vec arrived)
         {
@@ -100,6 +107,13 @@ namespace Servers
                         Emit(result, body, frame);
                     }
                 }
+                foreach (var mate in board.Where(b => shooter.Speed > 0f && frame > landing && b.Team == shooter.Team && b != shooter
+                    && b.Info.ComboActionInfoId != 0 && result.ComboActionActivates.All(a => a.TargetSerial != b.Serial)
+                    && Vec.Distance(b.Position, shooter.Position) < shooter.Radius + b.Info.ComboSize).ToList())
+                {
+                    result.ComboActionActivates.Add(new ShotResult.Types.ComboActionActivateInfo { FrameCount = frame, TargetSerial = mate.Serial });
+                    Act(result, bodies, mate, mate.Position, frame, StaticInfoManager.Instance.ComboActionInfos[mate.Info.ComboActionInfoId]);
+                }
                 foreach (var body in board.Where(b => b.Speed > 0f && !(b == shooter && frame <= landing)).ToList())
                 {
                     foreach (var other in board.Where(o => o != body && !o.IsDead).ToList())
@@ -130,7 +144,124 @@ namespace Servers
                 body.Speed = 0f;
                 Emit(result, body, MaxFrames);
             }
+            var summoner = bodies.Single(b => b.Team == shooter.Team && b.IsSummoner);
+            if (summoner.Info.SummonerActionInfoId != 0)
+            {
+                var damage = (int)StaticInfoManager.Instance.SummonerActionParamTable.Get(new IntegerKeyType(summoner.Info.SummonerActionInfoId, 1)).Damage;
+                foreach (var enemy in bodies.Where(b => b.Team != shooter.Team && !b.IsDead && !b.IsSummoner
+                    && Vec.Distance(b.Position, summoner.Position) < summoner.Info.ComboSize + b.Radius))
+                {
+                    Wound(enemy, damage);
+                    result.SummonerActionResults.Add(new ShotResult.Types.SummonerActionResultInfo { TargetSerial = enemy.Serial, Damage = damage });
+                }
+            }
             return result;
+        }
+
+        /// <summary>
+        /// A combo or sling action of its owner at the frame: each of its hits strikes the living
+        /// enemies within its reach of the centre as many times as it hits, its interval apart, for
+        /// the damage of the action's level table, and pushes them away if it has a push. The damages
+        /// go out in the order of their frames.
+        /// </summary>
+        private static void Act(ShotResult result, List<Body> bodies, Body owner, Vec center, int frame, IntegerKeyData info)
+        {
+            var isCombo = info is Combo.ComboActionInfo;
+            var key = new ActionKeyType(info.Id, 1, ActionTableType.Damage);
+            var (monsterValue, summonerValue) = isCombo
+                ? (StaticInfoManager.Instance.ComboActionParamTable.Get(key).MonsterValue, StaticInfoManager.Instance.ComboActionParamTable.Get(key).SummonerValue)
+                : (StaticInfoManager.Instance.SlingActionParamTable.Get(key).MonsterValue, StaticInfoManager.Instance.SlingActionParamTable.Get(key).SummonerValue);
+            var damages = new List<(int Frame, int Index, Body Target, int Damage)>();
+            foreach (var (hit, index) in HitInfos(info).Select((hit, index) => (hit, index)))
+            {
+                var (reach, push) = hit switch
+                {
+                    DistanceHitInfo d => (d.Distance, d.PushInfo),
+                    SplashInfo d => (d.Radius, d.PushInfo),
+                    LaserInfo d => (d.Distance, d.PushInfo),
+                    PushAreaInfo d => (d.Distance, d.PushInfo),
+                    _ => (0f, new PushInfo())
+                };
+                foreach (var target in bodies.Where(b => b.Team != owner.Team && !b.IsDead && Vec.Distance(b.Position, center) < reach + b.Radius).ToList())
+                {
+                    var damage = (int)(target.IsSummoner ? summonerValue : monsterValue);
+                    for (var i = 0; i < hit.MaxHitCount; i++)
+                    {
+                        damages.Add((frame + (int)Math.Round((hit.StartTime + i * hit.HitInterval) / UnityEngine.Time.fixedDeltaTime), index, target, damage));
+                        Wound(target, damage);
+                    }
+                    if (target.IsSummoner || (push.Speed == 0f && !target.IsDead))
+                    {
+                        continue;
+                    }
+                    var away = target.Position - center;
+                    target.Direction = away == Vec.Zero ? owner.Direction : Vec.Normalize(away);
+                    target.Speed = target.IsDead ? 0f : Math.Min(target.Move.MaxMovingSpeed, push.Speed);
+                    Emit(result, target, frame);
+                    if (push.Speed == 0f)
+                    {
+                        continue;
+                    }
+                    if (isCombo)
+                    {
+                        result.ComboActionExtends.Add(new ShotResult.Types.ComboActionExtendInfo
+                        {
+                            FrameCount = frame, OwnerSerial = owner.Serial, Index = index, TargetSerial = target.Serial, Position = Point(target.Position)
+                        });
+                    }
+                    else
+                    {
+                        result.SlingActionExtends.Add(new ShotResult.Types.SlingActionExtendInfo
+                        {
+                            FrameCount = frame, OwnerSerial = owner.Serial, Index = index, TargetSerial = target.Serial, Position = Point(target.Position)
+                        });
+                    }
+                }
+            }
+            foreach (var d in damages.OrderBy(d => d.Frame))
+            {
+                if (isCombo)
+                {
+                    result.ComboActionDamages.Add(new ShotResult.Types.ComboActionDamageInfo
+                    {
+                        FrameCount = d.Frame, OwnerSerial = owner.Serial, Index = d.Index, TargetSerial = d.Target.Serial, Damage = d.Damage
+                    });
+                }
+                else
+                {
+                    result.SlingActionDamages.Add(new ShotResult.Types.SlingActionDamageInfo
+                    {
+                        FrameCount = d.Frame, OwnerSerial = owner.Serial, Index = d.Index, TargetSerial = d.Target.Serial, Damage = d.Damage
+                    });
+                }
+            }
+        }
+
+        private static IEnumerable<BaseHitInfo> HitInfos(IntegerKeyData info) => info switch
+        {
+            Combo.Slash a => new[] { a.HitInfo },
+            Combo.ChainSlash a => new[] { a.HitInfo },
+            Combo.Bomb a => a.SplashInfos,
+            Combo.Laser a => a.LaserInfos,
+            Combo.LockOnLaser a => new[] { a.LaserInfo },
+            Combo.NearLaser a => new[] { a.LaserInfo },
+            Sling.Slash a => new[] { a.HitInfo },
+            Sling.ChainSlash a => new[] { a.HitInfo },
+            Sling.Bomb a => a.SplashInfos,
+            Sling.Laser a => a.LaserInfos,
+            Sling.LockOnLaser a => new[] { a.LaserInfo },
+            Sling.PushArea a => a.PushAreaInfos,
+            _ => Enumerable.Empty<BaseHitInfo>()
+        };
+
+        /// <summary>The damage comes off the hp; a monster that dies waits its revive turns.</summary>
+        public static void Wound(Body target, int damage)
+        {
+            target.Hp = Math.Max(0, target.Hp - damage);
+            if (target.IsDead && !target.IsSummoner)
+            {
+                target.ReviveTurn = target.Info.ReviveTurn;
+            }
         }
 
         /// <summary>The flight ends on the board; what the shooter lands on is hit and pushed away.</summary>
@@ -170,15 +301,19 @@ namespace Servers
         {
             var damage = target.IsSummoner ? shooter.Table.SummonerHitDamage : shooter.Table.HitDamage;
             Damage(result, target, damage, (shooter.Position + target.Position) / 2f, frame);
-            if (!target.IsDead || target.IsSummoner)
+            if (target.IsDead && !target.IsSummoner)
             {
-                return;
+                target.ReviveTurn = target.Info.ReviveTurn;
+                target.Speed = 0f;
+                Emit(result, target, frame);
+                var summoner = bodies.Single(b => b.Team == target.Team && b.IsSummoner);
+                Damage(result, summoner, target.Table.ReduceSummonerHpWhenDead, summoner.Position, frame);
             }
-            target.ReviveTurn = target.Info.ReviveTurn;
-            target.Speed = 0f;
-            Emit(result, target, frame);
-            var summoner = bodies.Single(b => b.Team == target.Team && b.IsSummoner);
-            Damage(result, summoner, target.Table.ReduceSummonerHpWhenDead, summoner.Position, frame);
+            if (shooter.Info.SlingActionInfoId != 0 && result.SlingActionActivates.Count == 0)
+            {
+                result.SlingActionActivates.Add(new ShotResult.Types.SlingActionActivateInfo { FrameCount = frame, TargetSerial = target.Serial });
+                Act(result, bodies, shooter, target.Position, frame, StaticInfoManager.Instance.SlingActionInfos[shooter.Info.SlingActionInfoId]);
+            }
         }
 
         private static void Damage(ShotResult result, Body target, int damage, Vec point, int frame)

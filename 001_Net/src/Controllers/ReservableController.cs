@@ -3,7 +3,6 @@ using Common.StaticData;
 using UnityEngine;
 using Skill;
 using Common.Types;
-using Common.Event;
 using Utility;
 
 namespace Controllers

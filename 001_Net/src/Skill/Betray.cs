@@ -3,6 +3,7 @@ using Controllers;
 using Events;
 using System.Collections.Generic;
 using Utility;
+using StaticData = Common.StaticData;
 
 namespace Skill
 {
@@ -38,7 +39,7 @@ namespace Skill
 			if (info != null)
 			{
 				_currentState = State.Active;
-				_target = info.HitActor as Skill.Actor;
+				_target = info.HitActor as Actor;
 				// Buff is applied only when a SkillActive result exists; its HitActor becomes the
 				// tracked target.
 				_target.AddBuff(_staticInfo.BuffId, Level, 1, false);
@@ -49,7 +50,7 @@ namespace Skill
 			IsDoing = false;
 		}
 
-		public override void ActiveSkill(Skill.Actor owner)
+		public override void ActiveSkill(Actor owner)
 		{
 			base.ActiveSkill(owner);
 			// Turn budget restarts on every activation, and the target is cleared until a result

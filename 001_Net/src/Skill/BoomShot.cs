@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using Effect;
 using Events;
 using Common.StaticData;
+using StaticData = Common.StaticData;
 
 namespace Skill
 {
@@ -208,7 +209,7 @@ namespace Skill
 			_target.Freeze(_skillInfo.ExplosionFreezeInfo, _target);
 		}
 
-		public void OnActiveMoveArrive(Skill.ActorBase target, Vector3 position, float damage)
+		public void OnActiveMoveArrive(ActorBase target, Vector3 position, float damage)
 		{
 			if (_target == null)
 				_target = Owner;

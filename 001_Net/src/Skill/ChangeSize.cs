@@ -5,6 +5,7 @@ using UnityEngine;
 using Common.Types;
 using Effect;
 using Utility;
+using AnimationCurve = UnityEngine.AnimationCurve;
 
 namespace Skill
 {

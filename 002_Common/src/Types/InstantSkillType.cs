@@ -3,6 +3,7 @@ using System;
 namespace Common.Types {
     [Flags]
     public enum InstantSkillType {
-        None = 0
+        None = 0,
+        Enemy = 1
     }
 }
