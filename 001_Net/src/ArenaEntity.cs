@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using AI;
+using Common.StaticData.Mission;
 using Common.StaticInfo;
 using Controllers;
 using Dratavex.Network.Protocol;
@@ -29,6 +30,8 @@ public class ArenaEntity : MonoBehaviour
     private PickShotController _pickShotController;
     private InputHandler _inputHandler;
     private GameObject _shotTimer;
+    private MissionRunner _missionRunner;
+    private AbstractAI _ai;
 
     public event Action OnArenaInit;
 
@@ -57,7 +60,10 @@ public class ArenaEntity : MonoBehaviour
     /// </summary>
     public bool ShotAllowable { get; private set; }
 
-    public bool MissionResetDone { get; private set; } = true;
+    public bool MissionResetDone
+    {
+        get { return _missionRunner == null || _missionRunner.IsResetDone; }
+    }
 
     /// <summary>
     /// The local player's mp.
@@ -117,19 +123,46 @@ public class ArenaEntity : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// In a single mission the input goes out through the AI handler alone, so no shot is sent twice.
+    /// </summary>
     public void AddTouchHandler(ITouchHandler handler)
     {
-        _inputHandler.AddTouchHandler(handler);
+        if (!MyInfo.Instance.IsSingleMission)
+        {
+            _inputHandler.AddTouchHandler(handler);
+        }
     }
 
+    /// <summary>
+    /// A single mission gets the runner of the selected mission's steps; other matches have none.
+    /// </summary>
     public void AddMissionHandler(IMissionHandler handler)
     {
-        // The mission runner of a single mission takes the handler (issue 12); other matches have none.
+        if (MyInfo.Instance.IsSingleMission)
+        {
+            _missionRunner = gameObject.AddComponent<MissionRunner>();
+            _missionRunner.Init(handler, this, _actorContainer, _turnController);
+        }
     }
 
+    /// <summary>
+    /// In a single mission the handler takes the local player's input, and the computer opponent of
+    /// the selected mission plays the other side through it.
+    /// </summary>
     public void AddAIHandler(IAIHandler handler)
     {
-        // The computer opponent of a single mission takes the handler (issue 12); other matches have none.
+        if (MyInfo.Instance.IsSingleMission)
+        {
+            _inputHandler.AddTouchHandler(handler);
+            var info = (ArenaMissionInfo)StaticInfoManager.Instance.MissionInfos[MyInfo.Instance.SelectedMissionId];
+            var team = MyInfo.Instance.IsOurTeam(Common.Types.TeamType.Black) ? Common.Types.TeamType.White : Common.Types.TeamType.Black;
+            _ai = AbstractAI.Create(info.AIId, handler, team, _actorContainer);
+            if (_ai != null)
+            {
+                _ai.transform.SetParent(transform, false);
+            }
+        }
     }
 
     public void CountDownFinish()
@@ -228,7 +261,10 @@ public class ArenaEntity : MonoBehaviour
 
     public void OnRetryMission()
     {
-        throw new NotImplementedException("Retrying a mission step is the mission runner's (issue 12).");
+        if (_missionRunner != null)
+        {
+            _missionRunner.Retry();
+        }
     }
 
     /// <summary>
@@ -299,6 +335,10 @@ public class ArenaEntity : MonoBehaviour
         _pickShotController.SetShotableMonsters(team, blackTeamRemainShots, whiteTeamRemainShots, TurnCount);
         _pickShotController.ChangeShotActor(currentTurnSerial, true);
         _actorContainer.BeginNextTurn(team);
+        if (_ai != null)
+        {
+            _ai.OnChangeTurn(team, turnSkipped);
+        }
         yield break;
     }
 
@@ -341,6 +381,7 @@ public class ArenaEntity : MonoBehaviour
         _actorContainer.GetSummoner(Common.Types.TeamType.White)?.SummonerFaintController.SetFaintTurn(shotResult.TeamWhiteFaintTurn);
         _actorContainer.TurnEnd(_turnController.Turn);
         IsTurnProcessing = false;
+        EventSystem.Instance.SendMessage(EventAttributeType.OnTurnEndAvailable, new EventParamType());
     }
 
     /// <summary>
@@ -357,28 +398,44 @@ public class ArenaEntity : MonoBehaviour
         throw new NotImplementedException("Instant skills are issue 11's.");
     }
 
+    /// <summary>
+    /// A monster leaves the board as a removed one does; any other actor only goes.
+    /// </summary>
     public void RemoveAlive(int serial)
     {
-        throw new NotImplementedException("A single arena's reset is issue 12's.");
+        if (_actorContainer.GetMonster(serial) != null)
+        {
+            _actorContainer.RemoveMonster(serial);
+        }
+        else
+        {
+            _actorContainer.RemoveAlive(_actorContainer.GetActor(serial).Team, serial);
+        }
     }
 
     public void AddMonster(ArenaInfo.Types.Monster monster, int positionIndex)
     {
-        throw new NotImplementedException("A single arena's reset is issue 12's.");
+        _actorContainer.AddMonster(monster, positionIndex);
     }
 
+    /// <summary>
+    /// The actor takes the server's hp and position, back in play if it had died.
+    /// </summary>
     public void SyncAlive(ShotResult.Types.MonsterSyncInfo syncInfo)
     {
-        throw new NotImplementedException("A single arena's reset is issue 12's.");
+        var actor = _actorContainer.GetActor(syncInfo.Serial);
+        actor.gameObject.SetActive(true);
+        actor.ChangeHp((int)syncInfo.Hp - actor.Hp);
+        actor.SyncPosition(new Vector3(syncInfo.Position.X, 0f, syncInfo.Position.Y));
     }
 
     public void SetShotableMonsters(Common.Types.TeamType team, Dictionary<int, int> blackTeamRemainTurns, Dictionary<int, int> whiteTeamRemainTurns)
     {
-        throw new NotImplementedException("A single arena's reset is issue 12's.");
+        _pickShotController.SetShotableMonsters(team, blackTeamRemainTurns, whiteTeamRemainTurns, TurnCount);
     }
 
     public void OnResetMission(int stepIndex)
     {
-        throw new NotImplementedException("A single arena's reset is issue 12's.");
+        _missionRunner.OnResetMission(stepIndex);
     }
 }

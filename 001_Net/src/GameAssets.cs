@@ -45,6 +45,7 @@ public static class GameAssets
             {
                 Child(inGame, button).AddComponent<Button>();
             }
+            MissionResult(inGame);
         });
         EngineHost.AddAsset("prefab:Actor", () =>
         {
@@ -61,6 +62,7 @@ public static class GameAssets
             return graph.gameObject;
         });
         EngineHost.AddAsset("ui2/common:AIMatchPopup", AIMatchPopup);
+        EngineHost.AddAsset("ui2/mission:MissionStateMessage", MissionStateMessage);
         foreach (var grade in System.Enum.GetNames(typeof(ConsumeGrade)))
         {
             EngineHost.AddAsset("atlas/lobbyui:LobbyAtlas_Cube_" + grade, () => new Sprite());
@@ -189,6 +191,67 @@ public static class GameAssets
         SetField(element, "_stageMark", stageMark);
         SetField(popup, "_element", element);
         return popup.gameObject;
+    }
+
+    /// <summary>
+    /// The centre banner with its header and title, the goal and the state line, each a part with
+    /// its text.
+    /// </summary>
+    private static GameObject MissionStateMessage()
+    {
+        var message = new GameObject("MissionStateMessage").AddComponent<UI2.Mission.MissionStateMessage>();
+        var center = Child(message.gameObject, "CenterMessage");
+        SetField(message, "_centerMessage", center);
+        SetField(message, "_headerTextField", Child(center, "Header").AddComponent<Text>());
+        SetField(message, "_titleTextField", Child(center, "Title").AddComponent<Text>());
+        var condition = Child(message.gameObject, "Condition");
+        SetField(message, "_condition", condition);
+        SetField(message, "_conditionTextField", condition.AddComponent<Text>());
+        var state = Child(message.gameObject, "StateMessage");
+        SetField(message, "_stateMessage", state);
+        SetField(message, "_stateTextField", state.AddComponent<Text>());
+        return message.gameObject;
+    }
+
+    /// <summary>
+    /// The hidden result popup of the in-game UI: its banners, the OK button with its label, and
+    /// the reward slots with the parts they fill.
+    /// </summary>
+    private static void MissionResult(GameObject inGame)
+    {
+        var popup = Hidden(inGame, "MissionResult");
+        var result = popup.AddComponent<UI2.Mission.MissionResult>();
+        foreach (var field in new[] { "_win", "_lose", "_clear", "_fail" })
+        {
+            SetField(result, field, Child(popup, field).AddComponent<Image>());
+        }
+        var ok = Child(popup, "OkButton");
+        SetField(result, "_okButton", ok.AddComponent<Button>());
+        SetField(result, "_okButtonTextField", Child(ok, "Text").AddComponent<Text>());
+        var reward = Child(popup, "WinReward");
+        SetField(result, "_winReward", reward);
+        var background = Child(reward, "Background");
+        background.AddComponent<RectTransform>();
+        SetField(result, "_winRewardBackground", background.AddComponent<Image>());
+        var cube = Child(reward, "_cube");
+        Child(cube, "Icon").AddComponent<Image>();
+        SetField(result, "_cube", cube);
+        foreach (var field in new[] { "_monster", "_skill" })
+        {
+            var capsule = Child(reward, field);
+            Child(capsule, "DiscCapsuleIcon").AddComponent<Image>();
+            Child(capsule, "DiscCapsuleCountField").AddComponent<Text>();
+            Child(capsule, "Grade").AddComponent<Image>();
+            SetField(result, field, capsule);
+        }
+        foreach (var field in new[] { "_elixir", "_gold", "_jewel" })
+        {
+            var count = Child(reward, field);
+            Child(count, "CountField").AddComponent<Text>();
+            Child(count, "Double");
+            SetField(result, field, count);
+        }
+        SetField(result, "_emptyCube", Child(reward, "_emptyCube"));
     }
 
     /// <summary>

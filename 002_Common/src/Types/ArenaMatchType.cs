@@ -2,7 +2,9 @@ using System;
 
 namespace Common.Types {
     /// <summary>
-    /// The match types played on the quick-match route carry the Quick bit.
+    /// The match types played on the quick-match route carry the Quick bit. A single mission starts
+    /// its single arena with the selected mission id, as SingleRanking and Easy2 do, so it shares
+    /// their values.
     /// </summary>
     [Flags]
     public enum ArenaMatchType {
@@ -13,7 +15,7 @@ namespace Common.Types {
         Reserved = 8,
         Quick = 16,
         ArenaAI = Quick | 32,
-        AIMatchSingle = Quick | 64,
-        ArenaMissionSingle = Quick | 128
+        AIMatchSingle = SingleRanking,
+        ArenaMissionSingle = Easy2
     }
 }
