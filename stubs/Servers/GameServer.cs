@@ -8,6 +8,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
+using Common.StaticData.Mission;
 using Common.StaticInfo;
 using Common.Types;
 using Dratavex.Network.Protocol;
@@ -29,7 +30,8 @@ namespace Servers
         {
             WhoAmI.Descriptor, ReconnectInfo.Descriptor, SingleMatch.Descriptor, StartSingleArena.Descriptor,
             QuickMatch.Descriptor, ReservedMatch.Descriptor, RequestArenaInfo.Descriptor, ArenaReady.Descriptor, ShotInfo.Descriptor,
-            FinishTurn.Descriptor, SyncArrow.Descriptor, ChangeShotActor.Descriptor, SpeechInfo.Descriptor, Surrender.Descriptor
+            FinishTurn.Descriptor, SyncArrow.Descriptor, ChangeShotActor.Descriptor, SpeechInfo.Descriptor, Surrender.Descriptor,
+            ResetSingleArena.Descriptor, EndSingleArena.Descriptor
         }.ToDictionary(d => StringUtil.GetHashCode(d.FullName), d => d.Parser);
 
         /// <summary>One connection; Pid is 0 until it authenticates or reconnects.</summary>
@@ -178,16 +180,16 @@ namespace Servers
                         session.Send(new ReconnectResult { Result = known ? ReconnectResultType.Success : ReconnectResultType.NeedAuth });
                         break;
                     case SingleMatch m when m.Pid == session.Pid:
-                        Open(session);
+                        Open(session, null, false);
                         break;
                     case StartSingleArena m when m.Pid == session.Pid && StaticInfoManager.Instance.MissionInfos.Exist(m.MissionId):
-                        Open(session);
+                        Open(session, StaticInfoManager.Instance.MissionInfos[m.MissionId] as ArenaMissionInfo, true);
                         break;
                     case QuickMatch m when m.Pid == session.Pid && (ArenaMatchType)m.MatchType == ArenaMatchType.Quick:
                         Pair("quick", session, session.Pid);
                         break;
                     case QuickMatch m when m.Pid == session.Pid && ((ArenaMatchType)m.MatchType & ArenaMatchType.Quick) != 0:
-                        Open(session);
+                        Open(session, null, (ArenaMatchType)m.MatchType == ArenaMatchType.ArenaAI);
                         break;
                     case ReservedMatch m when m.OidAccount1 == session.Pid || m.OidAccount2 == session.Pid:
                         Pair("reserved " + m.ArenaToken, session, m.OidAccount1);
@@ -218,6 +220,13 @@ namespace Servers
                     case Surrender when _rooms.TryGetValue(session.Pid, out var room):
                         room.Surrender(session.Pid);
                         break;
+                    case ResetSingleArena m when _rooms.TryGetValue(session.Pid, out var room) && room.Mission != null
+                        && m.StepIndex >= 0 && m.StepIndex < room.Mission.StepInfos.Count:
+                        room.ResetStep(m.StepIndex);
+                        break;
+                    case EndSingleArena m when _rooms.TryGetValue(session.Pid, out var room):
+                        room.EndMission(session.Pid, m.IsCleared);
+                        break;
                     default:
                         session.Send(new WaitingArena { ErrorCode = 1 });
                         break;
@@ -225,11 +234,17 @@ namespace Servers
             }
         }
 
-        /// <summary>A match of one player against the computer or both sides; the player plays Black.</summary>
-        private void Open(Session session)
+        /// <summary>
+        /// A match of one player against the computer or both sides; the player plays Black. A
+        /// single mission sets the board from its data, and in a single mission (an AI match is one
+        /// too) the player's client plays the computer's side.
+        /// </summary>
+        private void Open(Session session, ArenaMissionInfo mission, bool isSingleMission)
         {
             var room = NewRoom();
             room.Players[TeamType.Black] = session.Pid;
+            room.Mission = mission;
+            room.ComputerPlayedBy = isSingleMission ? session.Pid : 0;
             _rooms[session.Pid] = room;
             session.Send(new TeamInfo { Team = TeamType.Black });
             room.Start();

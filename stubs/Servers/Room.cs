@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common.StaticData;
+using Common.StaticData.Mission;
 using Common.StaticInfo;
 using Common.Types;
 using Dratavex.Network.Protocol;
@@ -14,8 +15,8 @@ namespace Servers
 {
     /// <summary>
     /// A match between Black and White; a side with no player is played by the server, which shoots
-    /// its current monster at the nearest enemy at full power as soon as its turn begins. Every
-    /// method runs under the server's lock.
+    /// its current monster at the nearest enemy at full power as soon as its turn begins, unless a
+    /// player's client plays it. Every method runs under the server's lock.
     /// </summary>
     public sealed class Room
     {
@@ -25,6 +26,10 @@ namespace Servers
         public Action<long, IMessage> Send;
         /// <summary>Runs an action after the given seconds under the server's lock.</summary>
         public Action<double, Action> Schedule;
+        /// <summary>The single mission played, whose steps set the board; null in other matches.</summary>
+        public ArenaMissionInfo Mission;
+        /// <summary>The player whose client plays the side without a player; 0 when the server plays it.</summary>
+        public long ComputerPlayedBy;
 
         private readonly List<Body> _bodies = new List<Body>();
         private readonly HashSet<long> _ready = new HashSet<long>();
@@ -34,6 +39,7 @@ namespace Servers
         private BeginNextTurn _turnBegun;
         private TeamType _turn;
         private int _turnCount;
+        private int _serialCount;
         /// <summary>The turn's shot has been played, or the turn is skipped: FinishTurn is awaited.</summary>
         private bool _played;
         private bool _ended;
@@ -45,28 +51,45 @@ namespace Servers
         public Room(int id)
         {
             Id = id;
-            var infos = StaticInfoManager.Instance.ActorInfos.GetList();
-            var summoners = infos.Where(i => i.Type == ActorType.Summoner).ToList();
-            var monsters = infos.Where(i => i.Type == ActorType.Monster).ToList();
             foreach (var team in new[] { TeamType.Black, TeamType.White })
             {
-                var side = team == TeamType.Black ? -1f : 1f;
-                Add(team, summoners[(int)team % summoners.Count], new Vec(0f, 8f * side));
-                for (var i = 0; i < monsters.Count; i++)
+                foreach (var summon in LineUp(team))
                 {
-                    Add(team, monsters[i], new Vec((i - (monsters.Count - 1) / 2f) * 4f * side, 4f * side));
+                    Add(team, summon);
                 }
             }
         }
 
-        private void Add(TeamType team, Common.StaticData.Actor.ActorInfo info, Vec position)
+        private static IEnumerable<SummonInfo> LineUp(TeamType team)
         {
-            var table = StaticInfoManager.Instance.ActorTable[new IntegerKeyType(info.Id, 1)];
-            _bodies.Add(new Body
+            var infos = StaticInfoManager.Instance.ActorInfos.GetList();
+            var summoners = infos.Where(i => i.Type == ActorType.Summoner).ToList();
+            var monsters = infos.Where(i => i.Type == ActorType.Monster).ToList();
+            var side = team == TeamType.Black ? -1f : 1f;
+            yield return Summon(summoners[(int)team % summoners.Count].Id, 0f, 8f * side);
+            for (var i = 0; i < monsters.Count; i++)
             {
-                Serial = _bodies.Count + 1, Team = team, Info = info, Table = table, Position = position, Hp = table.Hp,
+                yield return Summon(monsters[i].Id, (i - (monsters.Count - 1) / 2f) * 4f * side, 4f * side);
+            }
+        }
+
+        private static SummonInfo Summon(int id, float x, float y)
+        {
+            var hp = StaticInfoManager.Instance.ActorTable[new IntegerKeyType(id, 1)].Hp;
+            return new SummonInfo { Id = id, Hp = hp, Position = new Common.Logic.Vector2 { X = x, Y = y } };
+        }
+
+        private Body Add(TeamType team, SummonInfo summon)
+        {
+            var info = StaticInfoManager.Instance.ActorInfos[summon.Id];
+            var body = new Body
+            {
+                Serial = ++_serialCount, Team = team, Info = info, Table = StaticInfoManager.Instance.ActorTable[new IntegerKeyType(summon.Id, summon.Level)],
+                Position = new Vec(summon.Position.X, summon.Position.Y), Hp = summon.Hp,
                 Move = StaticInfoManager.Instance.MoveInfos[Convert.ToInt32(info.MoveInfoId)]
-            });
+            };
+            _bodies.Add(body);
+            return body;
         }
 
         /// <summary>The match as it stands.</summary>
@@ -77,11 +100,7 @@ namespace Servers
             {
                 var context = body.Team == TeamType.Black ? info.TeamBlack : info.TeamWhite;
                 context.NickName = Players.TryGetValue(body.Team, out var pid) ? "Player" + pid : "Computer";
-                var monster = new ArenaInfo.Types.Monster
-                {
-                    Team = body.Team, Position = ShotSimulation.Point(body.Position), Id = body.Info.Id, MonsterUid = body.Serial,
-                    Level = body.Table.Level, Hp = body.Hp
-                };
+                var monster = Monster(body);
                 if (body.IsSummoner)
                 {
                     context.Summoner = monster;
@@ -94,19 +113,119 @@ namespace Servers
             return info;
         }
 
+        private static ArenaInfo.Types.Monster Monster(Body body)
+        {
+            return new ArenaInfo.Types.Monster
+            {
+                Team = body.Team, Position = ShotSimulation.Point(body.Position), Id = body.Info.Id, MonsterUid = body.Serial,
+                Level = body.Table.Level, Hp = body.Hp
+            };
+        }
+
+        /// <summary>A single mission's board is its first step's.</summary>
         public void Start()
         {
+            if (Mission != null)
+            {
+                _bodies.Clear();
+                Place(0);
+            }
             SendAll(Info());
         }
 
-        /// <summary>Black's turn begins once every player is ready.</summary>
+        /// <summary>Black's turn, or the first turn of a single mission's data, begins once every player is ready.</summary>
         public void Ready(long pid)
         {
             _ready.Add(pid);
             if (_turnCount == 0 && Players.Values.All(_ready.Contains))
             {
-                BeginTurn(TeamType.Black);
+                BeginTurn(FirstTurn);
             }
+        }
+
+        private TeamType FirstTurn
+        {
+            get { return Mission == null ? TeamType.Black : (TeamType)Mission.FirstTurnTeam; }
+        }
+
+        /// <summary>
+        /// Sets the board for a step of the single mission: each side's summoner takes the place and
+        /// hp of the step's data and stays, every monster goes, and the step's monsters come with
+        /// new serials; a side that uses the player's own deck takes the usual line-up instead. The
+        /// result tells the client what changed, every monster able to shoot and the first turn's
+        /// first monster shooting.
+        /// </summary>
+        private ResetSingleArenaResult Place(int stepIndex)
+        {
+            var result = new ResetSingleArenaResult { StepIndex = stepIndex, ShotRemainTurn = new BeginNextTurn.Types.RemainTurnInfo() };
+            result.RemovedSerials.AddRange(_bodies.Where(b => !b.IsSummoner).Select(b => b.Serial));
+            _bodies.RemoveAll(b => !b.IsSummoner);
+            _shooter.Clear();
+            foreach (var team in new[] { TeamType.Black, TeamType.White })
+            {
+                var ownDeck = team == TeamType.Black ? Mission.BlackUseOwnDeck : Mission.WhiteUseOwnDeck;
+                var summons = ownDeck ? LineUp(team) : Mission.StepInfos[stepIndex].SummonInfos.Where(s => (int)s.Team == (int)team);
+                foreach (var summon in summons)
+                {
+                    var summoner = _bodies.FirstOrDefault(b => b.IsSummoner && b.Team == team);
+                    if (summoner != null && StaticInfoManager.Instance.ActorInfos[summon.Id].Type == ActorType.Summoner)
+                    {
+                        summoner.Position = new Vec(summon.Position.X, summon.Position.Y);
+                        summoner.Hp = summon.Hp;
+                        result.SyncInfos.Add(new ShotResult.Types.MonsterSyncInfo
+                        {
+                            Serial = summoner.Serial, Level = summoner.Table.Level, Hp = summoner.Hp, Position = ShotSimulation.Point(summoner.Position)
+                        });
+                        continue;
+                    }
+                    var body = Add(team, summon);
+                    result.AddedMonsters.Add(Monster(body));
+                    if (!body.IsSummoner)
+                    {
+                        Remain(result.ShotRemainTurn, body).Add(new BeginNextTurn.Types.SerialTurn { Serial = body.Serial });
+                    }
+                }
+            }
+            result.ShotActorSerial = Monsters(FirstTurn).Select(b => b.Serial).FirstOrDefault();
+            return result;
+        }
+
+        /// <summary>The client asks for a step of its single mission: the step's board, then the first turn.</summary>
+        public void ResetStep(int stepIndex)
+        {
+            if (_ended)
+            {
+                return;
+            }
+            SendAll(Place(stepIndex));
+            BeginTurn(FirstTurn);
+        }
+
+        /// <summary>
+        /// The single mission ends as the player's client says: its side wins a cleared mission and
+        /// gets the reward of the mission's data (an AI match's first-win reward), or loses one given
+        /// up.
+        /// </summary>
+        public void EndMission(long pid, bool isCleared)
+        {
+            if (_ended)
+            {
+                return;
+            }
+            _ended = true;
+            var side = Players.First(p => p.Value == pid).Key;
+            var result = new ArenaResult { Won = isCleared ? side : side == TeamType.Black ? TeamType.White : TeamType.Black };
+            var rewardId = Mission is AIMatchMissionInfo aiMatch ? aiMatch.StartRewardId : Mission?.Id ?? 0;
+            if (isCleared && StaticInfoManager.Instance.MissionRewardInfos.Exist(rewardId))
+            {
+                var reward = StaticInfoManager.Instance.MissionRewardInfos[rewardId];
+                result.RewardGold = reward.Gold;
+                result.RewardElixir = reward.Elixir;
+                result.RewardDiscCapsuleId = reward.DiscCapsuleId;
+                result.RewardDiscCapsuleCount = reward.DiscCapsuleCount;
+                result.EmptyCubeCount = reward.EmptyCube;
+            }
+            Send(pid, result);
         }
 
         /// <summary>
@@ -152,7 +271,7 @@ namespace Servers
             {
                 _played = true;
             }
-            else if (!Players.ContainsKey(turn))
+            else if (!Players.ContainsKey(turn) && ComputerPlayedBy == 0)
             {
                 var shooter = Body(_shooter[turn]);
                 var target = _bodies.Where(b => b.Team != turn && !b.IsDead).OrderBy(b => Vec.Distance(b.Position, shooter.Position)).First();
@@ -192,7 +311,7 @@ namespace Servers
         public void Shoot(long pid, ShotInfo shot)
         {
             var shooter = Body(shot.MonsterSerial);
-            if (_ended || _played || !Players.TryGetValue(_turn, out var player) || player != pid
+            if (_ended || _played || !Plays(pid, _turn)
                 || shooter == null || shooter.Team != _turn || shooter.IsSummoner || shooter.IsDead)
             {
                 return;
@@ -239,7 +358,7 @@ namespace Servers
         public void ChangeShotActor(long pid, int serial)
         {
             var monster = Body(serial);
-            if (_ended || _played || !Players.TryGetValue(_turn, out var player) || player != pid
+            if (_ended || _played || !Plays(pid, _turn)
                 || monster == null || monster.Team != _turn || monster.IsSummoner || monster.IsDead)
             {
                 return;
@@ -302,6 +421,12 @@ namespace Servers
             {
                 FinishTurn(pid);
             }
+        }
+
+        /// <summary>The player acts for its own side, and its client for the computer's side it plays.</summary>
+        private bool Plays(long pid, TeamType team)
+        {
+            return Players.TryGetValue(team, out var player) ? player == pid : ComputerPlayedBy == pid;
         }
 
         private IEnumerable<Body> Monsters(TeamType team)
