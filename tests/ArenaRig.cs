@@ -24,6 +24,7 @@ public sealed class ArenaRig : INetSender, IDisposable
 {
     public readonly ArenaEntity Arena;
     public readonly ArenaController ArenaController;
+    public readonly SingleArenaController SingleArenaController;
     public readonly Room Room;
     public readonly List<IMessage> Sent = new List<IMessage>();
     public readonly List<IMessage> Received = new List<IMessage>();
@@ -42,6 +43,8 @@ public sealed class ArenaRig : INetSender, IDisposable
         ArenaController = new ArenaController(this, Arena);
         _dispatcher.RegisterHandler(ArenaController);
         _dispatcher.RegisterHandler(new GameLogicController(this, Arena));
+        SingleArenaController = new SingleArenaController(this, Arena);
+        _dispatcher.RegisterHandler(SingleArenaController);
         EventSystem.Instance.Register(this);
         Room.Players[TeamType.Black] = MyInfo.Instance.Pid;
         Room.Send = (pid, message) => Receive(message);
@@ -98,6 +101,12 @@ public sealed class ArenaRig : INetSender, IDisposable
                 break;
             case Surrender _:
                 Room.Surrender(pid);
+                break;
+            case ResetSingleArena reset:
+                Room.ResetStep(reset.StepIndex);
+                break;
+            case EndSingleArena end:
+                Room.EndMission(pid, end.IsCleared);
                 break;
         }
     }
