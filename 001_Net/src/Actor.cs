@@ -30,6 +30,7 @@ public class Actor : ActorBase
     private readonly Dictionary<string, Buff> _buffs = new Dictionary<string, Buff>();
     private NormalHitController _normalHitController;
     private PressController _pressController;
+    private IInputController _inputController;
     private ScaleController _scaleController;
     private bool _isShotable;
     private int _shotableEffectSerial;
@@ -111,6 +112,8 @@ public class Actor : ActorBase
         MoveController.Init();
         _normalHitController = new NormalHitController(this);
         _pressController = new PressController(this);
+        _inputController = new SlingInputController(this);
+        _inputController.Init();
         _scaleController = new ScaleController(this);
         FrameController.Instance.OnFixedFrame += OnFixedFrame;
         gameObject.SetActive(!IsDead);
@@ -132,6 +135,7 @@ public class Actor : ActorBase
     /// </summary>
     public void Go(ShotResult shotResult)
     {
+        _inputController.Shot();
         MoveController.Go(shotResult);
         _normalHitController.GoHit(shotResult);
     }
@@ -163,6 +167,14 @@ public class Actor : ActorBase
     {
         IsActiveTeam = isActiveTeam;
         IsActiveTurn = isActiveTurn;
+        if (isActiveTurn)
+        {
+            _inputController.Enable();
+        }
+        else
+        {
+            _inputController.Disable();
+        }
     }
 
     public void BeginNextTurn(TeamType currentTurnTeam)
@@ -346,26 +358,28 @@ public class Actor : ActorBase
 
     public void SetArrowSharer(ArrowSharer arrowSharer)
     {
-        // The sling input controller takes the sharer (issue 10); nothing else uses it.
+        _inputController.SetArrowSharer(arrowSharer);
     }
 
     public void SetShotDraggablePosition(Vector3 position)
     {
-        // The sling input controller takes the position (issue 10); nothing else uses it.
+        _inputController.SetShotDraggablePosition(position);
     }
 
     public void Press(Vector3 worldPosition)
     {
-        throw new NotImplementedException("The sling input controller is issue 10's.");
+        _pressController.OnPressed(worldPosition);
+        _inputController.Press(worldPosition);
     }
 
     public bool Drag(Vector3 worldPosition)
     {
-        throw new NotImplementedException("The sling input controller is issue 10's.");
+        return _inputController.Drag(worldPosition);
     }
 
     public bool Release(Vector3 worldPosition, out Vector3 direction, out float speedRate, out Vector3 position)
     {
-        throw new NotImplementedException("The sling input controller is issue 10's.");
+        _pressController.OnReleased(worldPosition);
+        return _inputController.Release(worldPosition, out direction, out speedRate, out position);
     }
 }

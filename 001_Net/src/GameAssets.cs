@@ -37,6 +37,10 @@ public static class GameAssets
             Wall(new Vector3(6.5f, 0f, 0f), new Vector3(1f, 2f, 22f));
             Wall(new Vector3(0f, 0f, -10.5f), new Vector3(14f, 2f, 1f));
             Wall(new Vector3(0f, 0f, 10.5f), new Vector3(14f, 2f, 1f));
+            // The ground that the pointer's ray lands on, its top at the board's height.
+            var ground = new GameObject("Ground") { layer = LayerMask.NameToLayer("InputRaycastable") };
+            ground.transform.position = new Vector3(0f, -0.5f, 0f);
+            ground.AddComponent<BoxCollider>().size = new Vector3(100f, 1f, 100f);
         });
         EngineHost.AddScene("InGame", () =>
         {
@@ -45,11 +49,20 @@ public static class GameAssets
             {
                 Child(inGame, button).AddComponent<Button>();
             }
+            // World input stops over the active skill button, a screen rect at the bottom right.
+            inGame.AddComponent<GraphicRaycaster>();
+            inGame.AddComponent<Input.UIRaycastTarget>();
+            var skillButton = inGame.transform.Find("ActiveSkill").gameObject.AddComponent<RectTransform>();
+            skillButton.position = new Vector3(1180f, 100f, 0f);
+            skillButton.sizeDelta = new Vector2(160f, 160f);
+            skillButton.gameObject.AddComponent<Image>();
         });
         EngineHost.AddAsset("prefab:Actor", () =>
         {
-            var actor = new GameObject("Actor") { layer = LayerMask.NameToLayer("Actor") };
+            // Pressed and picked on its root; moving actors sweep against its body.
+            var actor = new GameObject("Actor") { layer = LayerMask.NameToLayer("ActorSkillPick") };
             actor.AddComponent<SphereCollider>();
+            Child(actor, "Body").AddComponent<SphereCollider>().gameObject.layer = LayerMask.NameToLayer("Actor");
             actor.AddComponent<Animator>();
             return actor.AddComponent<Actor>().gameObject;
         });
@@ -61,6 +74,8 @@ public static class GameAssets
             return graph.gameObject;
         });
         EngineHost.AddAsset("ui2/common:AIMatchPopup", AIMatchPopup);
+        EngineHost.AddAsset("ui2/in_game:DragRenderer", DragRenderer);
+        EngineHost.AddAsset("prefab:Arrows/CurvedArrow", () => new GameObject("CurvedArrow").AddComponent<MeshFilter>().gameObject);
         foreach (var grade in System.Enum.GetNames(typeof(ConsumeGrade)))
         {
             EngineHost.AddAsset("atlas/lobbyui:LobbyAtlas_Cube_" + grade, () => new Sprite());
@@ -189,6 +204,22 @@ public static class GameAssets
         SetField(element, "_stageMark", stageMark);
         SetField(popup, "_element", element);
         return popup.gameObject;
+    }
+
+    /// <summary>
+    /// The drag indicator: its press point, input point and line under a render parent hidden
+    /// until the first press.
+    /// </summary>
+    private static GameObject DragRenderer()
+    {
+        var dragRenderer = new GameObject("DragRenderer").AddComponent<Input.DragRenderer>();
+        var render = Hidden(dragRenderer.gameObject, "Render");
+        SetField(dragRenderer, "_pressPoint", Child(render, "PressPoint").AddComponent<Image>());
+        SetField(dragRenderer, "_inputPoint", Child(render, "InputPoint").AddComponent<Image>());
+        SetField(dragRenderer, "_line", Child(render, "Line").AddComponent<RectTransform>());
+        SetField(dragRenderer, "_anim", dragRenderer.gameObject.AddComponent<Animator>());
+        SetField(dragRenderer, "_renderParent", render);
+        return dragRenderer.gameObject;
     }
 
     /// <summary>

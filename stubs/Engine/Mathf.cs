@@ -25,6 +25,11 @@ namespace UnityEngine
             return Math.Max(a, b);
         }
 
+        public static float Max(float a, float b)
+        {
+            return Math.Max(a, b);
+        }
+
         public static float Min(float a, float b)
         {
             return Math.Min(a, b);

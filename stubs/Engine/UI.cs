@@ -64,11 +64,22 @@ namespace UnityEngine.UI
         public Vector2 spacing { get; set; }
     }
 
-    /// <summary>Reports no hits.</summary>
+    /// <summary>
+    /// Hits each active graphic under it whose RectTransform, read as a screen rect of sizeDelta
+    /// around its position, holds the point.
+    /// </summary>
     public class GraphicRaycaster : MonoBehaviour
     {
         public void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
+            foreach (var graphic in GetComponentsInChildren<Graphic>())
+            {
+                if (graphic.transform is RectTransform rect && Math.Abs(eventData.position.x - rect.position.x) <= rect.sizeDelta.x / 2f
+                    && Math.Abs(eventData.position.y - rect.position.y) <= rect.sizeDelta.y / 2f)
+                {
+                    resultAppendList.Add(new RaycastResult());
+                }
+            }
         }
     }
 }
