@@ -24,11 +24,11 @@ namespace AI
 
         public override void OnChangeTurn(TeamType currentTeam, bool turnSkipped)
         {
-            _shooter = actorContainer.CurrentTurnActor;
-            if (currentTeam != team || turnSkipped || _shooter == null)
+            if (currentTeam != team || turnSkipped)
             {
                 return;
             }
+            _shooter = actorContainer.CurrentTurnActor;
             _aim = Aim(_shooter);
             StartCoroutine(ShotRoutine());
         }
@@ -36,8 +36,8 @@ namespace AI
         private IEnumerator ShotRoutine()
         {
             yield return new WaitForSeconds(ShotDelaySeconds);
-            // A reset of the mission's step may have set other actors meanwhile.
-            if (actorContainer.CurrentTurnActor == _shooter)
+            // A reset of the mission's step may have replaced the shooter meanwhile.
+            if (_shooter != null && actorContainer.CurrentTurnActor == _shooter)
             {
                 DoShot();
             }
