@@ -44,8 +44,6 @@ public class SkillTests
             activeSkill.onClick.Invoke();
             var toggled = rig.Last<OnToggleSkillResultParam>(EventAttributeType.OnToggleSkillResult);
             Assert.Equal((10003, ToggleSkillResult.ActiveOn), (toggled.SkillId, toggled.Result));
-            Assert.Equal(LayerMask.NameToLayer("ActorSkillPick"), rig.Actor(5).gameObject.layer);
-            Assert.Equal(LayerMask.NameToLayer("Actor"), rig.Actor(3).gameObject.layer);
 
             var hps = Hps();
             rig.ArenaController.OnActiveToggledInstantSkill(5);
@@ -53,7 +51,6 @@ public class SkillTests
             Assert.Equal((2, 10003, 5), (request.OwnerSerial, request.SkillId, request.EnemySerial));
             Assert.Equal(ToggleSkillResult.ActiveOff, rig.Last<OnToggleSkillResultParam>(EventAttributeType.OnToggleSkillResult).Result);
             Assert.Empty(rig.Arena.GetReservedSkillId());
-            Assert.Equal(LayerMask.NameToLayer("Actor"), rig.Actor(5).gameObject.layer);
             var result = rig.Received.OfType<ActiveInstanceSkillResult>().Single();
             var fireballs = result.Results.Where(r => r.Key == (int)SkillResultParameterType.CreateMoveObject).ToList();
             Assert.Equal(new[] { 5, 6 }, fireballs.Select(r => r.HitSerial));

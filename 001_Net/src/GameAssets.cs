@@ -43,6 +43,10 @@ public static class GameAssets
             Wall(new Vector3(6.5f, 0f, 0f), new Vector3(1f, 2f, 22f));
             Wall(new Vector3(0f, 0f, -10.5f), new Vector3(14f, 2f, 1f));
             Wall(new Vector3(0f, 0f, 10.5f), new Vector3(14f, 2f, 1f));
+            // The ground that the pointer's ray lands on, its top at the board's height.
+            var ground = new GameObject("Ground") { layer = LayerMask.NameToLayer("InputRaycastable") };
+            ground.transform.position = new Vector3(0f, -0.5f, 0f);
+            ground.AddComponent<BoxCollider>().size = new Vector3(100f, 1f, 100f);
         });
         EngineHost.AddScene("InGame", () =>
         {
@@ -51,11 +55,21 @@ public static class GameAssets
             {
                 Child(inGame, button).AddComponent<Button>();
             }
+            MissionResult(inGame);
+            // World input stops over the active skill button, a screen rect at the bottom right.
+            inGame.AddComponent<GraphicRaycaster>();
+            inGame.AddComponent<Input.UIRaycastTarget>();
+            var skillButton = inGame.transform.Find("ActiveSkill").gameObject.AddComponent<RectTransform>();
+            skillButton.position = new Vector3(1180f, 100f, 0f);
+            skillButton.sizeDelta = new Vector2(160f, 160f);
+            skillButton.gameObject.AddComponent<Image>();
         });
         EngineHost.AddAsset("prefab:Actor", () =>
         {
-            var actor = new GameObject("Actor") { layer = LayerMask.NameToLayer("Actor") };
+            // Pressed and picked on its root; moving actors sweep against its body.
+            var actor = new GameObject("Actor") { layer = LayerMask.NameToLayer("ActorSkillPick") };
             actor.AddComponent<SphereCollider>();
+            Child(actor, "Body").AddComponent<SphereCollider>().gameObject.layer = LayerMask.NameToLayer("Actor");
             actor.AddComponent<Animator>();
             return actor.AddComponent<Actor>().gameObject;
         });
@@ -67,6 +81,9 @@ public static class GameAssets
             return graph.gameObject;
         });
         EngineHost.AddAsset("ui2/common:AIMatchPopup", AIMatchPopup);
+        EngineHost.AddAsset("ui2/mission:MissionStateMessage", MissionStateMessage);
+        EngineHost.AddAsset("ui2/in_game:DragRenderer", DragRenderer);
+        EngineHost.AddAsset("prefab:Arrows/CurvedArrow", () => new GameObject("CurvedArrow").AddComponent<MeshFilter>().gameObject);
         foreach (var grade in System.Enum.GetNames(typeof(ConsumeGrade)))
         {
             EngineHost.AddAsset("atlas/lobbyui:LobbyAtlas_Cube_" + grade, () => new Sprite());
@@ -195,6 +212,83 @@ public static class GameAssets
         SetField(element, "_stageMark", stageMark);
         SetField(popup, "_element", element);
         return popup.gameObject;
+    }
+
+    /// <summary>
+    /// The centre banner with its header and title, the goal and the state line, each a part with
+    /// its text.
+    /// </summary>
+    private static GameObject MissionStateMessage()
+    {
+        var message = new GameObject("MissionStateMessage").AddComponent<UI2.Mission.MissionStateMessage>();
+        var center = Child(message.gameObject, "CenterMessage");
+        SetField(message, "_centerMessage", center);
+        SetField(message, "_headerTextField", Child(center, "Header").AddComponent<Text>());
+        SetField(message, "_titleTextField", Child(center, "Title").AddComponent<Text>());
+        var condition = Child(message.gameObject, "Condition");
+        SetField(message, "_condition", condition);
+        SetField(message, "_conditionTextField", condition.AddComponent<Text>());
+        var state = Child(message.gameObject, "StateMessage");
+        SetField(message, "_stateMessage", state);
+        SetField(message, "_stateTextField", state.AddComponent<Text>());
+        return message.gameObject;
+    }
+
+    /// <summary>
+    /// The hidden result popup of the in-game UI: its banners, the OK button with its label, and
+    /// the reward slots with the parts they fill.
+    /// </summary>
+    private static void MissionResult(GameObject inGame)
+    {
+        var popup = Hidden(inGame, "MissionResult");
+        var result = popup.AddComponent<UI2.Mission.MissionResult>();
+        foreach (var field in new[] { "_win", "_lose", "_clear", "_fail" })
+        {
+            SetField(result, field, Child(popup, field).AddComponent<Image>());
+        }
+        var ok = Child(popup, "OkButton");
+        SetField(result, "_okButton", ok.AddComponent<Button>());
+        SetField(result, "_okButtonTextField", Child(ok, "Text").AddComponent<Text>());
+        var reward = Child(popup, "WinReward");
+        SetField(result, "_winReward", reward);
+        var background = Child(reward, "Background");
+        background.AddComponent<RectTransform>();
+        SetField(result, "_winRewardBackground", background.AddComponent<Image>());
+        var cube = Child(reward, "_cube");
+        Child(cube, "Icon").AddComponent<Image>();
+        SetField(result, "_cube", cube);
+        foreach (var field in new[] { "_monster", "_skill" })
+        {
+            var capsule = Child(reward, field);
+            Child(capsule, "DiscCapsuleIcon").AddComponent<Image>();
+            Child(capsule, "DiscCapsuleCountField").AddComponent<Text>();
+            Child(capsule, "Grade").AddComponent<Image>();
+            SetField(result, field, capsule);
+        }
+        foreach (var field in new[] { "_elixir", "_gold", "_jewel" })
+        {
+            var count = Child(reward, field);
+            Child(count, "CountField").AddComponent<Text>();
+            Child(count, "Double");
+            SetField(result, field, count);
+        }
+        SetField(result, "_emptyCube", Child(reward, "_emptyCube"));
+    }
+
+    /// <summary>
+    /// The drag indicator: its press point, input point and line under a render parent hidden
+    /// until the first press.
+    /// </summary>
+    private static GameObject DragRenderer()
+    {
+        var dragRenderer = new GameObject("DragRenderer").AddComponent<Input.DragRenderer>();
+        var render = Hidden(dragRenderer.gameObject, "Render");
+        SetField(dragRenderer, "_pressPoint", Child(render, "PressPoint").AddComponent<Image>());
+        SetField(dragRenderer, "_inputPoint", Child(render, "InputPoint").AddComponent<Image>());
+        SetField(dragRenderer, "_line", Child(render, "Line").AddComponent<RectTransform>());
+        SetField(dragRenderer, "_anim", dragRenderer.gameObject.AddComponent<Animator>());
+        SetField(dragRenderer, "_renderParent", render);
+        return dragRenderer.gameObject;
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Common.StaticData.Action;
+using Events;
 using Data = Common.StaticData.ComboAction;
 
 namespace Actions.ComboAction
@@ -19,6 +20,7 @@ namespace Actions.ComboAction
         public void Activate(Actor activator)
         {
             Play(null);
+            EventSystem.Instance.SendMessage(EventAttributeType.OnComboActionActivate, new EventParamType());
         }
 
         /// <summary>

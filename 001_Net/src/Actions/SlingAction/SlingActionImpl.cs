@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Common.StaticData.Action;
+using Events;
 using Effect;
 using Data = Common.StaticData.SlingAction;
 
@@ -24,6 +25,7 @@ namespace Actions.SlingAction
         public void Activate(ActorBase target)
         {
             Play(target);
+            EventSystem.Instance.SendMessage(EventAttributeType.OnSlingActionActivate, new EventParamType());
             EffectManager.Instance.Detach(_bodyEffectSerial);
             _bodyEffectSerial = EffectManager.Instance.Attach(_owner.gameObject, _info.ClientInfo.BodyEffectPath?.GetValue());
         }

@@ -5,6 +5,7 @@ using Common.StaticInfo;
 using Common.Types;
 using Dratavex.Network.Protocol;
 using Effect;
+using Events;
 using UnityEngine;
 
 namespace Actions.SummonerAction
@@ -26,6 +27,7 @@ namespace Actions.SummonerAction
 
         public IEnumerator DoSummonerAction(List<ShotResult.Types.SummonerActionResultInfo> result)
         {
+            EventSystem.Instance.SendMessage(EventAttributeType.OnSummonerActionActivate, new EventParamType());
             var rangeEffectSerial = EffectManager.Instance.Attach(_owner.gameObject, _info.ClientInfo.RangeEffectPath?.GetValue());
             yield return new WaitForSeconds(_info.StartTime);
             foreach (var info in result)
