@@ -184,24 +184,24 @@ public class Actor : ActorBase
     /// </summary>
     public void ActiveSkill(int id, int level, int serial, List<Controllers.SkillResultInfo> results)
     {
-        var gameObject = new GameObject("Skill" + id) { transform = { parent = transform.parent } };
+        var skillObject = new GameObject("Skill" + id) { transform = { parent = transform.parent } };
         SkillImpl skill;
         switch (StaticInfoManager.Instance.SkillInfos[id])
         {
             case Common.StaticData.Skill.BoomShot _:
-                skill = gameObject.AddComponent<BoomShot>();
+                skill = skillObject.AddComponent<BoomShot>();
                 break;
             case Common.StaticData.Skill.Betray _:
-                skill = gameObject.AddComponent<Betray>();
+                skill = skillObject.AddComponent<Betray>();
                 break;
             case Common.StaticData.Skill.ChainFireBall _:
-                skill = gameObject.AddComponent<ChainFireBall>();
+                skill = skillObject.AddComponent<ChainFireBall>();
                 break;
             case Common.StaticData.Skill.ChainLightning _:
-                skill = gameObject.AddComponent<ChainLightning>();
+                skill = skillObject.AddComponent<ChainLightning>();
                 break;
             default:
-                skill = gameObject.AddComponent<ChangeSize>();
+                skill = skillObject.AddComponent<ChangeSize>();
                 break;
         }
         skill.SetInfo(id, level, serial);
