@@ -75,9 +75,10 @@ public class LobbyScreenTests
         var craft = GameObject.Find("Craft").transform;
         var cube = craft.Find("Cube").gameObject;
         var gold = model.NumericPlayerInfo.Gold;
+        var battery = model.Battery;
 
         Click("Craft/CraftButton1");
-        GameHost.StepUntil(() => cube.activeSelf);
+        GameHost.StepUntil(() => cube.activeSelf && model.Battery != battery);
         Assert.Equal("Bronze", TextOf(craft, "Cube/Grade"));
         Assert.Equal(gold - 100, model.NumericPlayerInfo.Gold);
         Assert.True(model.IsCraftCube);
