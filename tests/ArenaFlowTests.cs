@@ -1,9 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using Common.Types;
+using Dratavex.Network.Protocol;
 using DynamicInfo;
 using Events;
+using Net.Utility;
+using Servers;
 using UI2.Common;
 using UI2.Lobby;
 using UnityEngine;
@@ -107,6 +112,25 @@ public class ArenaFlowTests
         {
             EventSystem.Instance.Unregister(listener);
             MyInfo.Instance.Pid = pid;
+        }
+    }
+
+    [Fact]
+    public void TheGameServerAnswersAnInstantSkillSentOverTheConnection()
+    {
+        GameHost.EnterLobby();
+        using (var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp) { ReceiveTimeout = 5000 })
+        {
+            socket.Connect(IPAddress.Loopback, Settings.GamePort);
+            socket.Send(NetTests.Encode(new WhoAmI { Pid = 900001 }, new SingleMatch { Pid = 900001 }, new ActiveInstanceSkill { Pid = 900001 }));
+            var answer = StringUtil.GetHashCode(ActiveInstanceSkillResult.Descriptor.FullName);
+            byte[] frame;
+            do
+            {
+                frame = NetTests.ReadFrame(socket);
+            }
+            while (((frame[0] << 24) | (frame[1] << 16) | (frame[2] << 8) | frame[3]) != answer);
+            Assert.Equal(0, ActiveInstanceSkillResult.Parser.ParseFrom(frame, 4, frame.Length - 4).SkillId);
         }
     }
 

@@ -52,7 +52,7 @@ public class NetTests
         }
     }
 
-    private static byte[] Encode(params IMessage[] messages)
+    internal static byte[] Encode(params IMessage[] messages)
     {
         var buffer = new ArrayByteBufferAllocator().Buffer();
         foreach (var m in messages)
@@ -79,7 +79,7 @@ public class NetTests
         }
     }
 
-    private static byte[] ReadFrame(Socket socket)
+    internal static byte[] ReadFrame(Socket socket)
     {
         var length = new byte[4];
         socket.Receive(length, 4, SocketFlags.None);

@@ -31,7 +31,7 @@ namespace Servers
             WhoAmI.Descriptor, ReconnectInfo.Descriptor, SingleMatch.Descriptor, StartSingleArena.Descriptor,
             QuickMatch.Descriptor, ReservedMatch.Descriptor, RequestArenaInfo.Descriptor, ArenaReady.Descriptor, ShotInfo.Descriptor,
             FinishTurn.Descriptor, SyncArrow.Descriptor, ChangeShotActor.Descriptor, SpeechInfo.Descriptor, Surrender.Descriptor,
-            ResetSingleArena.Descriptor, EndSingleArena.Descriptor
+            ActiveInstanceSkill.Descriptor, ResetSingleArena.Descriptor, EndSingleArena.Descriptor
         }.ToDictionary(d => StringUtil.GetHashCode(d.FullName), d => d.Parser);
 
         /// <summary>One connection; Pid is 0 until it authenticates or reconnects.</summary>
