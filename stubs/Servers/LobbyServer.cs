@@ -7,9 +7,6 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
-using Common.StaticData;
-using Common.StaticData.Actor;
-using Common.StaticData.Shop;
 using Common.StaticInfo;
 using Common.Types;
 using Net.WWW.Model;
@@ -31,10 +28,6 @@ namespace Servers
         private readonly Dictionary<string, long> _pidByDevice = new Dictionary<string, long>();
         private readonly Dictionary<long, Player> _players = new Dictionary<long, Player>();
         private readonly List<KeyValuePair<Regex, Func<Player, JObject, DefaultResponseModel>>> _playerApis;
-        private readonly SpecificInfo<MakeCubeInfo> _makeCubeInfo = new SpecificInfo<MakeCubeInfo>("Cube/MakeCubeInfo.json");
-        private readonly SpecificInfo<GameLogicInfo> _gameLogicInfo = new SpecificInfo<GameLogicInfo>("GameLogicInfo.json");
-        private readonly StaticInfo<int, ActorInfo> _actorInfos = new StaticInfo<int, ActorInfo>("ActorInfo.xml");
-        private readonly StaticInfo<int, ProductInfo> _productInfos = new StaticInfo<int, ProductInfo>("Shop/ProductInfo.json");
         private readonly Random _random = new Random();
 
         public LobbyServer()
@@ -64,10 +57,6 @@ namespace Servers
 
         public void Start()
         {
-            _makeCubeInfo.Init("StaticData/");
-            _gameLogicInfo.Init("StaticData/");
-            _actorInfos.Init("StaticData/");
-            _productInfos.Init("StaticData/");
             _listener.Prefixes.Add(Settings.LobbyPrefix);
             _listener.Start();
             Console.WriteLine("Lobby listening on " + Settings.LobbyPrefix);
@@ -180,12 +169,12 @@ namespace Servers
         /// </summary>
         private MakeCubeResultModel MakeCube(LoginInfoModel state, int level, bool payWithJewel)
         {
-            var info = _makeCubeInfo.Get().ConsumeElixirInfos.Find(x => x.Level == level);
+            var info = StaticInfoManager.Instance.MakeCubeInfos.ConsumeElixirInfos.Find(x => x.Level == level);
             if (info == null)
             {
                 return new MakeCubeResultModel { ErrorCode = LobbyErrors.StaticDataNotFound };
             }
-            var numerics = _gameLogicInfo.Get().Numerics;
+            var numerics = StaticInfoManager.Instance.GameLogicInfo.Numerics;
             var player = state.PlayerInfo.NumericPlayerInfo;
             var shortfalls = new List<LobbyErrors>();
             var needJewel = 0;
@@ -239,7 +228,7 @@ namespace Servers
             }
             var cube = state.Cubes[0];
             state.Cubes.RemoveAt(0);
-            var monsters = _actorInfos.GetList().FindAll(a => a.Type == ActorType.Monster && !a.IsHide && (int)a.MonsterGrade == (int)cube.Grade - 1);
+            var monsters = StaticInfoManager.Instance.ActorInfos.GetList().FindAll(a => a.Type == ActorType.Monster && !a.IsHide && (int)a.MonsterGrade == (int)cube.Grade - 1);
             var reward = new MonsterCapsuleModel { Id = monsters[_random.Next(monsters.Count)].Id, Level = 1, Count = cube.Level };
             var owned = state.MonsterList.Find(m => m.Id == reward.Id);
             if (owned == null)
@@ -256,7 +245,7 @@ namespace Servers
         /// <summary>An entry per product of the design data, its Id the product's.</summary>
         private ShopListResponseModel ShopList()
         {
-            var list = _productInfos.GetList().ConvertAll(p => new ShopListItem { Id = p.Id, ProductId = p.Id });
+            var list = StaticInfoManager.Instance.ShopProductInfos.GetList().ConvertAll(p => new ShopListItem { Id = p.Id, ProductId = p.Id });
             return new ShopListResponseModel { List = list, Histories = new List<ShopHistoryItem>() };
         }
     }
