@@ -303,7 +303,6 @@ namespace Servers
             Damage(result, target, damage, (shooter.Position + target.Position) / 2f, frame);
             if (target.IsDead && !target.IsSummoner)
             {
-                target.ReviveTurn = target.Info.ReviveTurn;
                 target.Speed = 0f;
                 Emit(result, target, frame);
                 var summoner = bodies.Single(b => b.Team == target.Team && b.IsSummoner);
@@ -318,7 +317,7 @@ namespace Servers
 
         private static void Damage(ShotResult result, Body target, int damage, Vec point, int frame)
         {
-            target.Hp = Math.Max(0, target.Hp - damage);
+            Wound(target, damage);
             result.HitInfos.Add(new ShotResult.Types.NormalHitDamageInfo
             {
                 FrameCount = frame, TargetSerial = target.Serial, Damage = damage, HitPoint = Point(point)
