@@ -14,9 +14,6 @@ namespace UnityEngine
         private static readonly Dictionary<string, Object> Assets = new Dictionary<string, Object>();
         internal static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
 
-        /// <summary>Read by Application.isMobilePlatform; input then comes from touches.</summary>
-        public static bool MobilePlatform;
-
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
 
@@ -32,11 +29,6 @@ namespace UnityEngine
         {
             Input._mousePosition = position;
             Input._nextHeld = pressed;
-        }
-
-        public static void SetTouches(params Touch[] touches)
-        {
-            Input._touches = touches;
         }
 
         /// <summary>

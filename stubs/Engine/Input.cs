@@ -12,9 +12,9 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public Vector2 position { get; set; }
+        public Vector2 position { get; }
 
-        public TouchPhase phase { get; set; }
+        public TouchPhase phase { get; }
     }
 
     /// <summary>State set by the host through EngineHost.</summary>
@@ -25,7 +25,6 @@ namespace UnityEngine
         internal static bool _held;
         internal static bool _down;
         internal static bool _up;
-        internal static Touch[] _touches = new Touch[0];
 
         /// <summary>Takes the pointer state the host set for this frame.</summary>
         internal static void NextFrame()
@@ -35,9 +34,10 @@ namespace UnityEngine
             _held = _nextHeld;
         }
 
+        /// <summary>The host has no touch screen.</summary>
         public static Touch[] touches
         {
-            get { return _touches; }
+            get { return new Touch[0]; }
         }
 
         public static Vector3 mousePosition
@@ -81,7 +81,7 @@ namespace UnityEngine
     {
         public static bool isMobilePlatform
         {
-            get { return EngineHost.MobilePlatform; }
+            get { return false; }
         }
 
         /// <summary>Only raises EngineHost.QuitRequested; the host decides to stop.</summary>
