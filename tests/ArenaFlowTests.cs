@@ -61,6 +61,24 @@ public class ArenaFlowTests
     }
 
     [Fact]
+    public void ASurrenderedMatchShowsTheResultPopupWhoseButtonReturnsToTheLobby()
+    {
+        GameHost.EnterLobby();
+        EnterArena(ArenaMatchType.Single);
+        var inGame = GameObject.Find("InGame").transform;
+        GameHost.StepUntil(() => UnityEngine.Object.FindObjectOfType<ArenaEntity>().CurrentTurnActor != null);
+        inGame.Find("Surrender").GetComponent<Button>().onClick.Invoke();
+        var popup = inGame.Find("MissionResult");
+        GameHost.StepUntil(() => popup.gameObject.activeSelf, 20);
+        Assert.Equal(new[] { false, true, false, false }, new[] { "_win", "_lose", "_clear", "_fail" }.Select(n => popup.Find(n).gameObject.activeSelf));
+
+        LobbyModel.Instance.NumericPlayerInfo = null;
+        popup.Find("OkButton").GetComponent<Button>().onClick.Invoke();
+        GameHost.StepUntil(() => LobbyModel.Instance.NumericPlayerInfo != null);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<LobbyHandler>());
+    }
+
+    [Fact]
     public void AFailedConnectionOpensTheMessageBoxWhoseButtonReturnsToTheLobby()
     {
         GameHost.EnterLobby();

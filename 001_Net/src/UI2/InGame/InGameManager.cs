@@ -11,8 +11,8 @@ namespace UI2.InGame
 {
     /// <summary>
     /// The in-game UI; its buttons act through the arena controller it is given: CountdownFinish,
-    /// Emotion (the first emote), ActiveSkill (the summoner's skill), Retry and Surrender. A single
-    /// mission's result shows in its hidden MissionResult popup.
+    /// Emotion (the first emote), ActiveSkill (the summoner's skill), Retry and Surrender. Every
+    /// match's result shows in its hidden MissionResult popup.
     /// </summary>
     public class InGameManager : MonoBehaviour
     {
@@ -34,14 +34,10 @@ namespace UI2.InGame
         [Event(EventAttributeType.OnStageResult)]
         public void OnStageResult(OnStageResultParam param)
         {
-            if (!MyInfo.Instance.IsSingleMission)
-            {
-                return;
-            }
             var result = transform.Find("MissionResult").GetComponent<MissionResult>();
             result.gameObject.SetActive(true);
             result.ClickAction = () => GameManager.Instance.LoadGameContext(GameContextType.Lobby);
-            var isNext = param.IsWin && StaticInfoManager.Instance.MissionInfos.Exist(MyInfo.Instance.SelectedMissionId + 1);
+            var isNext = MyInfo.Instance.IsSingleMission && param.IsWin && StaticInfoManager.Instance.MissionInfos.Exist(MyInfo.Instance.SelectedMissionId + 1);
             result.OnSetData(param, isNext, MyInfo.Instance.MatchType);
         }
 
