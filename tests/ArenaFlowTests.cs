@@ -52,7 +52,6 @@ public class ArenaFlowTests
 
         MyInfo.Instance.MatchType = ArenaMatchType.SingleRanking;
         MyInfo.Instance.SelectedMissionId = 999999;
-        MyInfo.Instance.CheckReconnect = MyInfo.ReconnectStateInfo.None;
         LobbyModel.Instance.NumericPlayerInfo = null;
         GameManager.Instance.LoadGameContext(GameContextType.MatchGame);
         GameHost.StepUntil(() => LobbyModel.Instance.NumericPlayerInfo != null);
@@ -105,31 +104,30 @@ public class ArenaFlowTests
     }
 
     [Fact]
-    public void AReconnectAuthenticatesAgainWithoutAMatchAndRecoversWithOne()
+    public void AMatchWhoseGameServerStopsAndStartsAgainIsRecoveredAsItStood()
     {
         GameHost.EnterLobby();
-        var pid = MyInfo.Instance.Pid;
         var listener = new RecoveryListener();
         EventSystem.Instance.Register(listener);
         try
         {
-            MyInfo.Instance.Pid = pid + 1000 + DateTime.UtcNow.Ticks % 1000;
-            MyInfo.Instance.CheckReconnect = MyInfo.ReconnectStateInfo.Reconnect;
             EnterArena(ArenaMatchType.Single);
-            Assert.Equal(MyInfo.ReconnectStateInfo.None, MyInfo.Instance.CheckReconnect);
             var arena = UnityEngine.Object.FindObjectOfType<ArenaEntity>();
+            GameHost.StepUntil(() => arena.CurrentTurnActor != null && !arena.IsChangeTurnProcessing);
+            Func<string> state = () => UnityEngine.Object.FindObjectOfType<ArenaEntity>().CurrentTurnActor.Serial + " " + string.Join(" ",
+                UnityEngine.Object.FindObjectsOfType<Actor>().OrderBy(a => a.Serial).Select(a => $"{a.Serial}:{a.Hp}@{a.transform.position}"));
+            var before = state();
 
-            MyInfo.Instance.CheckReconnect = MyInfo.ReconnectStateInfo.Reconnect;
-            GameManager.Instance.LoadGameContext(GameContextType.MatchGame);
-            GameHost.StepUntil(() => listener.Finished.Count > 0);
-            Assert.Equal(new[] { false }, listener.Finished);
-            Assert.True(arena == null);
-            Assert.NotNull(UnityEngine.Object.FindObjectOfType<ArenaEntity>());
+            GameHost.Game.Stop();
+            GameHost.StepUntil(() => arena == null);
+            GameHost.Game.Start();
+            GameHost.StepUntil(() => listener.Finished.Contains(true), 20);
+            Assert.Equal(MyInfo.ReconnectStateInfo.None, MyInfo.Instance.CheckReconnect);
+            Assert.Equal(before, state());
         }
         finally
         {
             EventSystem.Instance.Unregister(listener);
-            MyInfo.Instance.Pid = pid;
         }
     }
 

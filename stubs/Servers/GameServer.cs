@@ -255,9 +255,17 @@ namespace Servers
 
         private Room NewRoom()
         {
-            return new Room(++_roomCount)
+            Room room = null;
+            // A room left for a newer one of its player (a new authentication) sends that player nothing more.
+            return room = new Room(++_roomCount)
             {
-                Send = (pid, message) => _sessions.LastOrDefault(s => s.Pid == pid)?.Send(message),
+                Send = (pid, message) =>
+                {
+                    if (_rooms.TryGetValue(pid, out var current) && current == room)
+                    {
+                        _sessions.LastOrDefault(s => s.Pid == pid)?.Send(message);
+                    }
+                },
                 Schedule = (seconds, action) => Task.Delay(TimeSpan.FromSeconds(seconds)).ContinueWith(t =>
                 {
                     lock (_lock)

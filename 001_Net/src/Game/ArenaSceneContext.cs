@@ -45,6 +45,7 @@ namespace Game
             _netClient = Net.NetClient.Create(_dispatcher);
 
             InitControllers();
+            Events.EventSystem.Instance.Register(this);
         }
 
         protected void InitControllers()
@@ -131,7 +132,22 @@ namespace Game
 
         public override async Task LeaveContext()
         {
+            Events.EventSystem.Instance.Unregister(this);
             await _netClient.Cleanup();
+        }
+
+        /// <summary>
+        /// Our own lost connection enters the arena again on the reconnect path; an opponent's lost
+        /// connection (ArenaResult.ConnectionLost) leaves ours open and changes nothing here.
+        /// </summary>
+        [Events.Event(Events.EventAttributeType.OnLostConnection)]
+        public void OnLostConnection(Events.OnLostConnectionParam param)
+        {
+            if (!IsConnected)
+            {
+                SingletonMonoBehaviour<MyInfo>.Instance.CheckReconnect = MyInfo.ReconnectStateInfo.Reconnect;
+                GameManager.Instance.LoadGameContext(GameContextType.MatchGame);
+            }
         }
 
         public override void Update()
