@@ -60,10 +60,12 @@ public class ArenaFlowTests
     }
 
     [Fact]
-    public void ASurrenderedMatchShowsTheResultPopupWhoseButtonReturnsToTheLobby()
+    public void ASurrenderedMatchPlaysTheStageTrackAndShowsTheResultPopupWhoseButtonReturnsToTheLobby()
     {
+        Func<string> track = () => string.Join(" ", GameObject.Find("BgmParent").transform.GetComponentsInChildren<Effect.AudioController>().Select(c => c.name));
         GameHost.EnterLobby();
         EnterArena(ArenaMatchType.Single);
+        Assert.Equal("StageBgm(Clone)", track());
         var inGame = GameObject.Find("InGame").transform;
         GameHost.StepUntil(() => UnityEngine.Object.FindObjectOfType<ArenaEntity>().CurrentTurnActor != null);
         inGame.Find("Surrender").GetComponent<Button>().onClick.Invoke();
@@ -75,6 +77,7 @@ public class ArenaFlowTests
         popup.Find("OkButton").GetComponent<Button>().onClick.Invoke();
         GameHost.StepUntil(() => LobbyModel.Instance.NumericPlayerInfo != null);
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<LobbyHandler>());
+        Assert.Equal("LobbyBgm(Clone)", track());
     }
 
     [Fact]

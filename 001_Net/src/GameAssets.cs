@@ -47,6 +47,7 @@ public static class GameAssets
             var ground = new GameObject("Ground") { layer = LayerMask.NameToLayer("InputRaycastable") };
             ground.transform.position = new Vector3(0f, -0.5f, 0f);
             ground.AddComponent<BoxCollider>().size = new Vector3(100f, 1f, 100f);
+            SetField(new GameObject("BgmPlayer").AddComponent<BgmPlayer>(), "_path", StaticInfoManager.Instance.SoundInfo.Bgm.StageBgmPath);
         });
         EngineHost.AddScene("InGame", () =>
         {
@@ -121,7 +122,10 @@ public static class GameAssets
         var soundTable = new SpecificInfo<SoundInfo>("SoundInfo.xml");
         soundTable.Init("StaticData/");
         var sounds = soundTable.Get();
-        AddSound(sounds.Bgm.LobbyBgmPath, true);
+        foreach (var path in new[] { sounds.Bgm.LobbyBgmPath, sounds.Bgm.StageBgmPath, sounds.Bgm.ArenaMissionBgmPath })
+        {
+            AddSound(path, true);
+        }
         foreach (var path in new[] { sounds.CommonButtonSfxPath, sounds.ClearPopupSfxPath, sounds.LosePopupSfxPath, sounds.StepClearSfxPath, sounds.StepFailSfxPath })
         {
             AddSound(path, false);
