@@ -135,6 +135,26 @@ public class ArenaFlowTests
     }
 
     [Fact]
+    public void AfterTheZoomAPullBackwardsFromAMonsterOnTheBackLineStaysOnTheScreenAndShoots()
+    {
+        GameHost.EnterLobby();
+        EnterArena(ArenaMatchType.Single);
+        var arena = UnityEngine.Object.FindObjectOfType<ArenaEntity>();
+        GameHost.StepUntil(() => arena.IsGameStartReady && arena.CurrentTurnActor != null && !arena.IsChangeTurnProcessing, 20);
+        var shooter = arena.CurrentTurnActor;
+        var start = shooter.transform.position;
+        var pulled = start + new Vector3(0f, 0f, -3f);
+        foreach (var (point, pressed) in new[] { (start, true), (pulled, true), (pulled, true), (pulled, false) })
+        {
+            var screen = InputTests.ToScreen(point);
+            Assert.True(screen.x >= 0f && screen.x <= Screen.width && screen.y >= 0f && screen.y <= Screen.height, $"{point} off screen at {screen}");
+            EngineHost.SetMouse(screen, pressed);
+            EngineHost.Step(Time.fixedDeltaTime);
+        }
+        GameHost.StepUntil(() => shooter.transform.position.z > start.z + 1f);
+    }
+
+    [Fact]
     public void TheGameServerAnswersAnInstantSkillSentOverTheConnection()
     {
         GameHost.EnterLobby();

@@ -70,7 +70,7 @@ public class InputTests
         }
     }
 
-    private static Vector3 ToScreen(Vector3 world)
+    internal static Vector3 ToScreen(Vector3 world)
     {
         var camera = Camera.main.transform;
         var offset = world - camera.position;

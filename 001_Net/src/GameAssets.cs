@@ -36,7 +36,7 @@ public static class GameAssets
         EngineHost.AddScene("Stage1", () =>
         {
             var camera = new GameObject("Main Camera").AddComponent<Camera>();
-            camera.transform.position = new Vector3(0f, 10f, -10f);
+            camera.transform.position = new Vector3(0f, 12f, -18f);
             camera.transform.rotation = Quaternion.LookRotation(new Vector3(0f, -1f, 1f));
             // The walls of a 12 by 20 board around the origin, as the game server stand-in's.
             Wall(new Vector3(-6.5f, 0f, 0f), new Vector3(1f, 2f, 22f));

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using Common.StaticData;
 using Common.StaticInfo;
+using DynamicInfo;
 using UnityEngine;
 using Utility;
 
@@ -38,6 +39,15 @@ namespace Cameras
                 var camera = Instance.GetActiveCamera().transform;
                 var start = new Vector3(move.StartPosition.X, move.StartPosition.Y, move.StartPosition.Z);
                 var end = new Vector3(move.EndPosition.X, move.EndPosition.Y, move.EndPosition.Z);
+                // The moves are Black's; a White player looks at the board from its own side, the
+                // moves and the view turned half a turn around the vertical axis.
+                if (MyInfo.Instance.IsOurTeam(Dratavex.Network.Protocol.TeamType.White))
+                {
+                    var turn = Quaternion.AngleAxis(180f, Vector3.up);
+                    start = turn * start;
+                    end = turn * end;
+                    camera.rotation = turn * camera.rotation;
+                }
                 for (var time = 0f; time < move.Time; time += Time.deltaTime)
                 {
                     camera.position = start + (end - start) * (time / move.Time);
