@@ -1,6 +1,5 @@
 using System.Threading;
 using Common.Types;
-using DynamicInfo;
 using Events;
 using Net.WWW;
 using Types;
@@ -57,18 +56,18 @@ public class LobbyTests
 
         GameHost.Lobby.CheckingServer = true;
         handler.OpenCube();
-        GameHost.StepUntil(() => MyInfo.Instance.CheckingServer);
+        GameHost.StepUntil(() => MessageBox.Instance.gameObject.activeSelf);
         GameHost.Lobby.CheckingServer = false;
-        GameHost.Step();
         Assert.Equal("TitleScene", SceneManager.GetActiveScene().name);
         Assert.Null(_replies.Opened);
         EventSystem.Instance.Unregister(_replies);
+        Assert.Equal("The server is under maintenance. Please try again later.", MessageBox.Instance.transform.Find("Message").GetComponent<Text>().text);
 
-        // The title scene replaced the loading scene too; a new loader brings it back.
-        MyInfo.Instance.CheckingServer = false;
-        Object.Destroy(AsyncSceneLoader.Instance.gameObject);
-        GameHost.Step();
-        GameHost.EnterLobby();
+        // OK tries the lobby again, behind the loading screen as at the start.
+        LobbyModel.Instance.NumericPlayerInfo = null;
+        MessageBox.Instance.GetComponentInChildren<Button>().onClick.Invoke();
+        GameHost.StepUntil(() => LobbyModel.Instance.NumericPlayerInfo != null);
+        GameHost.StepUntil(() => GameObject.Find("LoadingPanel").GetComponent<CanvasGroup>().alpha == 0f);
     }
 
     [Fact]

@@ -129,6 +129,12 @@ public class AsyncSceneLoader : Utility.SingletonMonoBehaviour<AsyncSceneLoader>
     {
         if (!_loadingScene.IsValid())
         {
+            // A single scene load (the title's, on maintenance) took the loading scene away; it
+            // loads again as at the start.
+            if (_loadingScene != default(Scene))
+            {
+                Init();
+            }
             // 로딩 씬 로드 다 됐는지 확인 하고 진행시킴.
             yield return new Utility.WaitUntil(() => _loadingScene.IsValid() == true);
         }

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using Common.StaticInfo;
 using Game;
+using UI2.Common;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Utility;
 
 /// <summary>
@@ -36,6 +38,23 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         }
         Debug.Log("Design data loaded");
         _arenaStageId = StaticInfoManager.Instance.StageInfo.FallbackStageId;
+        SceneManager.sceneLoaded += OnTitleSceneLoaded;
+    }
+
+    /// <summary>
+    /// The lobby loads the title scene again when it is under maintenance: the player is told so,
+    /// and OK tries the lobby again.
+    /// </summary>
+    private void OnTitleSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        if (scene.name != "TitleScene" || !DynamicInfo.MyInfo.Instance.CheckingServer)
+        {
+            return;
+        }
+        DynamicInfo.MyInfo.Instance.CheckingServer = false;
+        MessageBox mb = MessageBox.Instance;
+        mb.AddButton(Localizing.Instance.MessageBox_OK.GetValue(), () => LoadGameContext(GameContextType.Lobby), MessageBox.ColorType.Blue);
+        mb.Open(Localizing.Instance.GetValue("UI.LobbyErrors.Connection.Title"), Localizing.Instance.GetValue("UI.LobbyErrors.Connection.CheckingServer"));
     }
 
     private void Start()
