@@ -90,10 +90,10 @@ public class LobbyScreenTests
         model.Battery.lastReceive = System.DateTime.UtcNow;
         model.NumericPlayerInfo.Gold = 50;
         model.NumericPlayerInfo.Elixir = 0;
-        Click("Craft/CraftButton1");
+        Click("Craft/CraftButton2");
         var box = Object.FindObjectOfType<BuyMessageBox>();
-        Assert.EndsWith("No empty cube left.\nNo battery left.\n50 more gold needed.\n10 more elixir needed.", TextOf(box.transform, "Message"));
-        Assert.Equal("13", TextOf(box.transform, "JemCube"));
+        Assert.EndsWith("No empty cube left.\nNo battery left.\n150 more gold needed.\n20 more elixir needed.", TextOf(box.transform, "Message"));
+        Assert.Equal("15", TextOf(box.transform, "JemCube"));
         box.transform.Find("JemCube").GetComponent<Button>().onClick.Invoke();
         GameHost.StepUntil(() => cube.activeSelf);
         Assert.True(box == null);

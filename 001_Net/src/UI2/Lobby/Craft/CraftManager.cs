@@ -102,8 +102,7 @@ namespace UI2.Lobby.Craft
             {
                 int requrieElixir = consumeElixirInfo.Elixir - LobbyModel.Instance.NumericPlayerInfo.Elixir;
                 errorCode += (errorCode == string.Empty ? string.Empty : "\n") + string.Format(Localizing.Instance.GetValue("NotEnough.Elixir"), requrieElixir);
-                // Elixir is converted with the gold exchange rate, not a separate elixir rate.
-                _needJewel += Mathf.CeilToInt(requrieElixir * StaticInfoManager.Instance.GameLogicInfo.Numerics.GoldJewelExchange);
+                _needJewel += Mathf.CeilToInt(requrieElixir * StaticInfoManager.Instance.GameLogicInfo.Numerics.ElixirJewelExchange);
             }
 
             if (errorCode != string.Empty)
