@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Common.Types;
 using Events;
@@ -63,10 +65,21 @@ public class LobbyTests
         EventSystem.Instance.Unregister(_replies);
         Assert.Equal("The server is under maintenance. Please try again later.", MessageBox.Instance.transform.Find("Message").GetComponent<Text>().text);
 
-        // OK tries the lobby again, behind the loading screen as at the start.
+        // OK tries the lobby again, behind a new loading screen whose bar starts empty and climbs.
         LobbyModel.Instance.NumericPlayerInfo = null;
         MessageBox.Instance.GetComponentInChildren<Button>().onClick.Invoke();
-        GameHost.StepUntil(() => LobbyModel.Instance.NumericPlayerInfo != null);
+        var widths = new List<float>();
+        GameHost.StepUntil(() =>
+        {
+            var panel = GameObject.Find("LoadingPanel")?.GetComponent<CanvasGroup>();
+            if (panel != null && panel.alpha == 1f)
+            {
+                widths.Add(panel.transform.Find("ProgressBar/Fill").localScale.x);
+            }
+            return LobbyModel.Instance.NumericPlayerInfo != null;
+        });
+        Assert.Equal(0f, widths[0]);
+        Assert.Equal(widths.OrderBy(w => w), widths);
         GameHost.StepUntil(() => GameObject.Find("LoadingPanel").GetComponent<CanvasGroup>().alpha == 0f);
     }
 

@@ -79,8 +79,6 @@ public class AsyncSceneLoader : Utility.SingletonMonoBehaviour<AsyncSceneLoader>
 
     public void Do(string[] subSceneNames, string mainSceneName, Action callBack)
     {
-        _progressBar?.ForceSet(0f);
-
         _progress = 0f;
         _subSceneNames = subSceneNames;
         _mainSceneName = mainSceneName;
@@ -140,6 +138,8 @@ public class AsyncSceneLoader : Utility.SingletonMonoBehaviour<AsyncSceneLoader>
         }
 
         _canvasGroup.alpha = 1.00f;
+        // Emptied once the loading scene exists, so the bar starts empty on every load.
+        _progressBar.ForceSet(0f);
 
         // 전 씬 지워줌.
         yield return UnloadOldScenes();
