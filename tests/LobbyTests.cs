@@ -59,6 +59,11 @@ public class LobbyTests
         GameHost.Lobby.CheckingServer = true;
         handler.OpenCube();
         GameHost.StepUntil(() => MessageBox.Instance.gameObject.activeSelf);
+        // The title stays until OK: its own copy of GameManager, destroyed in Awake, never starts.
+        for (var i = 0; i < 10; i++)
+        {
+            GameHost.Step();
+        }
         GameHost.Lobby.CheckingServer = false;
         Assert.Equal("TitleScene", SceneManager.GetActiveScene().name);
         Assert.Null(_replies.Opened);

@@ -62,12 +62,15 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Calls Start on the behaviours not yet started, then the message on all started ones.</summary>
+        /// <summary>
+        /// Calls Start on the behaviours not yet started, except those whose object is to be
+        /// destroyed (as one destroyed in its Awake), then the message on all started ones.
+        /// </summary>
         private static void Send(string message)
         {
             foreach (var b in Behaviours.ToArray())
             {
-                if (b._on && !b._started)
+                if (b._on && !b._started && !DestroyQueue.Contains(b._gameObject))
                 {
                     b._started = true;
                     Call(b, "Start");
