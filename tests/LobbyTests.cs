@@ -1,6 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Common.Types;
-using DynamicInfo;
 using Events;
 using Net.WWW;
 using Types;
@@ -57,18 +58,34 @@ public class LobbyTests
 
         GameHost.Lobby.CheckingServer = true;
         handler.OpenCube();
-        GameHost.StepUntil(() => MyInfo.Instance.CheckingServer);
+        GameHost.StepUntil(() => MessageBox.Instance.gameObject.activeSelf);
+        // The title stays until OK: its own copy of GameManager, destroyed in Awake, never starts.
+        for (var i = 0; i < 10; i++)
+        {
+            GameHost.Step();
+        }
         GameHost.Lobby.CheckingServer = false;
-        GameHost.Step();
         Assert.Equal("TitleScene", SceneManager.GetActiveScene().name);
         Assert.Null(_replies.Opened);
         EventSystem.Instance.Unregister(_replies);
+        Assert.Equal("The server is under maintenance. Please try again later.", MessageBox.Instance.transform.Find("Message").GetComponent<Text>().text);
 
-        // The title scene replaced the loading scene too; a new loader brings it back.
-        MyInfo.Instance.CheckingServer = false;
-        Object.Destroy(AsyncSceneLoader.Instance.gameObject);
-        GameHost.Step();
-        GameHost.EnterLobby();
+        // OK tries the lobby again, behind a new loading screen whose bar starts empty and climbs.
+        LobbyModel.Instance.NumericPlayerInfo = null;
+        MessageBox.Instance.GetComponentInChildren<Button>().onClick.Invoke();
+        var widths = new List<float>();
+        GameHost.StepUntil(() =>
+        {
+            var panel = GameObject.Find("LoadingPanel")?.GetComponent<CanvasGroup>();
+            if (panel != null && panel.alpha == 1f)
+            {
+                widths.Add(panel.transform.Find("ProgressBar/Fill").localScale.x);
+            }
+            return LobbyModel.Instance.NumericPlayerInfo != null;
+        });
+        Assert.Equal(0f, widths[0]);
+        Assert.Equal(widths.OrderBy(w => w), widths);
+        GameHost.StepUntil(() => GameObject.Find("LoadingPanel").GetComponent<CanvasGroup>().alpha == 0f);
     }
 
     [Fact]

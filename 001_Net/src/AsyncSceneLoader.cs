@@ -79,8 +79,6 @@ public class AsyncSceneLoader : Utility.SingletonMonoBehaviour<AsyncSceneLoader>
 
     public void Do(string[] subSceneNames, string mainSceneName, Action callBack)
     {
-        _progressBar?.ForceSet(0f);
-
         _progress = 0f;
         _subSceneNames = subSceneNames;
         _mainSceneName = mainSceneName;
@@ -129,11 +127,19 @@ public class AsyncSceneLoader : Utility.SingletonMonoBehaviour<AsyncSceneLoader>
     {
         if (!_loadingScene.IsValid())
         {
+            // A single scene load (the title's, on maintenance) took the loading scene away; it
+            // loads again as at the start.
+            if (_loadingScene != default(Scene))
+            {
+                Init();
+            }
             // 로딩 씬 로드 다 됐는지 확인 하고 진행시킴.
             yield return new Utility.WaitUntil(() => _loadingScene.IsValid() == true);
         }
 
         _canvasGroup.alpha = 1.00f;
+        // Emptied once the loading scene exists, so the bar starts empty on every load.
+        _progressBar.ForceSet(0f);
 
         // 전 씬 지워줌.
         yield return UnloadOldScenes();
