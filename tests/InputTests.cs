@@ -17,7 +17,7 @@ using Xunit;
 public class InputTests
 {
     /// <summary>Hears the input handler after the arena controller, and the long presses.</summary>
-    private sealed class Recorder : ITouchHandler
+    internal sealed class Recorder : ITouchHandler
     {
         public readonly List<(SyncArrowState State, Vector3 Position, float Time)> Inputs = new List<(SyncArrowState, Vector3, float)>();
         public readonly List<int> Picked = new List<int>();
@@ -46,7 +46,7 @@ public class InputTests
     }
 
     /// <summary>The local player's first turn, seen through the stage's camera.</summary>
-    private static void Play(Action<ArenaRig, InputHandler, Recorder> test)
+    internal static void Play(Action<ArenaRig, InputHandler, Recorder> test)
     {
         using var rig = new ArenaRig();
         rig.StartMatch();
@@ -70,7 +70,7 @@ public class InputTests
         }
     }
 
-    private static Vector3 ToScreen(Vector3 world)
+    internal static Vector3 ToScreen(Vector3 world)
     {
         var camera = Camera.main.transform;
         var offset = world - camera.position;

@@ -115,39 +115,45 @@ public class MissionTests
     [Fact]
     public void TheStateMessageShowsTheBannerTheStateLineAndTheGoalWithItsCountsHiddenWhileThePlayerPresses()
     {
-        GameHost.EnterLobby();
-        var message = MissionStateMessage.Instance;
-        try
+        InputTests.Play((rig, input, recorder) =>
         {
-            var task = message.OnSetMessage("First Mission", "Win both\\nsteps");
-            Assert.True(MessagePart("CenterMessage").activeSelf);
-            Assert.Equal("First Mission", MessageText("CenterMessage/Header"));
-            Assert.Equal("Win both" + Environment.NewLine + "steps", MessageText("CenterMessage/Title"));
-            GameHost.StepUntil(() => task.IsEnd);
-            Assert.False(MessagePart("CenterMessage").activeSelf);
-
-            message.OnShowStateMessage(MissionStateMessage.StateType.Retry, 0);
-            Assert.True(MessagePart("StateMessage").activeSelf);
-            Assert.Equal("Trying the step again", MessageText("StateMessage"));
-
-            var conditions = Mission(2001).StepInfos[1].Conditions.Select(c => AbstractCondition.Create(c, null)).ToList();
-            message.OnSetStepMessage(new LocaleType("Mission.2001.Step2"), conditions, false);
-            Assert.Equal("Deal 8 damage to Frost within 1 turn", MessageText("Condition"));
-            var shown = new List<bool> { MessagePart("Condition").activeSelf };
-            foreach (var input in new EventParamType[] { new OnInputPressParam(), new OnInputReleaseParam(false), new OnInputPressParam(), new OnInputReleaseParam(true) })
+            var message = MissionStateMessage.Instance;
+            try
             {
-                EventSystem.Instance.SendMessage(input is OnInputPressParam ? EventAttributeType.OnInputPress : EventAttributeType.OnInputRelease, input);
-                shown.Add(MessagePart("Condition").activeSelf);
+                var task = message.OnSetMessage("First Mission", "Win both\\nsteps");
+                Assert.True(MessagePart("CenterMessage").activeSelf);
+                Assert.Equal("First Mission", MessageText("CenterMessage/Header"));
+                Assert.Equal("Win both" + Environment.NewLine + "steps", MessageText("CenterMessage/Title"));
+                GameHost.StepUntil(() => task.IsEnd);
+                Assert.False(MessagePart("CenterMessage").activeSelf);
+
+                message.OnShowStateMessage(MissionStateMessage.StateType.Retry, 0);
+                Assert.True(MessagePart("StateMessage").activeSelf);
+                Assert.Equal("Trying the step again", MessageText("StateMessage"));
+
+                var conditions = Mission(2001).StepInfos[1].Conditions.Select(c => AbstractCondition.Create(c, null)).ToList();
+                message.OnSetStepMessage(new LocaleType("Mission.2001.Step2"), conditions, false);
+                Assert.Equal("Deal 8 damage to Frost within 1 turn", MessageText("Condition"));
+                var shown = new List<bool> { MessagePart("Condition").activeSelf };
+                // A pull back into the cancel area, then a shot.
+                var shooter = rig.Actor(2).transform.position;
+                var frames = new[] { (0f, 0f, true), (2f, 0f, true), (0.6f, 0f, true), (0.6f, 0f, false), (0f, 0f, true), (2f, -2f, true), (2f, -2f, false) };
+                foreach (var (x, z, pressed) in frames)
+                {
+                    EngineHost.SetMouse(InputTests.ToScreen(shooter + new Vector3(x, 0f, z)), pressed);
+                    EngineHost.Step(Time.fixedDeltaTime);
+                    rig.StepUntil(() => true);
+                    shown.Add(MessagePart("Condition").activeSelf);
+                }
+                Assert.Equal(new[] { true, false, false, false, true, false, false, false }, shown);
+                rig.StepUntil(() => MessagePart("Condition").activeSelf);
             }
-            EventSystem.Instance.SendMessage(EventAttributeType.OnTurnEndAvailable, new EventParamType());
-            shown.Add(MessagePart("Condition").activeSelf);
-            Assert.Equal(new[] { true, false, true, false, false, true }, shown);
-        }
-        finally
-        {
-            message.OnClose();
-            GameHost.Step();
-        }
+            finally
+            {
+                message.OnClose();
+                GameHost.Step();
+            }
+        });
     }
 
     [Fact]

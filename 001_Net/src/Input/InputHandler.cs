@@ -281,6 +281,7 @@ namespace Input
                 // switch to that actor.
                 _slingTargetSerial = _currentTurnActor.Serial;
                 _currentTurnActor.Press(clickedPosition);
+                EventSystem.Instance.SendMessage(EventAttributeType.OnInputPress, _pressParam);
             }
             else if(data.State == InputData.InputState.Press)
             {
