@@ -102,6 +102,9 @@ public sealed class ArenaRig : INetSender, IDisposable
             case Surrender _:
                 Room.Surrender(pid);
                 break;
+            case ChangeShotActor change:
+                Room.ChangeShotActor(pid, change.MonsterSerial);
+                break;
             case ActiveInstanceSkill skill:
                 Room.InstantSkill(pid, skill);
                 break;

@@ -133,8 +133,45 @@ public class ArenaTests
         Assert.Equal(1, rig.Sent.OfType<FinishTurn>().First().TurnCount);
     }
 
+    /// <summary>
+    /// A shot past the teammate whose combo action adds a buff, into an enemy, fires the shooter's
+    /// laser; the buff lands on the shooter with the next turn. The parabolic teammate landing on
+    /// an enemy fires its missile. Both fly and their damage lands.
+    /// </summary>
     [Fact]
-    public void TheShooterAimBuffsTimeOutSnappingAndSpeechFollowTheServer()
+    public void TheLineUpsLaserMissileAndComboBuffComeFromTheServersShots()
+    {
+        using var rig = new ArenaRig();
+        rig.StartMatch();
+        var flying = new HashSet<string>();
+        System.Func<bool> watch = () =>
+        {
+            flying.UnionWith(Object.FindObjectsOfType<Projectile.Laser>().Where(l => l.IsActive).Select(l => "Laser"));
+            flying.UnionWith(Object.FindObjectsOfType<Projectile.PenetrationMissile>().Where(m => m.IsActive).Select(m => "Missile"));
+            return false;
+        };
+        rig.ArenaController.OnShotReleased(new Vector3(-4f, 0f, 2f).normalized, 1f, Vector3.zero);
+        rig.StepUntil(() => watch() || rig.Arena.TurnCount == 2);
+        Assert.Equal(new[] { "Laser" }, flying);
+        Assert.Equal(new BuffInfo { TargetSerial = 2, BuffId = "PowerUp", Level = 1 }, rig.Received.OfType<AddBuffInfo>().Single().ActiveBuffInfos.Single());
+        rig.StepUntil(() => rig.Actor(2).GetComponentsInChildren<Transform>().Any(t => t.name.StartsWith("Buff")));
+        rig.StepUntil(() => rig.Arena.TurnCount == 3 && !rig.Arena.IsChangeTurnProcessing);
+
+        flying.Clear();
+        rig.ArenaController.OnChangeShotActor(3);
+        rig.StepUntil(() => rig.Arena.CurrentTurnActor.Serial == 3);
+        var enemy = Object.FindObjectsOfType<Actor>().Where(a => a.Team == Common.Types.TeamType.White && !a.IsSummoner && !a.IsDead)
+            .OrderBy(a => Vector3.Distance(a.transform.position, rig.Actor(3).transform.position)).First().transform.position;
+        rig.ArenaController.OnShotReleased((enemy - rig.Actor(3).transform.position).normalized, 1f, enemy);
+        rig.StepUntil(() => watch() || rig.Sent.OfType<FinishTurn>().Count() == 3);
+        Assert.Equal(new[] { "Missile" }, flying);
+        var hps = rig.Events.Select(e => e.Value).OfType<OnChangeActorHpParam>().Select(e => (e.Serial, e.Delta)).ToList();
+        var shots = rig.Received.OfType<ShotResult>().ToList();
+        Assert.All(new[] { shots.First(), shots.Single(s => s.MonsterSerial == 3) }, shot => Assert.Contains((shot.SlingActionDamages.Single().TargetSerial, -shot.SlingActionDamages.Single().Damage), hps));
+    }
+
+    [Fact]
+    public void TheShooterAimTimeOutSnappingAndSpeechFollowTheServer()
     {
         using var rig = new ArenaRig();
         rig.StartMatch();
@@ -144,14 +181,12 @@ public class ArenaTests
         var down = shooter.transform.position;
         rig.Receive(new SyncArrow { MonsterSerial = 3, State = (int)SyncArrowState.Down, WorldPosition = new Vector2 { X = down.x, Y = down.z } });
         rig.Receive(new SyncArrow { MonsterSerial = 3, State = (int)SyncArrowState.Sliding, WorldPosition = new Vector2 { X = down.x + 2f, Y = down.z } });
-        rig.Receive(new AddBuffInfo { ActiveBuffInfos = { new BuffInfo { TargetSerial = 3, BuffId = "Betray", Level = 1 } } });
         var changeHp = new ChangeHp { Team = TeamType.Black, Reason = (int)ChangeHpReason.TimeOut };
         changeHp.DeltaHps.Add(new ChangeHp.Types.SerialDeltaHpPair { Serial = 1, DeltaHp = -20 });
         rig.Receive(changeHp);
         rig.Receive(new SnappingResult { Team = TeamType.Black, Positions = { new SnappingResult.Types.Position { MonsterUid = 2, Position_ = new Vector2 { X = 1f, Y = -3f } } } });
         rig.Receive(new SpeechInfo { Team = TeamType.White, Speech = "Hello" });
-        rig.StepUntil(() => rig.Events.Any(e => e.Key == EventAttributeType.OnEmotionSpeech) && rig.Actor(2).IsSyncPositionDone
-            && shooter.GetComponentsInChildren<Transform>().Any(t => t.name.StartsWith("Buff")));
+        rig.StepUntil(() => rig.Events.Any(e => e.Key == EventAttributeType.OnEmotionSpeech) && rig.Actor(2).IsSyncPositionDone);
 
         Assert.Same(shooter, rig.Arena.CurrentTurnActor);
         Assert.Equal(3, rig.Last<OnSetCurrentActorParam>(EventAttributeType.OnSetCurrentActor).Serial);

@@ -4,6 +4,7 @@ using Common.StaticData;
 using Common.StaticInfo;
 using Servers;
 using Xunit;
+using BuffInfo = Dratavex.Network.Protocol.BuffInfo;
 using TeamType = Dratavex.Network.Protocol.TeamType;
 using Vec = System.Numerics.Vector2;
 
@@ -77,9 +78,9 @@ public class ShotSimulationTests
     }
 
     /// <summary>
-    /// Passing within a teammate's combo size sets its combo action off on the enemies in its
-    /// reach, one damage per hit at its interval, pushing them if it pushes; the first enemy the
-    /// shooter hits sets its sling action off there; once all have stopped, the summoner strikes the
+    /// Passing within a teammate's combo size sets its combo action off: an AddBuff one buffs the
+    /// shooter. The first enemy the shooter hits sets its sling action off there: a laser strikes
+    /// the enemies on its beam from the shooter. Once all have stopped, the summoner strikes the
     /// enemy monsters within its combo size. Every damage comes off the hp.
     /// </summary>
     [Fact]
@@ -92,21 +93,14 @@ public class ShotSimulationTests
         };
         var result = ShotSimulation.Run(bodies, bodies[1], new Vec(-1f, 0f), 1f, Vec.Zero);
 
-        var combo = result.ComboActionActivates.Single();
-        Assert.Equal(3, combo.TargetSerial);
-        var bomb = (Common.StaticData.ComboAction.Bomb)StaticInfoManager.Instance.ComboActionInfos[2];
-        var comboDamage = StaticInfoManager.Instance.ComboActionParamTable.Get(new ActionKeyType(2, 1, Common.Types.ActionTableType.Damage)).MonsterValue;
-        Assert.Equal(new[] { (combo.FrameCount, 5), (combo.FrameCount + (int)System.Math.Round(bomb.SplashInfos[0].HitInterval / UnityEngine.Time.fixedDeltaTime), 5) },
-            result.ComboActionDamages.Select(d => (d.FrameCount, d.TargetSerial)));
-        Assert.All(result.ComboActionDamages, d => Assert.Equal(comboDamage, d.Damage));
-        Assert.Equal(5, result.ComboActionExtends.Single().TargetSerial);
-        Assert.Contains(result.Positions, p => p.OwnerSerial == 5 && p.FrameCount == combo.FrameCount && p.Speed == bomb.SplashInfos[0].PushInfo.Speed);
+        Assert.Equal(3, result.ComboActionActivates.Single().TargetSerial);
+        Assert.Empty(result.ComboActionDamages);
+        Assert.Equal(new BuffInfo { TargetSerial = 2, BuffId = "PowerUp", Level = 1 }, ShotSimulation.Buffs(result, bodies).Single());
         var sling = result.SlingActionActivates.Single();
         Assert.Equal((result.HitInfos[0].FrameCount, 6), (sling.FrameCount, sling.TargetSerial));
-        Assert.Equal(new[] { 6, 5 }.OrderBy(t => t), result.SlingActionDamages.Select(d => d.TargetSerial).OrderBy(t => t));
+        Assert.Equal(new[] { 6 }, result.SlingActionDamages.Select(d => d.TargetSerial));
         Assert.Equal(5, result.SummonerActionResults.Single().TargetSerial);
-        var five = bodies[4];
-        Assert.Equal(five.Table.Hp - result.ComboActionDamages.Sum(d => d.Damage) - result.SlingActionDamages.Where(d => d.TargetSerial == 5).Sum(d => d.Damage)
-            - result.SummonerActionResults.Sum(d => d.Damage), five.Hp);
+        var six = bodies[5];
+        Assert.Equal(six.Table.Hp - result.HitInfos.Where(h => h.TargetSerial == 6).Sum(h => h.Damage) - result.SlingActionDamages.Sum(d => d.Damage), six.Hp);
     }
 }

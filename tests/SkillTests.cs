@@ -212,10 +212,9 @@ public class SkillTests
     }
 
     /// <summary>
-    /// The teammate the shooter passes sets off its combo action (a bomb of two splashes) and the
-    /// shooter its sling action on the enemy it strikes: their damages land at their frames, and
-    /// the bomb holds the turn's end for its time. The summoner strikes after both, before the
-    /// turn finishes.
+    /// The teammate the shooter passes sets off its combo action and the shooter its sling action
+    /// (a laser) on the enemy it strikes: their damages land at their frames, and the laser holds
+    /// the turn's end for its time. The summoner strikes after both, before the turn finishes.
     /// </summary>
     [Fact]
     public void AShotsComboSlingAndSummonerResultsDealTheirDamageAtTheirFrames()
@@ -257,8 +256,8 @@ public class SkillTests
             Assert.Equal(hps[frame - 1][target] - damage, hps[frame][target]);
         }
         var last = hps.Keys.Max();
-        var bomb = (Common.StaticData.ComboAction.Bomb)StaticInfoManager.Instance.ComboActionInfos[2];
-        Assert.True(times[last] - times[5] >= bomb.SplashInfos[0].TotalProcessTime);
+        var laser = (Common.StaticData.SlingAction.Laser)StaticInfoManager.Instance.SlingActionInfos[3];
+        Assert.True(times[last] - times[30] >= laser.LaserInfos[0].TotalProcessTime);
         Assert.Equal(hps[30][6] - 15, actors.Single(a => a.Serial == 6).Hp);
         Assert.Equal(new[] { (5, -15), (5, -15), (6, -25), (6, -15) },
             rig.Events.Select(e => e.Value).OfType<OnChangeActorHpParam>().Select(e => (e.Serial, e.Delta)));

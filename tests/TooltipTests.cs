@@ -42,9 +42,9 @@ public class TooltipTests
     }
 
     [Theory]
-    [InlineData(101, false, new float[] { 1, 4, 25, 12 }, new float[] { 1, 3, 20 })]
-    [InlineData(102, false, new float[] { 3, 2, 15, 12 }, new float[] { 2.5f, 15, 1 })]
-    [InlineData(102, true, new float[] { 3, 2, 15, 10 }, new float[] { 2.5f, 12, 1 })]
+    [InlineData(101, false, new float[] { 1, 6, 20, 10 }, new float[] { 1, 3, 20 })]
+    [InlineData(102, false, new float[] { 1, 18, 8 }, new float[0])]
+    [InlineData(102, true, new float[] { 1, 14, 6 }, new float[0])]
     public void MonsterTooltipNumbersFollowItsLayout(int monsterId, bool isMono, float[] sling, float[] combo)
     {
         var actor = Manager.ActorInfos[monsterId];

@@ -37,6 +37,8 @@ namespace Servers
         private readonly Dictionary<TeamType, int> _mp = new Dictionary<TeamType, int> { { TeamType.Black, 0 }, { TeamType.White, 0 } };
         private readonly Dictionary<TeamType, int> _shooter = new Dictionary<TeamType, int>();
         private BeginNextTurn _turnBegun;
+        /// <summary>The buffs of the turn's shot, sent with the next turn.</summary>
+        private AddBuffInfo _buffs = new AddBuffInfo();
         private TeamType _turn;
         private int _turnCount;
         private int _skillSerial;
@@ -268,6 +270,11 @@ namespace Servers
             message.TurnSkipped = living.Count == 0;
             _turnBegun = message;
             SendAll(message);
+            if (_buffs.ActiveBuffInfos.Count > 0)
+            {
+                SendAll(_buffs);
+                _buffs = new AddBuffInfo();
+            }
             if (message.TurnSkipped)
             {
                 _played = true;
@@ -326,6 +333,7 @@ namespace Servers
             _played = true;
             _shooter[_turn] = shooter.Serial;
             var result = ShotSimulation.Run(_bodies, shooter, direction, power, arrived);
+            _buffs.ActiveBuffInfos.AddRange(ShotSimulation.Buffs(result, _bodies));
             var strikes = result.HitInfos.Select(h => (h.FrameCount, Body(h.TargetSerial))).ToList();
             var stopFrame = result.Positions.Last(p => p.OwnerSerial == shooter.Serial).FrameCount;
             foreach (var id in skillIds.Where(StaticInfoManager.Instance.SkillInfos.Exist))

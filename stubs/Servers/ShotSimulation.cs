@@ -12,6 +12,7 @@ using Common.Types;
 using Dratavex.Network.Protocol;
 using Vec = System.Numerics.Vector2;
 using TeamType = Dratavex.Network.Protocol.TeamType;
+using BuffInfo = Dratavex.Network.Protocol.BuffInfo;
 using Combo = Common.StaticData.ComboAction;
 using Sling = Common.StaticData.SlingAction;
 
@@ -160,9 +161,11 @@ namespace Servers
 
         /// <summary>
         /// A combo or sling action of its owner at the frame: each of its hits strikes the living
-        /// enemies within its reach of the centre as many times as it hits, its interval apart, for
-        /// the damage of the action's level table, and pushes them away if it has a push. The damages
-        /// go out in the order of their frames.
+        /// enemies within its reach of the centre (a laser those on its beam from the owner toward
+        /// the centre) as many times as it hits, its interval apart, for the damage of the action's
+        /// level table, and pushes them away if it has a push; each missile flies the same way and
+        /// strikes the first enemies on its path, as many as it goes through, as it reaches them.
+        /// The damages go out in the order of their frames.
         /// </summary>
         private static void Act(ShotResult result, List<Body> bodies, Body owner, Vec center, int frame, IntegerKeyData info)
         {
@@ -172,6 +175,7 @@ namespace Servers
                 ? (StaticInfoManager.Instance.ComboActionParamTable.Get(key).MonsterValue, StaticInfoManager.Instance.ComboActionParamTable.Get(key).SummonerValue)
                 : (StaticInfoManager.Instance.SlingActionParamTable.Get(key).MonsterValue, StaticInfoManager.Instance.SlingActionParamTable.Get(key).SummonerValue);
             var damages = new List<(int Frame, int Index, Body Target, int Damage)>();
+            var aim = Aim(bodies, owner, center);
             foreach (var (hit, index) in HitInfos(info).Select((hit, index) => (hit, index)))
             {
                 var (reach, push) = hit switch
@@ -182,7 +186,10 @@ namespace Servers
                     PushAreaInfo d => (d.Distance, d.PushInfo),
                     _ => (0f, new PushInfo())
                 };
-                foreach (var target in bodies.Where(b => b.Team != owner.Team && !b.IsDead && Vec.Distance(b.Position, center) < reach + b.Radius).ToList())
+                var laser = hit as LaserInfo;
+                foreach (var target in bodies.Where(b => b.Team != owner.Team && !b.IsDead && (laser == null
+                    ? Vec.Distance(b.Position, center) < reach + b.Radius
+                    : Beam(owner, aim, b).Off < laser.Radius + b.Radius && Beam(owner, aim, b).Along < laser.Distance)).ToList())
                 {
                     var damage = (int)(target.IsSummoner ? summonerValue : monsterValue);
                     for (var i = 0; i < hit.MaxHitCount; i++)
@@ -216,6 +223,17 @@ namespace Servers
                             FrameCount = frame, OwnerSerial = owner.Serial, Index = index, TargetSerial = target.Serial, Position = Point(target.Position)
                         });
                     }
+                }
+            }
+            foreach (var (missile, index) in MissileInfos(info).Select((missile, index) => (missile, index)))
+            {
+                foreach (var target in bodies.Where(b => b.Team != owner.Team && !b.IsDead && Beam(owner, aim, b).Off < missile.Radius + b.Radius
+                    && Beam(owner, aim, b).Along < missile.Distance).OrderBy(b => Beam(owner, aim, b).Along).Take(missile.MaxPenetrateCount).ToList())
+                {
+                    var damage = (int)(target.IsSummoner ? summonerValue : monsterValue);
+                    var flight = missile.StartTime + Beam(owner, aim, target).Along / missile.MoveParams[0].MoveSpeed;
+                    damages.Add((frame + (int)Math.Round(flight / UnityEngine.Time.fixedDeltaTime), index, target, damage));
+                    Wound(target, damage);
                 }
             }
             foreach (var d in damages.OrderBy(d => d.Frame))
@@ -253,6 +271,38 @@ namespace Servers
             Sling.PushArea a => a.PushAreaInfos,
             _ => Enumerable.Empty<BaseHitInfo>()
         };
+
+        /// <summary>The buffs of the AddBuff combo actions that the shot set off, each on the shooter at level 1.</summary>
+        public static IEnumerable<BuffInfo> Buffs(ShotResult result, List<Body> bodies)
+        {
+            return result.ComboActionActivates.Select(a => StaticInfoManager.Instance.ComboActionInfos[bodies.Single(b => b.Serial == a.TargetSerial).Info.ComboActionInfoId])
+                .OfType<Combo.AddBuff>().Select(a => new BuffInfo { TargetSerial = result.MonsterSerial, BuffId = a.BuffId, Level = 1 });
+        }
+
+        private static IEnumerable<MissileInfo> MissileInfos(IntegerKeyData info) => info switch
+        {
+            Combo.Missile a => a.MissileInfos,
+            Sling.Missile a => a.MissileInfos,
+            _ => Enumerable.Empty<MissileInfo>()
+        };
+
+        /// <summary>
+        /// The way the owner sends a beam or missile: toward the centre, or toward the nearest enemy
+        /// when the centre is its own place.
+        /// </summary>
+        private static Vec Aim(List<Body> bodies, Body owner, Vec center)
+        {
+            var toward = center != owner.Position ? center
+                : bodies.Where(b => b.Team != owner.Team && !b.IsDead).OrderBy(b => Vec.Distance(b.Position, owner.Position)).Select(b => b.Position).FirstOrDefault();
+            return Vec.Normalize(toward - owner.Position);
+        }
+
+        /// <summary>How far along the owner's aim the target lies, and how far off it; behind the owner is off.</summary>
+        private static (float Along, float Off) Beam(Body owner, Vec aim, Body target)
+        {
+            var along = Vec.Dot(target.Position - owner.Position, aim);
+            return (along, along < 0f ? float.MaxValue : Vec.Distance(owner.Position + aim * along, target.Position));
+        }
 
         /// <summary>The damage comes off the hp; a monster that dies waits its revive turns.</summary>
         public static void Wound(Body target, int damage)
