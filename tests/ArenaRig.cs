@@ -17,8 +17,8 @@ using Dratavex.Network.Protocol;
 
 /// <summary>
 /// An arena with its controllers on a local dispatcher, as the arena context wires them, for the
-/// local player on Black against a room of the game server stand-in answering in the process. The
-/// messages the client sends and the events it raises are kept.
+/// local player on Black against a room of the game server stand-in answering in the process, its
+/// timers running on the game's time. The messages the client sends and the events it raises are kept.
 /// </summary>
 public sealed class ArenaRig : INetSender, IDisposable
 {
@@ -30,6 +30,8 @@ public sealed class ArenaRig : INetSender, IDisposable
     public readonly List<IMessage> Received = new List<IMessage>();
     public readonly List<KeyValuePair<EventAttributeType, EventParamType>> Events = new List<KeyValuePair<EventAttributeType, EventParamType>>();
     private readonly LocalMessageDispatcher _dispatcher = new LocalMessageDispatcher();
+    /// <summary>The room's scheduled actions by the game time they are due.</summary>
+    private readonly List<KeyValuePair<float, Action>> _scheduled = new List<KeyValuePair<float, Action>>();
     private readonly GameObject _camera;
 
     public ArenaRig()
@@ -48,7 +50,7 @@ public sealed class ArenaRig : INetSender, IDisposable
         EventSystem.Instance.Register(this);
         Room.Players[TeamType.Black] = MyInfo.Instance.Pid;
         Room.Send = (pid, message) => Receive(message);
-        Room.Schedule = (seconds, action) => { };
+        Room.Schedule = (seconds, action) => _scheduled.Add(new KeyValuePair<float, Action>(Time.time + (float)seconds, action));
     }
 
     public Actor Actor(int serial)
@@ -74,13 +76,18 @@ public sealed class ArenaRig : INetSender, IDisposable
         StepUntil(() => Arena.CurrentTurnActor != null && !Arena.IsChangeTurnProcessing);
     }
 
-    public void StepUntil(Func<bool> condition)
+    public void StepUntil(Func<bool> condition, double seconds = 10)
     {
         GameHost.StepUntil(() =>
         {
+            foreach (var due in _scheduled.Where(s => s.Key <= Time.time).ToList())
+            {
+                _scheduled.Remove(due);
+                due.Value();
+            }
             _dispatcher.PollMessage();
             return condition();
-        });
+        }, seconds);
     }
 
     /// <summary>Keeps the message and hands it to the room as the game server would.</summary>

@@ -134,6 +134,24 @@ public class ArenaTests
     }
 
     [Fact]
+    public void ATurnLeftAloneTakesOnePenaltyAtItsTimeOutAndTheNextOnlyAfterTheInterval()
+    {
+        using var rig = new ArenaRig();
+        rig.StartMatch();
+        rig.ArenaController.OnShotReleased(Vector3.forward, 1f, rig.Actor(6).transform.position);
+        rig.StepUntil(() => rig.Received.OfType<BeginNextTurn>().Count() == 3, 30);
+        var begun = Time.time;
+
+        rig.StepUntil(() => rig.Received.OfType<ChangeHp>().Any(), 30);
+        var first = Time.time;
+        rig.StepUntil(() => rig.Received.OfType<ChangeHp>().Count() == 2, 30);
+
+        var turnDamage = StaticInfoManager.Instance.DamageInfo.TurnDamageInfo;
+        Assert.True(first - begun >= turnDamage.TotalTurnSeconds);
+        Assert.True(Time.time - first >= turnDamage.PenaltyIntervalSeconds);
+    }
+
+    [Fact]
     public void TheShooterAimBuffsTimeOutSnappingAndSpeechFollowTheServer()
     {
         using var rig = new ArenaRig();

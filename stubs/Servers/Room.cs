@@ -281,7 +281,8 @@ namespace Servers
             else
             {
                 var turnDamage = StaticInfoManager.Instance.DamageInfo.TurnDamageInfo;
-                Schedule(turnDamage.TotalTurnSeconds, () => TimeOut(_turnCount, turnDamage.PenaltyIntervalSeconds));
+                var turnCount = _turnCount;
+                Schedule(turnDamage.TotalTurnSeconds, () => TimeOut(turnCount, turnDamage.PenaltyIntervalSeconds));
             }
         }
 
