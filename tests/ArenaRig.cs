@@ -50,6 +50,7 @@ public sealed class ArenaRig : INetSender, IDisposable
         EventSystem.Instance.Register(this);
         Room.Players[TeamType.Black] = MyInfo.Instance.Pid;
         Room.Send = (pid, message) => Receive(message);
+        Room.Lobby = GameHost.Lobby;
         Room.Schedule = (seconds, action) => _scheduled.Add(new KeyValuePair<float, Action>(Time.time + (float)seconds, action));
     }
 

@@ -18,7 +18,7 @@ using Xunit;
 public static class GameHost
 {
     public static readonly LobbyServer Lobby = new LobbyServer();
-    public static readonly GameServer Game = new GameServer();
+    public static readonly GameServer Game = new GameServer { Lobby = Lobby };
     private static bool _started;
 
     public static void Start()

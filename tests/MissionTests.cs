@@ -50,6 +50,13 @@ public class MissionTests
         return arena;
     }
 
+    private static SingleArenaController Controller(ArenaEntity arena)
+    {
+        var handlers = (IList)typeof(InputHandler).GetField("_touchHandlers", BindingFlags.Instance | BindingFlags.NonPublic)
+            .GetValue(arena.GetComponent<InputHandler>());
+        return Assert.IsType<SingleArenaController>(Assert.Single(handlers.Cast<object>()));
+    }
+
     [Fact]
     public void ASingleMissionStartsWithItsTeamsThePlayerShootsThroughTheSingleArenaControllerAndTheComputerShootsInItsTurn()
     {
@@ -59,9 +66,7 @@ public class MissionTests
         var white = UnityEngine.Object.FindObjectsOfType<Actor>().Where(a => a.Team == TeamType.White);
         Assert.Equal(Mission(1001).StepInfos[0].SummonInfos.Select(s => (s.Id, new Vector3(s.Position.X, 0f, s.Position.Y))).OrderBy(s => s.Id),
             white.Select(a => (a.Id, a.transform.position)).OrderBy(a => a.Id));
-        var handlers = (IList)typeof(InputHandler).GetField("_touchHandlers", BindingFlags.Instance | BindingFlags.NonPublic)
-            .GetValue(arena.GetComponent<InputHandler>());
-        var handler = Assert.IsType<SingleArenaController>(Assert.Single(handlers.Cast<object>()));
+        var handler = Controller(arena);
 
         handler.OnShotReleased(Vector3.back, 0.05f, arena.CurrentTurnActor.transform.position);
         GameHost.StepUntil(() => arena.TurnCount == 2 && !arena.IsChangeTurnProcessing);
@@ -110,6 +115,23 @@ public class MissionTests
         var result = rig.Last<OnStageResultParam>(EventAttributeType.OnStageResult);
         Assert.True(result.IsWin);
         Assert.Equal(StaticInfoManager.Instance.MissionRewardInfos[2001].Gold, result.Gold);
+    }
+
+    [Fact]
+    public void AClearedMissionsGoldAndClearShowInTheLobbyOnReturn()
+    {
+        GameHost.EnterLobby();
+        var gold = LobbyModel.Instance.NumericPlayerInfo.Gold;
+        var arena = EnterSingleMission(ArenaMatchType.ArenaMissionSingle, 2001);
+        var target = UnityEngine.Object.FindObjectsOfType<Actor>().Single(a => a.Team == TeamType.White && !a.IsSummoner).transform.position;
+        Controller(arena).OnShotReleased((target - arena.CurrentTurnActor.transform.position).normalized, 1f, target);
+        GameHost.StepUntil(() => arena.TurnCount == 2 && !arena.IsChangeTurnProcessing && arena.MissionResetDone, 20);
+        Controller(arena).OnShotReleased(Vector3.forward, 1f, new Vector3(0f, 0f, 6f));
+        GameHost.StepUntil(() => GameObject.Find("InGame").transform.Find("MissionResult").gameObject.activeSelf, 20);
+
+        GameHost.EnterLobby();
+        Assert.Equal(gold + StaticInfoManager.Instance.MissionRewardInfos[2001].Gold, LobbyModel.Instance.NumericPlayerInfo.Gold);
+        Assert.True(LobbyModel.Instance.MissionClearList[2001]);
     }
 
     [Fact]

@@ -74,6 +74,9 @@ namespace Servers
             }
         }
 
+        /// <summary>The lobby that each match's results are credited to.</summary>
+        public LobbyServer Lobby;
+
         private readonly object _lock = new object();
         private readonly List<Session> _sessions = new List<Session>();
         private readonly Dictionary<long, Room> _rooms = new Dictionary<long, Room>();
@@ -257,6 +260,7 @@ namespace Servers
         {
             return new Room(++_roomCount)
             {
+                Lobby = Lobby,
                 Send = (pid, message) => _sessions.LastOrDefault(s => s.Pid == pid)?.Send(message),
                 Schedule = (seconds, action) => Task.Delay(TimeSpan.FromSeconds(seconds)).ContinueWith(t =>
                 {

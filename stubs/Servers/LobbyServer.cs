@@ -9,6 +9,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Common.StaticInfo;
 using Common.Types;
+using Dratavex.Network.Protocol;
 using Net.WWW.Model;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -240,6 +241,30 @@ namespace Servers
                 owned.Count += reward.Count;
             }
             return new OpenCubeResultModel { Grade = cube.Grade, Level = cube.Level, RewardList = new List<MonsterCapsuleModel> { reward } };
+        }
+
+        /// <summary>
+        /// The game server credits a player with a match's result: its gold, elixir and arena point
+        /// change, and a cleared mission (0 for none) goes in the clear list.
+        /// </summary>
+        public void Credit(long pid, ArenaResult result, int clearedMissionId)
+        {
+            lock (_players)
+            {
+                if (!_players.TryGetValue(pid, out var player))
+                {
+                    return;
+                }
+                var state = player.State;
+                state.PlayerInfo.NumericPlayerInfo.Gold += result.RewardGold;
+                state.PlayerInfo.NumericPlayerInfo.Elixir += result.RewardElixir;
+                state.ArenaPoint += result.EloDelta;
+                state.BestArenaPoint = Math.Max(state.BestArenaPoint, state.ArenaPoint);
+                if (clearedMissionId != 0)
+                {
+                    state.CompletedMissions[clearedMissionId] = true;
+                }
+            }
         }
 
         /// <summary>An entry per product of the design data, its Id the product's.</summary>

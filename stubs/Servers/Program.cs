@@ -11,7 +11,7 @@ namespace Servers
         {
             StaticInfoManager.Instance.Init("StaticData/");
             var lobby = new LobbyServer();
-            var game = new GameServer();
+            var game = new GameServer { Lobby = lobby };
             lobby.Start();
             game.Start();
             var stopped = new ManualResetEventSlim();

@@ -30,6 +30,8 @@ namespace Servers
         public ArenaMissionInfo Mission;
         /// <summary>The player whose client plays the side without a player; 0 when the server plays it.</summary>
         public long ComputerPlayedBy;
+        /// <summary>The lobby whose players' states the results are credited to.</summary>
+        public LobbyServer Lobby;
 
         private readonly List<Body> _bodies = new List<Body>();
         private readonly HashSet<long> _ready = new HashSet<long>();
@@ -205,7 +207,7 @@ namespace Servers
         /// <summary>
         /// The single mission ends as the player's client says: its side wins a cleared mission and
         /// gets the reward of the mission's data (an AI match's first-win reward), or loses one given
-        /// up.
+        /// up; the result is credited in the lobby.
         /// </summary>
         public void EndMission(long pid, bool isCleared)
         {
@@ -227,6 +229,7 @@ namespace Servers
                 result.EmptyCubeCount = reward.EmptyCube;
             }
             Send(pid, result);
+            Lobby.Credit(pid, result, isCleared ? rewardId : 0);
         }
 
         /// <summary>
@@ -426,7 +429,7 @@ namespace Servers
 
         /// <summary>
         /// Each player gets the win or completion rewards of the design data for the first rating
-        /// level.
+        /// level, credited in the lobby.
         /// </summary>
         private void End(TeamType won)
         {
@@ -437,7 +440,9 @@ namespace Servers
                 var reward = player.Key == won
                     ? StaticInfoManager.Instance.GetWinEloMatchRewards(level)
                     : StaticInfoManager.Instance.GetCompleteEloMatchRewards(level);
-                Send(player.Value, new ArenaResult { Won = won, RewardGold = reward.Gold, RewardElixir = reward.Elixir });
+                var result = new ArenaResult { Won = won, RewardGold = reward.Gold, RewardElixir = reward.Elixir };
+                Send(player.Value, result);
+                Lobby.Credit(player.Value, result, 0);
             }
         }
 
