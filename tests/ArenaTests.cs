@@ -82,7 +82,7 @@ public class ArenaTests
     }
 
     [Fact]
-    public void AShotResultMovesAndHitsAtTheServersFramesWithTheClientsDampingThenFinishesTheTurn()
+    public void AShotResultMovesAndHitsAtTheServersFramesWithTheClientsDampingFinishesTheTurnAndSnapsToTheServer()
     {
         using var rig = new ArenaRig();
         rig.StartMatch();
@@ -131,6 +131,10 @@ public class ArenaTests
         Assert.True(rig.Arena.IsAllActionEnd);
         Assert.True(positions.Keys.Max() >= shot.Positions.Max(p => p.FrameCount));
         Assert.Equal(1, rig.Sent.OfType<FinishTurn>().First().TurnCount);
+
+        var snapping = rig.Received.OfType<SnappingResult>().Single();
+        Assert.Equal(TeamType.Black, snapping.Team);
+        rig.StepUntil(() => snapping.Positions.All(p => rig.Actor(p.MonsterUid).transform.position == new Vector3(p.Position_.X, 0f, p.Position_.Y)));
     }
 
     [Fact]
@@ -152,7 +156,7 @@ public class ArenaTests
     }
 
     [Fact]
-    public void TheShooterAimBuffsTimeOutSnappingAndSpeechFollowTheServer()
+    public void TheShooterAimBuffsTimeOutAndSpeechFollowTheServer()
     {
         using var rig = new ArenaRig();
         rig.StartMatch();
@@ -166,9 +170,8 @@ public class ArenaTests
         var changeHp = new ChangeHp { Team = TeamType.Black, Reason = (int)ChangeHpReason.TimeOut };
         changeHp.DeltaHps.Add(new ChangeHp.Types.SerialDeltaHpPair { Serial = 1, DeltaHp = -20 });
         rig.Receive(changeHp);
-        rig.Receive(new SnappingResult { Team = TeamType.Black, Positions = { new SnappingResult.Types.Position { MonsterUid = 2, Position_ = new Vector2 { X = 1f, Y = -3f } } } });
         rig.Receive(new SpeechInfo { Team = TeamType.White, Speech = "Hello" });
-        rig.StepUntil(() => rig.Events.Any(e => e.Key == EventAttributeType.OnEmotionSpeech) && rig.Actor(2).IsSyncPositionDone
+        rig.StepUntil(() => rig.Events.Any(e => e.Key == EventAttributeType.OnEmotionSpeech)
             && shooter.GetComponentsInChildren<Transform>().Any(t => t.name.StartsWith("Buff")));
 
         Assert.Same(shooter, rig.Arena.CurrentTurnActor);
@@ -176,7 +179,6 @@ public class ArenaTests
         Assert.True(Vector3.Distance(new Vector3(-1f, 0f, 0f), shooter.transform.forward) < 1e-4f);
         Assert.Equal(rig.Actor(1).MaxHp - 20, rig.Actor(1).Hp);
         Assert.NotNull(rig.Last<EventParamType>(EventAttributeType.OnTurnTimeOver));
-        Assert.Equal(new Vector3(1f, 0f, -3f), rig.Actor(2).transform.position);
         var speech = rig.Last<OnEmotionSpeechParam>(EventAttributeType.OnEmotionSpeech);
         Assert.Equal(4, speech.Serial);
         Assert.Equal("Hello", speech.Emotion.Id);

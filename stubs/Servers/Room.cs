@@ -369,8 +369,9 @@ namespace Servers
         }
 
         /// <summary>
-        /// Once every player has played the turn out, the match ends if a summoner has fallen, or
-        /// the other side's turn begins.
+        /// Once every player has played the turn out, the turn's side is snapped to the positions
+        /// its simulation left, then the match ends if a summoner has fallen, or the other side's
+        /// turn begins.
         /// </summary>
         public void FinishTurn(long pid)
         {
@@ -383,6 +384,10 @@ namespace Servers
             {
                 return;
             }
+            var snapping = new SnappingResult { Team = _turn };
+            snapping.Positions.AddRange(Monsters(_turn).Where(b => !b.IsDead)
+                .Select(b => new SnappingResult.Types.Position { MonsterUid = b.Serial, Position_ = ShotSimulation.Point(b.Position) }));
+            SendAll(snapping);
             var fallen = _bodies.FirstOrDefault(b => b.IsSummoner && b.IsDead);
             if (fallen != null)
             {
