@@ -74,6 +74,9 @@ namespace Servers
             }
         }
 
+        /// <summary>The lobby that each match's results are credited to.</summary>
+        public LobbyServer Lobby;
+
         private readonly object _lock = new object();
         private readonly List<Session> _sessions = new List<Session>();
         private readonly Dictionary<long, Room> _rooms = new Dictionary<long, Room>();
@@ -259,6 +262,7 @@ namespace Servers
             // A room left for a newer one of its player (a new authentication) sends that player nothing more.
             return room = new Room(++_roomCount)
             {
+                Lobby = Lobby,
                 Send = (pid, message) =>
                 {
                     if (_rooms.TryGetValue(pid, out var current) && current == room)

@@ -30,6 +30,8 @@ namespace Servers
         public ArenaMissionInfo Mission;
         /// <summary>The player whose client plays the side without a player; 0 when the server plays it.</summary>
         public long ComputerPlayedBy;
+        /// <summary>The lobby whose players' states the results are credited to.</summary>
+        public LobbyServer Lobby;
 
         private readonly List<Body> _bodies = new List<Body>();
         private readonly HashSet<long> _ready = new HashSet<long>();
@@ -207,7 +209,7 @@ namespace Servers
         /// <summary>
         /// The single mission ends as the player's client says: its side wins a cleared mission and
         /// gets the reward of the mission's data (an AI match's first-win reward), or loses one given
-        /// up.
+        /// up; the result is credited in the lobby.
         /// </summary>
         public void EndMission(long pid, bool isCleared)
         {
@@ -229,6 +231,7 @@ namespace Servers
                 result.EmptyCubeCount = reward.EmptyCube;
             }
             Send(pid, result);
+            Lobby.Credit(pid, result, isCleared ? rewardId : 0);
         }
 
         /// <summary>
@@ -288,7 +291,8 @@ namespace Servers
             else
             {
                 var turnDamage = StaticInfoManager.Instance.DamageInfo.TurnDamageInfo;
-                Schedule(turnDamage.TotalTurnSeconds, () => TimeOut(_turnCount, turnDamage.PenaltyIntervalSeconds));
+                var turnCount = _turnCount;
+                Schedule(turnDamage.TotalTurnSeconds, () => TimeOut(turnCount, turnDamage.PenaltyIntervalSeconds));
             }
         }
 
@@ -373,8 +377,9 @@ namespace Servers
         }
 
         /// <summary>
-        /// Once every player has played the turn out, the match ends if a summoner has fallen, or
-        /// the other side's turn begins.
+        /// Once every player has played the turn out, the turn's side is snapped to the positions
+        /// its simulation left, then the match ends if a summoner has fallen, or the other side's
+        /// turn begins.
         /// </summary>
         public void FinishTurn(long pid)
         {
@@ -387,6 +392,10 @@ namespace Servers
             {
                 return;
             }
+            var snapping = new SnappingResult { Team = _turn };
+            snapping.Positions.AddRange(Monsters(_turn).Where(b => !b.IsDead)
+                .Select(b => new SnappingResult.Types.Position { MonsterUid = b.Serial, Position_ = ShotSimulation.Point(b.Position) }));
+            SendAll(snapping);
             var fallen = _bodies.FirstOrDefault(b => b.IsSummoner && b.IsDead);
             if (fallen != null)
             {
@@ -433,7 +442,7 @@ namespace Servers
 
         /// <summary>
         /// Each player gets the win or completion rewards of the design data for the first rating
-        /// level.
+        /// level, credited in the lobby.
         /// </summary>
         private void End(TeamType won)
         {
@@ -444,7 +453,9 @@ namespace Servers
                 var reward = player.Key == won
                     ? StaticInfoManager.Instance.GetWinEloMatchRewards(level)
                     : StaticInfoManager.Instance.GetCompleteEloMatchRewards(level);
-                Send(player.Value, new ArenaResult { Won = won, RewardGold = reward.Gold, RewardElixir = reward.Elixir });
+                var result = new ArenaResult { Won = won, RewardGold = reward.Gold, RewardElixir = reward.Elixir };
+                Send(player.Value, result);
+                Lobby.Credit(player.Value, result, 0);
             }
         }
 
