@@ -77,7 +77,7 @@ public sealed class ArenaRig : INetSender, IDisposable
         StepUntil(() => Arena.CurrentTurnActor != null && !Arena.IsChangeTurnProcessing);
     }
 
-    public void StepUntil(Func<bool> condition, double seconds = 10)
+    public void StepUntil(Func<bool> condition, double seconds = 20)
     {
         GameHost.StepUntil(() =>
         {

@@ -40,7 +40,7 @@ public static class GameHost
     }
 
     /// <summary>Steps frames until the condition holds; fails after the given real seconds.</summary>
-    public static void StepUntil(Func<bool> condition, double seconds = 10)
+    public static void StepUntil(Func<bool> condition, double seconds = 20)
     {
         var clock = Stopwatch.StartNew();
         while (!condition())

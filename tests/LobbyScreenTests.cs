@@ -61,7 +61,7 @@ public class LobbyScreenTests
         Object.FindObjectOfType<AIMatchPopup>().transform.Find("Grid").GetComponentInChildren<UIButton>().onClick.Invoke();
         Assert.Equal(1001, MyInfo.Instance.SelectedMissionId);
         Assert.Equal(ArenaMatchType.ArenaAI, MyInfo.Instance.MatchType);
-        GameHost.StepUntil(() => Object.FindObjectOfType<ArenaEntity>() != null);
+        GameHost.StepUntil(() => Object.FindObjectOfType<ArenaEntity>()?.CurrentTurnActor != null);
         Assert.Null(GameObject.Find("BottomMenu"));
         GameHost.EnterLobby();
     }

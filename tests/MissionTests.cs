@@ -206,7 +206,7 @@ public class MissionTests
         popup.Find("OkButton").GetComponent<Button>().onClick.Invoke();
         Assert.Equal(1002, MyInfo.Instance.SelectedMissionId);
         Assert.Equal(ArenaMatchType.AIMatchSingle, MyInfo.Instance.MatchType);
-        GameHost.StepUntil(() => popup == null && UnityEngine.Object.FindObjectOfType<ArenaEntity>() != null);
+        GameHost.StepUntil(() => popup == null && UnityEngine.Object.FindObjectOfType<ArenaEntity>()?.CurrentTurnActor != null);
         GameHost.EnterLobby();
     }
 
