@@ -40,7 +40,7 @@ public class LobbyScreenTests
         var rows = Object.FindObjectOfType<AIMatchPopup>().transform.Find("Grid").Cast<Transform>().ToList();
         Assert.Equal(2, rows.Count);
         Assert.Equal("Training Match", TextOf(rows[0], "_titleField"));
-        Assert.Equal("Enemies are 25% stronger", TextOf(rows[0], "_descField"));
+        Assert.Equal("Enemies at 125% strength", TextOf(rows[0], "_descField"));
         var marks = rows[0].Find("StageMarks").Cast<Transform>().Where(m => m.gameObject.activeSelf).ToList();
         Assert.Equal(new[] { true, false, false }, marks.Select(m => m.Find("Check").gameObject.activeSelf));
         Assert.Equal("150", TextOf(rows[0], "_rewardGold/Count"));
