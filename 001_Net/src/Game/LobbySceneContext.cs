@@ -30,8 +30,7 @@ namespace Game
         {
             Debug.Log(string.Format("Url : {0}, isSsl : {1}", url, ssl));
 
-            // The ssl flag is logged but not passed on. Init always receives false.
-            WebClient.Instance.Init(url, false, OnSessionExpire, OnCheckingServer);
+            WebClient.Instance.Init(url, ssl, OnSessionExpire, OnCheckingServer);
             WebClient.Instance.RegisterHandler(_lobbyHandler);
             _lobbyHandler.EnterLobby();
         }
