@@ -156,7 +156,7 @@ public class AsyncSceneLoader : Utility.SingletonMonoBehaviour<AsyncSceneLoader>
         foreach (string s in subSceneNames)
         {
             operation = BundleManager.LoadSceneAsync(s, loadMode);
-            // Holding activation lets all scenes finish loading before any of them activates.
+            // Activation is held until the loop below sees the scene loaded.
             operation.allowSceneActivation = false;
             loadOperations.Add(operation);
         }
@@ -171,10 +171,15 @@ public class AsyncSceneLoader : Utility.SingletonMonoBehaviour<AsyncSceneLoader>
             {
                 AsyncOperation loadOperation = loadOperations[i];
                 // With activation held, Unity reports progress as stalled at 0.9, so that value
-                // marks a finished load.
+                // marks a finished load. Queued loads wait behind a held activation, so each
+                // loaded scene activates at once and the next one can load.
                 if (loadOperation.progress < 0.9f)
                 {
                     allDone = false;
+                }
+                else
+                {
+                    loadOperation.allowSceneActivation = true;
                 }
             }
 
