@@ -188,11 +188,36 @@ public class InputTests
 
                 DragOnScreen(rig, skillButton + new Vector3(-100f, 0f, 0f));
                 Assert.Equal(SyncArrowState.Down, recorder.Inputs.Single().State);
+
+                // A scene's own raycaster waking after the canvas registered keeps it blocking.
+                UnityEngine.Object.Destroy(new GameObject("UIRaycaster").AddComponent<UIRaycaster>().gameObject);
+                DragOnScreen(rig, skillButton, (skillButton + new Vector3(-300f, 200f, 0f), 30));
+                Assert.Single(recorder.Inputs);
             }
             finally
             {
                 SceneManager.UnloadSceneAsync(Enumerable.Range(0, SceneManager.sceneCount).Select(SceneManager.GetSceneAt).Last(s => s.name == "InGame"));
             }
+        });
+    }
+
+    [Fact]
+    public void AtTwiceTheFixedStepRateADragStillStartsAndShoots()
+    {
+        Play((rig, input, recorder) =>
+        {
+            var shooter = rig.Actor(2).transform.position;
+            var release = shooter + new Vector3(1.5f, 0f, -2f);
+            // Down, ten held frames, up: only every other 0.01 second frame runs a fixed step.
+            var frames = new[] { (shooter, true) }.Concat(Enumerable.Repeat((release, true), 10)).Append((release, false));
+            foreach (var (point, pressed) in frames)
+            {
+                EngineHost.SetMouse(ToScreen(point), pressed);
+                EngineHost.Step(Time.fixedDeltaTime / 2f);
+            }
+
+            Assert.Equal(new[] { SyncArrowState.Down, SyncArrowState.Up }, recorder.Inputs.Select(i => i.State).Where(s => s != SyncArrowState.Sliding));
+            Assert.Equal(2, rig.Sent.OfType<ShotInfo>().Single().MonsterSerial);
         });
     }
 

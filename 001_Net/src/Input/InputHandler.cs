@@ -9,7 +9,7 @@ using DynamicInfo;
 namespace Input
 {
     /// <summary>
-    /// Reads one pointer per FixedUpdate (first touch on mobile, left mouse button elsewhere) and
+    /// Reads one pointer per frame (first touch on mobile, left mouse button elsewhere) and
     /// drives a state machine: Ready -&gt; Press on down, Sliding while held, Release on up, then
     /// Cant on a shot or back to Ready on a cancelled release.
     /// </summary>
@@ -179,7 +179,7 @@ namespace Input
             _currentState = State.Cant;
         }
 
-        void FixedUpdate()
+        void Update()
         {
             // Long press runs before the Cant check so monster details can open even when this
             // player cannot shoot.
@@ -295,8 +295,8 @@ namespace Input
                 _currentState = State.Sliding;
                 _currentTurnActor.Drag(clickedPosition);
 
-                // Uses frame time inside FixedUpdate; with the default 0.02 interval and 0.1
-                // configured, about every fifth press frame sends an update.
+                // Frame time adds up, so with 0.1 configured an update goes out about every 0.1
+                // seconds of dragging.
                 _inputSyncElapsed += UnityEngine.Time.deltaTime;
                 if(ChangeNotifyInterval < _inputSyncElapsed)
                 {

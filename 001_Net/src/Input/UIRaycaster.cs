@@ -30,7 +30,11 @@ namespace Input
 
         private void Awake()
         {
-            _instance = this;
+            // An instance created on first use keeps the registrations it already holds.
+            if (_instance == null)
+            {
+                _instance = this;
+            }
 
             // Input is single-pointer only; InputHandler reads just the first touch.
             UnityEngine.Input.multiTouchEnabled = false;
