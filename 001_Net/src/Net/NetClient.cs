@@ -94,9 +94,9 @@ namespace Net
             {
                 IPHostEntry hostEntry = Dns.GetHostEntry(servername);
 
-                // Single throws on zero or several matching addresses. Any failure here yields a
-                // null endpoint.
-                IPAddress ip = hostEntry.AddressList.Single(addr => addr.AddressFamily == _addressFamily);
+                // The first address of the chosen family, as a host may have several. Any failure
+                // here yields a null endpoint.
+                IPAddress ip = hostEntry.AddressList.First(addr => addr.AddressFamily == _addressFamily);
                 return new IPEndPoint(ip, portnumber);
             }
             catch (Exception e)
