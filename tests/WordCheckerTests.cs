@@ -1,3 +1,4 @@
+using System.IO;
 using Utility;
 using Xunit;
 
@@ -12,5 +13,24 @@ public class WordCheckerTests
         Assert.Equal(WordChecker.CheckResult.SwearWord, checker.CheckWord("cheater"));
         Assert.Equal(WordChecker.CheckResult.SwearWord, checker.CheckWord("bad1word23"));
         Assert.Equal(WordChecker.CheckResult.Success, checker.CheckWord("용사_7"));
+    }
+
+    [Theory]
+    [InlineData("\n")]
+    [InlineData("\r\n")]
+    public void AListReadsTheSameWithEitherLineEnding(string ending)
+    {
+        var path = Path.Combine(UnityEngine.Resources.Root, "WordList" + ending.Length + ".txt");
+        File.WriteAllText(path, "badword" + ending + "cheater");
+        try
+        {
+            var checker = new WordChecker(Path.GetFileName(path));
+            Assert.Equal(WordChecker.CheckResult.SwearWord, checker.CheckWord("badword"));
+            Assert.Equal(WordChecker.CheckResult.SwearWord, checker.CheckWord("cheater"));
+        }
+        finally
+        {
+            File.Delete(path);
+        }
     }
 }

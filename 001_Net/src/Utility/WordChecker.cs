@@ -36,8 +36,8 @@ namespace Utility
                 // passes.
                 if (null == engCheck)
                     continue;
-                // Splits on the platform newline, so list files must use that line ending.
-                fuckingWordList.AddRange(engCheck.text.Split(new[] { System.Environment.NewLine },
+                // Splits on either line ending, so a list file reads the same on every platform.
+                fuckingWordList.AddRange(engCheck.text.Split(new[] { "\r\n", "\n" },
                     System.StringSplitOptions.None));
             }
         }
