@@ -101,6 +101,7 @@ namespace Net
             }
             catch (Exception e)
             {
+                Debug.Log($"Connect failed : {servername}, {e.Message}");
                 return null;
             }
         }
