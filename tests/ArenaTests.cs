@@ -174,6 +174,57 @@ public class ArenaTests
         Assert.All(new[] { shots.First(), shots.Single(s => s.MonsterSerial == 3) }, shot => Assert.Contains((shot.SlingActionDamages.Single().TargetSerial, -shot.SlingActionDamages.Single().Damage), hps));
     }
 
+    /// <summary>
+    /// The parabolic shooter arcs over each stretch of its path, not only the first; hits of a
+    /// result that comes while an earlier one's hits still play fire at their frames after them.
+    /// </summary>
+    [Fact]
+    public void AParabolicShotArcsOverEveryStretchAndALaterResultsHitsFireAfterTheEarlierOnes()
+    {
+        using var rig = new ArenaRig();
+        rig.StartMatch();
+        rig.Arena.ChangeShotActor(3);
+        var shooter = rig.Actor(3);
+        var from = shooter.transform.position;
+        var shot = new ShotResult { MonsterSerial = 3 };
+        for (var i = 0; i < 3; i++)
+        {
+            shot.Positions.Add(new ShotResult.Types.PositionInfo { FrameCount = i * 20, OwnerSerial = 3,
+                Position = new Vector2 { X = from.x, Y = from.z + i }, Direction = new Vector2 { Y = 1f }, Speed = i < 2 ? 3f : 0f });
+        }
+        var heights = new Dictionary<int, float>();
+        System.Action<float, int> record = (dt, frame) => heights[frame] = shooter.transform.position.y;
+        FrameController.Instance.OnFixedFrame += record;
+        try
+        {
+            rig.Receive(shot);
+            rig.StepUntil(() => rig.Sent.OfType<FinishTurn>().Any());
+        }
+        finally
+        {
+            FrameController.Instance.OnFixedFrame -= record;
+        }
+        Assert.True(heights[10] > 1f && heights[30] > 1f);
+
+        var target = rig.Actor(5);
+        var hp = target.Hp;
+        var hits = new NormalHitController(rig.Actor(2));
+        var first = new ShotResult();
+        first.HitInfos.Add(new ShotResult.Types.NormalHitDamageInfo { FrameCount = 1, TargetSerial = 5, Damage = 10, HitPoint = new Vector2() });
+        first.HitInfos.Add(new ShotResult.Types.NormalHitDamageInfo { FrameCount = 3, TargetSerial = 5, Damage = 10, HitPoint = new Vector2() });
+        hits.GoHit(first);
+        hits.FixedUpdate(1);
+        var second = new ShotResult();
+        second.HitInfos.Add(new ShotResult.Types.NormalHitDamageInfo { FrameCount = 4, TargetSerial = 5, Damage = 10, HitPoint = new Vector2() });
+        hits.GoHit(second);
+        for (var frame = 2; frame <= 4; frame++)
+        {
+            hits.FixedUpdate(frame);
+        }
+        Assert.True(hits.IsEnd);
+        Assert.Equal(hp - 30, target.Hp);
+    }
+
     [Fact]
     public void ATurnLeftAloneTakesOnePenaltyAtItsTimeOutAndTheNextOnlyAfterTheInterval()
     {

@@ -102,6 +102,44 @@ public class EffectTests
         Object.Destroy(enemy.gameObject);
     }
 
+    /// <summary>
+    /// A part that freezes its scale keeps the world scale of its data under a scaled target, and
+    /// an effect sped up reaches its play time sooner.
+    /// </summary>
+    [Fact]
+    public void AFrozenScaleHoldsUnderAScaledTargetAndASpedUpEffectEndsSooner()
+    {
+        GameHost.EnterLobby();
+        EngineHost.AddAsset("effect:Frozen", () =>
+        {
+            var prefab = new GameObject("Frozen");
+            var controller = prefab.AddComponent<EffectController>();
+            controller.PlayTime = 1f;
+            controller.EffectMutationList.Add(new EffectMutation { EffectPrefab = new GameObject("Ring"), IsLoop = true, Scale = new Vector3(2f, 2f, 2f), FreezeScale = true });
+            return prefab;
+        });
+        EngineHost.AddAsset("sound:Timed", () =>
+        {
+            var prefab = Sound("Timed", false);
+            prefab.GetComponent<AudioController>().PlayTime = 1f;
+            return prefab;
+        });
+        var target = new GameObject("Target");
+        target.transform.localScale = new Vector3(2f, 2f, 2f);
+        var serial = EffectManager.Instance.Attach(target, new VAPathInfo { Visual = "effect:Frozen", Audio = "sound:Timed" });
+        GameHost.Step();
+        var effect = Object.FindObjectsOfType<EffectController>().Single(c => c.Serial == serial);
+        var sound = EffectManager.Instance.GetComponentsInChildren<AudioController>().Single(c => c.Serial == serial);
+        effect.SetSpeed(2f);
+        sound.SetSpeed(2f);
+        StepFor(0.1f);
+        Assert.True(target.transform.FindRecursive("Ring(Clone)").lossyScale == new Vector3(2f, 2f, 2f));
+
+        StepFor(0.45f);
+        Assert.False(effect.IsPlaying || sound.IsPlaying);
+        Object.Destroy(target);
+    }
+
     private static GameObject Sound(string name, bool randomPlay)
     {
         var prefab = new GameObject(name);
@@ -170,6 +208,19 @@ public class EffectTests
         GameHost.Step();
         Assert.Equal(new[] { "Hit(Clone)" }, Tracks());
         GameHost.StepUntil(() => Tracks().SequenceEqual(new[] { "Explosion(Clone)" }));
+        // Over a playing track, the sequence plays its first path once, then the rest.
+        var heard = new SortedDictionary<int, string>();
+        bgm.PlaySequence("sound:Hit", "sound:Explosion");
+        GameHost.Step();
+        GameHost.StepUntil(() =>
+        {
+            foreach (var track in GameObject.Find("BgmParent").transform.GetComponentsInChildren<AudioController>())
+            {
+                heard[track.Serial] = track.name;
+            }
+            return Tracks().SequenceEqual(new[] { "Explosion(Clone)" });
+        });
+        Assert.Equal(new[] { "Hit(Clone)", "Explosion(Clone)" }, heard.Values);
 
         var serial = bgm.Play("sound:HitWall");
         Assert.NotEqual(0, serial);

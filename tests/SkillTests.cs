@@ -154,6 +154,38 @@ public class SkillTests
     }
 
     /// <summary>
+    /// Results may lack what a skill looks up: BoomShot without a SkillActive entry (nothing was
+    /// struck) goes off on its owner once it stops, and ChangeSize still deals the defender its
+    /// damage when a buff entry, which names no actor, comes first.
+    /// </summary>
+    [Theory]
+    [InlineData(10001)]
+    [InlineData(10005)]
+    public void ASkillPlaysResultsWithoutASkillActiveEntryOrWithAnEntryNamingNoActor(int skillId)
+    {
+        using var rig = new ArenaRig();
+        rig.StartMatch();
+        var from = rig.Actor(2).transform.position;
+        var shot = new ShotResult { MonsterSerial = 2 };
+        shot.Positions.Add(new ShotResult.Types.PositionInfo { FrameCount = 0, OwnerSerial = 2, Position = Point(from.x, from.z), Direction = Point(0f, 1f), Speed = 3f });
+        shot.Positions.Add(new ShotResult.Types.PositionInfo { FrameCount = 20, OwnerSerial = 2, Position = Point(from.x, from.z + 1f), Direction = Point(0f, 1f) });
+        shot.ActiveSkillInfos.Add(new ShotResult.Types.ActiveSkillInfo { Serial = 1, Id = skillId, Level = 1 });
+        var results = new SkillResultInfoList();
+        if (skillId == 10005)
+        {
+            shot.HitInfos.Add(new ShotResult.Types.NormalHitDamageInfo { FrameCount = 10, TargetSerial = 5, Damage = 10, HitPoint = Point(0f, 0f) });
+            results.Results.Add(new Dratavex.Network.Protocol.SkillResultInfo { Key = (int)SkillResultParameterType.Buff });
+            results.Results.Add(new Dratavex.Network.Protocol.SkillResultInfo { FrameCount = 10, HitSerial = 5, Key = (int)SkillResultParameterType.Damage, Value = "20" });
+        }
+        shot.SkillResults.Add(1, results);
+        var hp = rig.Actor(5).Hp;
+        rig.Receive(shot);
+        rig.StepUntil(() => rig.Sent.OfType<FinishTurn>().Any());
+        Assert.Equal(skillId == 10001 ? 2 : 0, rig.Last<OnSkillAttackParam>(EventAttributeType.OnSkillAttack)?.Serial ?? 0);
+        Assert.Equal(skillId == 10001 ? hp : hp - 30, rig.Actor(5).Hp);
+    }
+
+    /// <summary>
     /// The skills' projectiles reach their targets and report the hit with its damage, the arc
     /// rising on its way; a beam ends after its time and a missile once it has flown its distance.
     /// </summary>

@@ -98,16 +98,11 @@ namespace Bgm
             if (paths.Length == 0)
                 return;
 
-            // With nothing playing, paths[0] is played right away and left out of the queue;
-            // otherwise it stays queued as well.
-            var firstIndex = 0;
-            if (_audioControllers.Count == 0)
-                firstIndex = 1;
-
             // StopAll does not empty the queue, so earlier queued paths stay ahead of these.
             StopAll();
 
-            for (var i = firstIndex; i < paths.Length; i++)
+            // paths[0] is played right away below, so only the paths after it are queued.
+            for (var i = 1; i < paths.Length; i++)
             {
                 _waitingBgms.Enqueue(paths[i]);
             }

@@ -321,9 +321,9 @@ namespace Controllers
                     count = 1;
                 }
 
-                // Graph time is the absolute frame over the gap: frame 15 with a 30-frame gap
-                // gives 0.5.
-                pos.y = this.GetHeightByGraph(frameCount * 1.0f / count);
+                // Graph time is the frames since the previous entry over the gap: frame 45 with
+                // entries at frames 30 and 60 gives 0.5.
+                pos.y = this.GetHeightByGraph((frameCount - prevInfo.FrameCount) * 1.0f / count);
 
                 // Parabolic movement keeps full speed rate with no damping, and it breaks
                 // obstacles overlapping the new position instead of sweeping.

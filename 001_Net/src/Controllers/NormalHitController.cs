@@ -43,8 +43,7 @@ namespace Controllers
             }
             
             // Entries are appended, so anything still pending from an earlier result stays ahead
-            // of these new ones.
-            this.index = 0;
+            // of these new ones, and the index stays on the first entry not yet fired.
         }
         
         public void FixedUpdate(int frameCount)
@@ -90,6 +89,7 @@ namespace Controllers
             // Clearing only after every entry has fired is what makes IsEnd true.
             if (this.index >= this._hitInfos.Count) {
                 this._hitInfos.Clear();
+                this.index = 0;
             }
         }
 

@@ -69,6 +69,8 @@ namespace Effect
 
 		public void SetSpeed( float speed )
 		{
+			_currentSpeed = speed;
+
 			for ( int i = 0; i < _audioList.Count; ++i )
 			{
 				AudioEntity ae = _audioList[i];
@@ -127,8 +129,8 @@ namespace Effect
 		}
 
 		/// <summary>
-		/// Elapsed time is scaled by _currentSpeed, which nothing here changes from 1, so SetSpeed
-		/// affects only the entities.
+		/// Elapsed time is scaled by _currentSpeed, which SetSpeed sets along with the entities'
+		/// speed.
 		/// </summary>
 		public void UpdateByTime( float realDelta )
 		{

@@ -80,6 +80,7 @@ namespace Effect
         /// </summary>
         public void SetSpeed(float speed)
         {
+            _currentSpeed = speed;
 
             for (int i = 0; i < _effectList.Count; ++i)
             {

@@ -151,11 +151,11 @@ namespace Effect
                 // for example a parent at 2 with target 1 gives local 0.5. Zero axes are skipped
                 // to avoid dividing by zero, and the 0.01 tolerance stops small jitter.
                 if (entityScale.x != 0 && Mathf.Abs(mutationScale.x - entityScale.x) > 0.01f)
-                    local.x = mutationScale.x / entityScale.x;
+                    local.x *= mutationScale.x / entityScale.x;
                 if (entityScale.y != 0 && Mathf.Abs(mutationScale.y - entityScale.y) > 0.01f)
-                    local.y = mutationScale.y / entityScale.y;
+                    local.y *= mutationScale.y / entityScale.y;
                 if (entityScale.z != 0 && Mathf.Abs(mutationScale.z - entityScale.z) > 0.01f)
-                    local.z = mutationScale.z / entityScale.z;
+                    local.z *= mutationScale.z / entityScale.z;
 
                 this.transform.localScale = local;
             }

@@ -67,9 +67,9 @@ namespace Skill
             base.SetSkillResult(infos);
 			
 			SkillResultInfo skillActiveInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.SkillActive);
-			// Find returns null when no SkillActive entry exists, so this line needs that entry to
-			// be present.
-			_activeTime = skillActiveInfo.FrameCount;
+			// Without a SkillActive entry (nothing was hit) the explosion goes off as soon as the
+			// target is set.
+			_activeTime = skillActiveInfo != null ? skillActiveInfo.FrameCount : 0;
         }
 
 		public override void ActiveSkill(Actor owner)

@@ -137,7 +137,7 @@ namespace Skill
             base.Hit(defender, isBackAttack);
 
             // Each result is used at most once because it is removed after matching its defender.
-            Controllers.SkillResultInfo found = _resultInfos.Find(e => e.HitActor.Serial == defender.Serial);
+            Controllers.SkillResultInfo found = _resultInfos.Find(e => e.HitActor != null && e.HitActor.Serial == defender.Serial);
 
             if(found != null)
             {
