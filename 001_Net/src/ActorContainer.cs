@@ -633,9 +633,13 @@ public class ActorContainer
         actorList.Add(_summoners[TeamType.B]);
         
         // Sorts by z, with the direction flipped depending on which team the local player is on.
-        // The comparer never returns 0, so equal z values have no defined order.
+        // Equal z values compare as equal, so their order among themselves is left to the sort.
         actorList.Sort((lhs, rhs) =>
         {
+            if (lhs.transform.position.z == rhs.transform.position.z)
+            {
+                return 0;
+            }
             if (lhs.transform.position.z > rhs.transform.position.z)
             {
                 return MyInfo.Instance.IsOurTeam(TeamType.A) ? -1 : 1;
