@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Common.StaticInfo;
 using Common.Types;
 using DynamicInfo;
 using Events;
@@ -35,8 +36,11 @@ public class LobbyScreenTests
     {
         GameHost.EnterLobby();
         LobbyModel.Instance.MissionClearList = new Dictionary<int, bool> { { 1101, true } };
+        var reward = StaticInfoManager.Instance.MissionRewardInfos[1102];
 
+        reward.EmptyCube = 2;
         Click("BottomMenu/Battle");
+        reward.EmptyCube = 0;
         var rows = Object.FindObjectOfType<AIMatchPopup>().transform.Find("Grid").Cast<Transform>().ToList();
         Assert.Equal(2, rows.Count);
         Assert.Equal("Training Match", TextOf(rows[0], "_titleField"));
@@ -45,6 +49,7 @@ public class LobbyScreenTests
         Assert.Equal(new[] { true, false, false }, marks.Select(m => m.Find("Check").gameObject.activeSelf));
         Assert.Equal("150", TextOf(rows[0], "_rewardGold/Count"));
         Assert.True(rows[0].Find("_rewardGold/Double").gameObject.activeSelf);
+        Assert.Equal("2", TextOf(rows[0], "_rewardEmptyCube/Count"));
         Assert.False(rows[0].Find("_lock").gameObject.activeSelf);
         Assert.True(rows[1].Find("_lock").gameObject.activeSelf);
         Assert.Equal("Opens at mystic orb level 2", TextOf(rows[1], "_lockDescField"));

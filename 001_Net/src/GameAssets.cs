@@ -195,7 +195,7 @@ public static class GameAssets
         var row = Hidden(popup.gameObject, "Element");
         var element = row.AddComponent<AIMatchElement>();
         SetField(element, "_button", row.AddComponent<UIButton>());
-        foreach (var field in new[] { "_rewardGold", "_rewardElixir", "_rewardJewel", "_rewardCube" })
+        foreach (var field in new[] { "_rewardGold", "_rewardElixir", "_rewardJewel", "_rewardCube", "_rewardEmptyCube" })
         {
             var reward = Hidden(row, field);
             Hidden(reward, "Double");
@@ -203,7 +203,7 @@ public static class GameAssets
             Child(reward, "Icon").AddComponent<Image>();
             SetField(element, field, reward);
         }
-        foreach (var field in new[] { "_rewardEmptyCube", "_rewardBattry", "_clearMark", "_newbieMark", "_lock" })
+        foreach (var field in new[] { "_rewardBattry", "_clearMark", "_newbieMark", "_lock" })
         {
             SetField(element, field, Hidden(row, field));
         }

@@ -129,7 +129,7 @@ namespace UI2.Lobby.Battle.View
             if (reward.EmptyCube > 0)
             {
                 _rewardEmptyCube.SetActive(true);
-                _rewardCube.transform.Find("Count").GetComponent<Text>().text = reward.EmptyCube.ToString();
+                _rewardEmptyCube.transform.Find("Count").GetComponent<Text>().text = reward.EmptyCube.ToString();
             }
             
             if (reward.Battery > 0)
