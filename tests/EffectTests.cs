@@ -209,4 +209,21 @@ public class EffectTests
         Assert.False(sound.IsPlaying);
         Object.Destroy(target);
     }
+
+    [Fact]
+    public void AFollowerFollowedAgainLetsGoOfTheEffectItAttachedBefore()
+    {
+        GameHost.EnterLobby();
+        var owner = new GameObject("Owner");
+        var path = StaticInfoManager.Instance.EffectInfo.HitWallEffectPath.GetValue();
+        var follower = new Projectile.OwnerFollowerWithBaseHitInfo(owner, 0f, 1, 0f, new Common.StaticData.Action.OffsetInfo(), 5f, path);
+        for (var i = 0; i < 2; i++)
+        {
+            follower.Follow(Vector3.forward, false);
+            follower.Update(0.1f);
+            GameHost.Step();
+        }
+        Assert.Single(owner.transform.GetComponentsInChildren<EffectEntity>());
+        Object.Destroy(owner);
+    }
 }

@@ -61,13 +61,15 @@ namespace Projectile
         public GameObject Target => _target;
 
         /// <summary>
-        /// isStrong is not used; each call restarts timing and forces a fresh effect attach.
+        /// isStrong is not used; each call restarts timing, detaches the previous effect and forces a
+        /// fresh effect attach.
         /// </summary>
         public void Follow(Vector3 worldDirection, bool isStrong)
         {
             _worldDirection = worldDirection;
             _passedTime = 0f;
             _isActive = true;
+            EffectManager.Instance.Detach(_effectSerial);
             _effectSerial = 0;
         }
 
