@@ -193,12 +193,23 @@ public class SkillTests
         GameHost.StepUntil(() => laserDone >= 0f);
         Assert.InRange(laserDone - start, 0.5f, 0.55f);
         var missile = new GameObject("Missile").AddComponent<PenetrationMissile>();
-        missile.Init(owner, null);
-        var missileDone = false;
-        missile.OnDone += () => missileDone = true;
-        missile.Active(8f, 1f, 0.1f, new Vector3(0f, 0f, 8f));
-        GameHost.StepUntil(() => missileDone);
-        Assert.InRange(missile.transform.position.z, 6.5f, 9.5f);
+        var done = 0f;
+        missile.OnDone += () => done = Time.time;
+        var flights = new List<float>();
+        // The same flight takes about the same time at 60 and at 15 frames a second.
+        foreach (var frame in new[] { 1f / 60f, 1f / 15f })
+        {
+            missile.Init(owner, null);
+            var from = Time.time;
+            missile.Active(8f, 1f, 1f, new Vector3(0f, 0f, 8f));
+            for (var i = 0; i < 300 && missile.IsActive; i++)
+            {
+                EngineHost.Step(frame);
+            }
+            Assert.InRange(missile.transform.position.z, 6.5f, 9.5f);
+            flights.Add(done - from);
+        }
+        Assert.InRange(flights[1] - flights[0], -0.2f, 0.2f);
         Assert.False(missile.IsActive || laser.IsActive);
         foreach (var gameObject in new Component[] { owner, target, laser, missile })
         {

@@ -114,7 +114,7 @@ namespace Actions
             foreach (var missile in _missiles)
             {
                 missile.Key.Init(_owner, missile.Value.EffectPath?.GetValue());
-                missile.Key.Active(missile.Value.Distance, missile.Value.Radius, missile.Value.MoveParams[0].MoveSpeed * Time.fixedDeltaTime,
+                missile.Key.Active(missile.Value.Distance, missile.Value.Radius, missile.Value.MoveParams[0].MoveSpeed,
                     _owner.transform.position + direction * missile.Value.Distance);
             }
         }

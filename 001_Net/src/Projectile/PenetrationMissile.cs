@@ -54,13 +54,13 @@ namespace Projectile
                 return;
 
             _time += Time.deltaTime;
-            // Speed grows by elapsed seconds and is applied as units per frame. For example, a
-            // speed of 0.5 becomes about 1.5 after one second of frames.
+            // Speed is in units per second and grows by elapsed seconds. For example, a speed of 10
+            // becomes 11 after one second.
             _speed += Time.deltaTime;
 
             var currentPos = transform.position;
 
-            transform.position = currentPos + _direction * _speed;
+            transform.position = currentPos + _direction * _speed * Time.deltaTime;
 
             // This tests the position from before this frame's move. Because 2 is a squared
             // distance, arrival means being within about 1.41 units.
