@@ -152,6 +152,10 @@ public class MissionTests
                 message.OnShowStateMessage(MissionStateMessage.StateType.Retry, 0);
                 Assert.True(MessagePart("StateMessage").activeSelf);
                 Assert.Equal("Trying the step again", MessageText("StateMessage"));
+                // A state line shown over a banner ends the banner's task.
+                task = message.OnSetMessage("First Mission", "Win both\\nsteps");
+                message.OnShowStateMessage(MissionStateMessage.StateType.Retry, 1);
+                Assert.True(task.IsEnd);
 
                 var conditions = Mission(2001).StepInfos[1].Conditions.Select(c => AbstractCondition.Create(c, null)).ToList();
                 message.OnSetStepMessage(new LocaleType("Mission.2001.Step2"), conditions, false);

@@ -98,7 +98,8 @@ namespace UI2.Mission {
 					break;
 			}
 			_stateMessage.SetActive(true);
-			// The task replaced here is not ended first, unlike in OnSetMessage.
+			// The task replaced here is ended first, as in OnSetMessage.
+			OnHide();
 			_currentTask = new WaitForTask();
 			StartCoroutine(OnShowOut(_stateMessage));
 		}
