@@ -251,4 +251,23 @@ public class ArenaTests
             SceneManager.UnloadSceneAsync(Enumerable.Range(0, SceneManager.sceneCount).Select(SceneManager.GetSceneAt).Last(s => s.name == "InGame"));
         }
     }
+
+    [Fact]
+    public void TheCurvedArrowDestroysItsOldMeshOnARebuildAndComesBackAfterBeingHidden()
+    {
+        var arrow = new GameObject("CurvedArrow").AddComponent<Arrows.SplineController>();
+        arrow.SetControlPoint(new List<Vector3> { Vector3.zero, Vector3.zero, Vector3.forward, Vector3.forward });
+        GameHost.Step();
+        var mesh = arrow.SplineObj.GetComponent<MeshFilter>().sharedMesh;
+        arrow.SetControlPoint(new List<Vector3> { Vector3.zero, Vector3.zero, Vector3.back, Vector3.back });
+        GameHost.Step();
+        Assert.True(mesh == null);
+
+        arrow.gameObject.SetActive(false);
+        GameHost.Step();
+        arrow.gameObject.SetActive(true);
+        GameHost.Step();
+        Assert.True(arrow.SplineObj != null);
+        Object.Destroy(arrow.gameObject);
+    }
 }

@@ -80,6 +80,7 @@ namespace Arrows
         private void OnDisable()
         {
             RemoveSpline(true);
+            IsDirty = true;
         }
 
         /// <summary>
@@ -183,9 +184,10 @@ namespace Arrows
             }
 
             // The arrow gets a copy, so the next Clear on _generatedMesh leaves the displayed mesh
-            // intact.
+            // intact; the copy it showed before is destroyed.
             Mesh mesh = Instantiate(_generatedMesh);
             mesh.name = "curve";
+            Destroy(SplineObj.GetComponent<MeshFilter>().sharedMesh);
             SplineObj.GetComponent<MeshFilter>().sharedMesh = mesh;
         }
         
