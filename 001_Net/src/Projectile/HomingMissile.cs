@@ -122,7 +122,7 @@ namespace Projectile
             transform.Translate(Vector3.forward * speed, Space.Self);
             // After 3 seconds past StartTime, or within 3 units (9 squared), snap straight at the
             // target so it cannot orbit.
-            if ((_duration - _info.StartTime) > 3f || distSqr < 9.0f)
+            if (_duration > 3f || distSqr < 9.0f)
             {
                 transform.rotation = Quaternion.LookRotation(direction);
             }
