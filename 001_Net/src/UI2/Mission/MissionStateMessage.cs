@@ -25,6 +25,7 @@ namespace UI2.Mission {
 		[SerializeField] private GameObject _stateMessage;
 
 		private WaitForTask _currentTask = null;
+		private Coroutine _centerShowOut;
         private static MissionStateMessage _instance;
 
         private void Awake() {
@@ -50,8 +51,8 @@ namespace UI2.Mission {
         }
 
 		/// <summary>
-		/// Ends the previous banner's task before starting a new one, so an older waiter is
-		/// released at once.
+		/// Ends the previous banner's task and stops its hiding before starting a new one, so an
+		/// older waiter is released at once.
 		/// </summary>
 		public WaitForTask OnSetMessage(string header, string title) {
 			if (_currentTask != null) {
@@ -63,7 +64,10 @@ namespace UI2.Mission {
             _titleTextField.text = title.Replace("\\n", System.Environment.NewLine);
 			_headerTextField.text = header.Replace("\\n", System.Environment.NewLine);
 			_currentTask = new WaitForTask();
-			StartCoroutine(OnShowOut(_centerMessage));
+			if (_centerShowOut != null) {
+				StopCoroutine(_centerShowOut);
+			}
+			_centerShowOut = StartCoroutine(OnShowOut(_centerMessage));
 			return _currentTask;
 		}
 
