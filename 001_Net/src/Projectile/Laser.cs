@@ -40,6 +40,7 @@ namespace Projectile
             isActive = true;
             _time = 0;
             _duration = duration;
+            EffectManager.Instance.Detach(_effectSerial);
             _effectSerial = EffectManager.Instance.Attach(gameObject, _effectPath);
             
             // 이펙트 팀 색상 설정

@@ -44,6 +44,7 @@ namespace Projectile
             _direction = (_targetPosition - transform.position).normalized;
             transform.rotation = Quaternion.FromToRotation(Vector3.forward, _direction);
 
+            EffectManager.Instance.Detach(_effectSerial);
             _effectSerial = Effect.EffectManager.Instance.Attach(this.gameObject, _effectPath);
             EffectManager.Instance.TryApplyTeamColor(_effectSerial, _owner?.gameObject);
         }
