@@ -69,6 +69,7 @@ namespace Projectile
             _worldDirection = worldDirection;
             _passedTime = 0f;
             _isActive = true;
+            _isStarted = false;
             EffectManager.Instance.Detach(_effectSerial);
             _effectSerial = 0;
         }
