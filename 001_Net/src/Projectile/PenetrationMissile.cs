@@ -44,6 +44,7 @@ namespace Projectile
             _direction = (_targetPosition - transform.position).normalized;
             transform.rotation = Quaternion.FromToRotation(Vector3.forward, _direction);
 
+            EffectManager.Instance.Detach(_effectSerial);
             _effectSerial = Effect.EffectManager.Instance.Attach(this.gameObject, _effectPath);
             EffectManager.Instance.TryApplyTeamColor(_effectSerial, _owner?.gameObject);
         }
@@ -54,13 +55,13 @@ namespace Projectile
                 return;
 
             _time += Time.deltaTime;
-            // Speed grows by elapsed seconds and is applied as units per frame. For example, a
-            // speed of 0.5 becomes about 1.5 after one second of frames.
+            // Speed is in units per second and grows by elapsed seconds. For example, a speed of 10
+            // becomes 11 after one second.
             _speed += Time.deltaTime;
 
             var currentPos = transform.position;
 
-            transform.position = currentPos + _direction * _speed;
+            transform.position = currentPos + _direction * _speed * Time.deltaTime;
 
             // This tests the position from before this frame's move. Because 2 is a squared
             // distance, arrival means being within about 1.41 units.
