@@ -91,6 +91,20 @@ public sealed class ArenaRig : INetSender, IDisposable
         }, seconds);
     }
 
+    /// <summary>Steps until the turn is finished, calling record on each fixed frame meanwhile.</summary>
+    public void StepUntilFinishTurn(Action<float, int> record)
+    {
+        Controllers.FrameController.Instance.OnFixedFrame += record;
+        try
+        {
+            StepUntil(() => Sent.OfType<FinishTurn>().Any());
+        }
+        finally
+        {
+            Controllers.FrameController.Instance.OnFixedFrame -= record;
+        }
+    }
+
     /// <summary>Keeps the message and hands it to the room as the game server would.</summary>
     public void Send(IMessage message, bool isFlush = true)
     {

@@ -97,16 +97,8 @@ public class ArenaTests
             speeds[frame] = shooter.MoveController.Speed;
             hps[frame] = actors.ToDictionary(a => a.Serial, a => a.Hp);
         };
-        FrameController.Instance.OnFixedFrame += record;
-        try
-        {
-            rig.ArenaController.OnShotReleased(Vector3.forward, 1f, rig.Actor(6).transform.position);
-            rig.StepUntil(() => rig.Sent.OfType<FinishTurn>().Any());
-        }
-        finally
-        {
-            FrameController.Instance.OnFixedFrame -= record;
-        }
+        rig.ArenaController.OnShotReleased(Vector3.forward, 1f, rig.Actor(6).transform.position);
+        rig.StepUntilFinishTurn(record);
 
         var shot = rig.Received.OfType<ShotResult>().First();
         Assert.Contains(shot.Positions, p => p.OwnerSerial == 6);
@@ -194,16 +186,8 @@ public class ArenaTests
         }
         var heights = new Dictionary<int, float>();
         System.Action<float, int> record = (dt, frame) => heights[frame] = shooter.transform.position.y;
-        FrameController.Instance.OnFixedFrame += record;
-        try
-        {
-            rig.Receive(shot);
-            rig.StepUntil(() => rig.Sent.OfType<FinishTurn>().Any());
-        }
-        finally
-        {
-            FrameController.Instance.OnFixedFrame -= record;
-        }
+        rig.Receive(shot);
+        rig.StepUntilFinishTurn(record);
         Assert.True(heights[10] > 1f && heights[30] > 1f);
 
         var target = rig.Actor(5);

@@ -97,17 +97,9 @@ public class SkillTests
         var shooter = actors[3];
         var buffed = false;
         System.Action<float, int> record = (dt, frame) => buffed |= actors[5].GetComponentsInChildren<Transform>().Any(t => t.name.StartsWith("Buff"));
-        FrameController.Instance.OnFixedFrame += record;
         rig.ArenaController.OnShotReleased(Vector3.forward, 1f, rig.Actor(5).transform.position);
         var server = rig.Room.Info();
-        try
-        {
-            rig.StepUntil(() => rig.Sent.OfType<FinishTurn>().Any());
-        }
-        finally
-        {
-            FrameController.Instance.OnFixedFrame -= record;
-        }
+        rig.StepUntilFinishTurn(record);
 
         var shot = rig.Received.OfType<ShotResult>().First();
         Assert.Equal(skillId, shot.ActiveSkillInfos.Single().Id);
@@ -282,16 +274,8 @@ public class SkillTests
             hps[frame] = actors.ToDictionary(a => a.Serial, a => a.Hp);
             times[frame] = Time.time;
         };
-        FrameController.Instance.OnFixedFrame += record;
-        try
-        {
-            rig.Receive(shot);
-            rig.StepUntil(() => rig.Sent.OfType<FinishTurn>().Any());
-        }
-        finally
-        {
-            FrameController.Instance.OnFixedFrame -= record;
-        }
+        rig.Receive(shot);
+        rig.StepUntilFinishTurn(record);
 
         foreach (var (frame, target, damage) in shot.ComboActionDamages.Select(d => (d.FrameCount, d.TargetSerial, d.Damage))
             .Concat(shot.SlingActionDamages.Select(d => (d.FrameCount, d.TargetSerial, d.Damage))))
