@@ -16,9 +16,9 @@ namespace Net.Common
 
     void IQueue<T>.Clear()
     {
-      T val;
+      T item;
       // Items enqueued by other threads during the drain may also be removed.
-      while (TryDequeue(out val))
+      while (TryDequeue(out item))
       {
         // NOOP
       }

@@ -76,8 +76,8 @@ namespace Net.Dispatcher
         /// </summary>
         public void RegisterMessageHandler(object target)
         {
-            BindingFlags flag = BindingFlags.Public | BindingFlags.Instance;
-            foreach (var methodInfo in target.GetType().GetMethods(flag))
+            BindingFlags bindingFlags = BindingFlags.Public | BindingFlags.Instance;
+            foreach (var methodInfo in target.GetType().GetMethods(bindingFlags))
             {
                 var attribute = methodInfo.GetCustomAttributes(typeof(BindMessageAttribute), false).SingleOrDefault() as BindMessageAttribute;
                 if (attribute == null)
@@ -118,8 +118,8 @@ namespace Net.Dispatcher
         /// </summary>
         public void RegisterDispatchChecker(object target)
         {
-            BindingFlags flag = BindingFlags.Public | BindingFlags.Instance;
-            foreach (var methodInfo in target.GetType().GetMethods(flag))
+            BindingFlags bindingFlags = BindingFlags.Public | BindingFlags.Instance;
+            foreach (var methodInfo in target.GetType().GetMethods(bindingFlags))
             {
                 var attribute = methodInfo.GetCustomAttributes(typeof(CheckDispatchMethodAttribute), false).SingleOrDefault() as CheckDispatchMethodAttribute;
                 if (attribute == null)
