@@ -153,9 +153,9 @@ public class AsyncSceneLoader : Utility.SingletonMonoBehaviour<AsyncSceneLoader>
         
         List<AsyncOperation> loadOperations = new List<AsyncOperation>();
         AsyncOperation operation = null;
-        foreach (string s in subSceneNames)
+        foreach (string subSceneName in subSceneNames)
         {
-            operation = BundleManager.LoadSceneAsync(s, loadMode);
+            operation = BundleManager.LoadSceneAsync(subSceneName, loadMode);
             // Activation is held until the loop below sees the scene loaded.
             operation.allowSceneActivation = false;
             loadOperations.Add(operation);

@@ -7,7 +7,7 @@ namespace Game
     /// </summary>
     public class InvalidClientVersionException : Exception
     {
-        public InvalidClientVersionException(string s) : base(s)
+        public InvalidClientVersionException(string message) : base(message)
         {
         }
     }

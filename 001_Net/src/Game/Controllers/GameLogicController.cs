@@ -125,9 +125,9 @@ namespace Game.Controllers
                 _arenaEntity.ChangeMp(mp, ChangeMpReason.ChangeTurn);
             }
 
-            // sd adds up the GetSpecialItem deltas for the team whose turn begins; for example,
-            // deltas of 2 and 3 give 5, which is passed to NextTurn.
-            var sd = 0;
+            // specialItemMp adds up the GetSpecialItem deltas for the team whose turn begins; for
+            // example, deltas of 2 and 3 give 5, which is passed to NextTurn.
+            var specialItemMp = 0;
             for (int i = 0; i < nextTurn.BlackTeamMpDelta.Count; i++)
             {
                 Debug.Log($"Delta : {nextTurn.BlackTeamMpDelta[i].Delta} Reason : {(ChangeMpReason)nextTurn.BlackTeamMpDelta[i].Reason}");
@@ -145,14 +145,14 @@ namespace Game.Controllers
 
                 if (turn == TeamType.Black && nextTurn.BlackTeamMpDelta[i].Reason == (int)ChangeMpReason.GetSpecialItem)
                 {
-                    sd += nextTurn.BlackTeamMpDelta[i].Delta;
+                    specialItemMp += nextTurn.BlackTeamMpDelta[i].Delta;
                 }
             }
 
-            var sd2 = string.Empty;
+            var whiteTeamDeltaLog = string.Empty;
             for (int i = 0; i < nextTurn.WhiteTeamMpDelta.Count; i++)
             {
-                sd2 += ($"Delta : {nextTurn.WhiteTeamMpDelta[i].Delta} Reason : {(ChangeMpReason)nextTurn.WhiteTeamMpDelta[i].Reason}|");
+                whiteTeamDeltaLog += ($"Delta : {nextTurn.WhiteTeamMpDelta[i].Delta} Reason : {(ChangeMpReason)nextTurn.WhiteTeamMpDelta[i].Reason}|");
 
                 if (MyInfo.Instance.IsOurTeam(TeamType.White))
                 {
@@ -167,13 +167,13 @@ namespace Game.Controllers
 
                 if (turn == TeamType.White && nextTurn.WhiteTeamMpDelta[i].Reason == (int)ChangeMpReason.GetSpecialItem)
                 {
-                    sd += nextTurn.WhiteTeamMpDelta[i].Delta;
+                    specialItemMp += nextTurn.WhiteTeamMpDelta[i].Delta;
                 }
             }
 
-            if(!string.IsNullOrEmpty(sd2))
+            if(!string.IsNullOrEmpty(whiteTeamDeltaLog))
             {
-                Debug.Log(sd2);
+                Debug.Log(whiteTeamDeltaLog);
             }
 
             if (!MyInfo.Instance.IsSingleMission)
@@ -239,7 +239,7 @@ namespace Game.Controllers
             var sequence = new List<IEnumerator>()
             {
                 _arenaEntity.ReviveAndPickCapsuledMonsters(turn, dropCapsuleGettableMonsterSerials),
-                _arenaEntity.NextTurn(turn, nextTurn.CurrentTurnSerial, nextTurn.NextTurnChangeMpAmount, blackTeamRemainshotDic, whiteTeamRemainshotDic, nextTurn.TurnSkipped, sd)
+                _arenaEntity.NextTurn(turn, nextTurn.CurrentTurnSerial, nextTurn.NextTurnChangeMpAmount, blackTeamRemainshotDic, whiteTeamRemainshotDic, nextTurn.TurnSkipped, specialItemMp)
             };
 
             if(nextTurn.TurnSkipped)
