@@ -12,7 +12,7 @@ namespace Net.Utility
         {
             if ((value & 0x00800000) > 0)
             {
-                value |= -16777216; //0xFF000000
+                value |= unchecked((int) MediumBitMask);
             }
             else
             {
