@@ -34,11 +34,11 @@ namespace Controllers
                     // _moveId.
                     if (this.StaticInfo is ParabolicInfo) {
                         ParabolicInfo parabolicInfo = this.StaticInfo as ParabolicInfo;
-                        GameObject gameObject = BundleManager.Load<GameObject>(parabolicInfo.HeightGraphPrefabPath);
-                        GameObject gameObject2 = Object.Instantiate<GameObject>(gameObject);
-                        gameObject2.transform.parent = this._actor.transform;
-                        gameObject2.transform.localPosition = Vector3.zero;
-                        this._heightGraph = gameObject2.GetComponent<Utility.AnimationCurve>();
+                        GameObject heightGraphPrefab = BundleManager.Load<GameObject>(parabolicInfo.HeightGraphPrefabPath);
+                        GameObject heightGraphObject = Object.Instantiate<GameObject>(heightGraphPrefab);
+                        heightGraphObject.transform.parent = this._actor.transform;
+                        heightGraphObject.transform.localPosition = Vector3.zero;
+                        this._heightGraph = heightGraphObject.GetComponent<Utility.AnimationCurve>();
                     }
                 }
             }
@@ -329,9 +329,9 @@ namespace Controllers
                 // obstacles overlapping the new position instead of sweeping.
                 this._actor.SetMoveSpeedRate(1);
                 int obstacleMask = LayerMask.GetMask("BreakableObject");
-                Collider[] cols2 = Physics.OverlapSphere(pos, this._actor.Info.MoveInfo.AttackSize, obstacleMask);
-                for (int i = 0; i < cols2.Length; ++i) {
-                    Collider col = cols2[i];
+                Collider[] cols = Physics.OverlapSphere(pos, this._actor.Info.MoveInfo.AttackSize, obstacleMask);
+                for (int i = 0; i < cols.Length; ++i) {
+                    Collider col = cols[i];
                     var obstacle = col.GetComponentInParent<Obstacles.ObstacleBase>();
                     if (obstacle == null) {
                         continue;
