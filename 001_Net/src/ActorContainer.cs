@@ -138,22 +138,22 @@ public class ActorContainer
         if (!_allActors.ContainsKey(teamType)) {
             _allActors.Add(teamType, new List<ActorBase>());
         }
-        var obj = UnityEngine.Object.Instantiate(_actorRes);
-        obj.transform.parent = _actorParent.transform;
+        var actorObject = UnityEngine.Object.Instantiate(_actorRes);
+        actorObject.transform.parent = _actorParent.transform;
         // Server coordinates are 2D; Position.Y maps to world z and height is fixed at 0.
-        obj.transform.localPosition = new Vector3(monster.Position.X, 0, monster.Position.Y);
-        obj.transform.rotation = Quaternion.identity;
-        obj.name = teamType + "_" + monster.Id + "(" + monster.MonsterUid + ")";
-        var actor = obj.GetComponent<Actor>();
+        actorObject.transform.localPosition = new Vector3(monster.Position.X, 0, monster.Position.Y);
+        actorObject.transform.rotation = Quaternion.identity;
+        actorObject.name = teamType + "_" + monster.Id + "(" + monster.MonsterUid + ")";
+        var actor = actorObject.GetComponent<Actor>();
         actor.PId = monster.MonsterUid;
         actor.Init(this,_statusController, monster.MonsterUid, monster.Id, monster.Level, teamType, (int)monster.Hp, (int)monster.Shield, index);
         if (actor.IsSummoner)
         {
             _summoners.Add(teamType, actor);
-            var obj1 = Common.StaticInfo.StaticInfoManager.Instance.EffectInfo;
+            var effectInfo = Common.StaticInfo.StaticInfoManager.Instance.EffectInfo;
             var effect = MyInfo.Instance.IsOurTeam(actor)
-                ? obj1.OurTeamCollideRangeEffectPath?.GetValue()
-                : obj1.EnemyCollideRangeEffectPath?.GetValue();
+                ? effectInfo.OurTeamCollideRangeEffectPath?.GetValue()
+                : effectInfo.EnemyCollideRangeEffectPath?.GetValue();
 
             EffectManager.Instance.Attach(actor.gameObject, effect);
         }
@@ -189,11 +189,11 @@ public class ActorContainer
 
     public Minion AddMinion(int serial, int id, int level, TeamType team, int hp, Vector3 position, Vector3 direction)
     {
-        var obj = UnityEngine.Object.Instantiate(_minionRes);
-        obj.transform.parent = _actorParent.transform;
-        obj.transform.position = position;
-        obj.name = team + "_Minion_" + id + "(" + serial + ")";
-        var minion = obj.GetComponent<Minion>();
+        var minionObject = UnityEngine.Object.Instantiate(_minionRes);
+        minionObject.transform.parent = _actorParent.transform;
+        minionObject.transform.position = position;
+        minionObject.name = team + "_Minion_" + id + "(" + serial + ")";
+        var minion = minionObject.GetComponent<Minion>();
         minion.Init(this, _statusController, serial, id, level, team, hp, 0, 0);
         minion.LoadModel(direction);
 
@@ -317,12 +317,12 @@ public class ActorContainer
 
     public void AddTestMonster(int serial, Vector3 position, int id, int level, TeamType teamType, int hp, int shield, int positionIndex)
     {
-        var obj = UnityEngine.Object.Instantiate(_actorRes);
-        obj.transform.parent = _actorParent.transform;
-        obj.transform.position = position;
-        obj.transform.rotation = Quaternion.identity;
-        obj.name = teamType + "_" + id + "(" + serial + ")";
-        var actor = obj.GetComponent<Actor>();
+        var actorObject = UnityEngine.Object.Instantiate(_actorRes);
+        actorObject.transform.parent = _actorParent.transform;
+        actorObject.transform.position = position;
+        actorObject.transform.rotation = Quaternion.identity;
+        actorObject.name = teamType + "_" + id + "(" + serial + ")";
+        var actor = actorObject.GetComponent<Actor>();
         actor.PId = 0;
         actor.Init(this,_statusController, serial, id, level, teamType, hp, shield, positionIndex);
         var rotation = Quaternion.identity;
