@@ -71,7 +71,7 @@ namespace Skill
                 {
                     // One projectile object per ActiveMoveObject.Count, parented to this skill;
                     // results beyond that count are not fired.
-                    Projectile.TargetProjectile _missile = Helper.AddComponentByType(new GameObject("Projectile_" + i) { transform = { parent = transform } }, _staticInfo.ActiveMoveObject.GetType()) as Projectile.TargetProjectile;
+                    Projectile.TargetProjectile _missile = Helper.AddComponentByType(new GameObject("Projectile_" + i) { transform = { parent = transform } }, _staticInfo.ActiveMoveObject.GetType());
                     _missile.OnArrived += OnMissileArrived;
                     _missile.Init(_staticInfo.ActiveMoveObject);
 

@@ -49,7 +49,7 @@ namespace Skill
             {
                 GameObject go = new GameObject("Projectile");
                 go.transform.parent = transform;
-                _missile = Helper.AddComponentByType(go, _staticInfo.ActiveMoveObject.GetType()) as Projectile.TargetProjectile;
+                _missile = Helper.AddComponentByType(go, _staticInfo.ActiveMoveObject.GetType());
                 _missile.OnArrived += OnProjectileArrived;
                 _missile.Init(_staticInfo.ActiveMoveObject);
             }
