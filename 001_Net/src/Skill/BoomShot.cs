@@ -47,16 +47,16 @@ namespace Skill
             _skillInfo = (StaticData.Skill.BoomShot)_intergrateInfo;
             if (_skillInfo.ActiveMoveObject != null)
 			{
-                GameObject gameObject = new GameObject("Projectile");
-                gameObject.transform.parent = this.transform;
-				_activeMoveObject = Helper.AddComponentByType(gameObject, _skillInfo.ActiveMoveObject.GetType());
+                GameObject projectileObject = new GameObject("Projectile");
+                projectileObject.transform.parent = this.transform;
+				_activeMoveObject = Helper.AddComponentByType(projectileObject, _skillInfo.ActiveMoveObject.GetType());
 				_activeMoveObject.OnArrived += OnActiveMoveArrive;
 				_activeMoveObject.Init(_skillInfo.ActiveMoveObject);
 			}
 
-            GameObject gameObject_ = new GameObject("BoomShot");
-            gameObject_.transform.parent = this.transform;
-            _projectile = gameObject_.AddComponent<Explosion>();
+            GameObject explosionObject = new GameObject("BoomShot");
+            explosionObject.transform.parent = this.transform;
+            _projectile = explosionObject.AddComponent<Explosion>();
             _projectile.OnDone += OnDoneExplosion;
 			_projectile.OnEffectAttached += OnEffectAttached;
 			_projectile.transform.localPosition = Vector3.zero;

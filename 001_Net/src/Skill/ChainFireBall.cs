@@ -71,11 +71,11 @@ namespace Skill
                 {
                     // One projectile object per ActiveMoveObject.Count, parented to this skill;
                     // results beyond that count are not fired.
-                    Projectile.TargetProjectile _missile = Helper.AddComponentByType(new GameObject("Projectile_" + i) { transform = { parent = transform } }, _staticInfo.ActiveMoveObject.GetType());
-                    _missile.OnArrived += OnMissileArrived;
-                    _missile.Init(_staticInfo.ActiveMoveObject);
+                    Projectile.TargetProjectile projectile = Helper.AddComponentByType(new GameObject("Projectile_" + i) { transform = { parent = transform } }, _staticInfo.ActiveMoveObject.GetType());
+                    projectile.OnArrived += OnMissileArrived;
+                    projectile.Init(_staticInfo.ActiveMoveObject);
 
-                    _projectiles.Add(_missile);
+                    _projectiles.Add(projectile);
                 }
             }
         }
@@ -135,8 +135,8 @@ namespace Skill
                     break;
                 }
 
-                Controllers.SkillResultInfo infos = _resultInfos[i];
-                if (infos.Param.Key != Common.Types.SkillResultParameterType.CreateMoveObject)
+                Controllers.SkillResultInfo info = _resultInfos[i];
+                if (info.Param.Key != Common.Types.SkillResultParameterType.CreateMoveObject)
                 {
                     continue;
                 }    
@@ -177,8 +177,8 @@ namespace Skill
 
                 // The result's parameter value is parsed as the damage the projectile carries to
                 // OnMissileArrived.
-                _projectiles[missileIndex].Active(_summoner, infos.HitActor, float.Parse(infos.Param.Value), dir);
-                Events.EventSystem.Instance.SendMessage(Events.EventAttributeType.OnSkillAttack, new Events.OnSkillAttackParam(Id, infos.HitActor.Serial));
+                _projectiles[missileIndex].Active(_summoner, info.HitActor, float.Parse(info.Param.Value), dir);
+                Events.EventSystem.Instance.SendMessage(Events.EventAttributeType.OnSkillAttack, new Events.OnSkillAttackParam(Id, info.HitActor.Serial));
 
                 missileIndex++;
 

@@ -76,9 +76,9 @@ namespace Skill
             _damageList = _resultInfos.FindAll(e => e.Param.Key == Common.Types.SkillResultParameterType.CreateMoveObject);
         }
 
-        public override void ActiveSkill(Actor target)
+        public override void ActiveSkill(Actor owner)
         {
-            base.ActiveSkill(target);
+            base.ActiveSkill(owner);
 
             _currentState = State.Ready;
 
