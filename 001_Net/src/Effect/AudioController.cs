@@ -37,7 +37,7 @@ namespace Effect
 		{
 			this.FinishAudio( true );
 		}
-		public void Attach( GameObject obj )
+		public void Attach( GameObject target )
 		{
 			for ( int i = 0; i < _audioList.Count; ++i )
 			{
@@ -49,7 +49,7 @@ namespace Effect
 					continue;
 				}
 
-				ae.Attach( obj );
+				ae.Attach( target );
 			}
 		}
 		public void Attach( Vector3 worldPos )

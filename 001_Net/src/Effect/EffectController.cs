@@ -59,8 +59,8 @@ namespace Effect
         /// <summary>
         /// 이펙트 붙히기
         /// </summary>
-        /// <param name="obj">GameObject</param>
-        public void Attach(GameObject obj)
+        /// <param name="target">GameObject</param>
+        public void Attach(GameObject target)
         {
             for (int i = 0; i < _effectList.Count; ++i)
             {
@@ -71,7 +71,7 @@ namespace Effect
                 if (entity == null)
                     _effectList.RemoveAt(i--);
                 else
-                    entity.Attach(this.name, obj);
+                    entity.Attach(this.name, target);
             }
         }
 
