@@ -130,8 +130,8 @@ namespace Projectile
             {
                 // Lerp factor grows with flight time, so turning tightens the longer the missile
                 // flies; it can exceed 1.
-                float speed2 = (_info.RotateSpeed * deltaTime) * _duration;
-                transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(direction), speed2);
+                float turnFactor = (_info.RotateSpeed * deltaTime) * _duration;
+                transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(direction), turnFactor);
             }
         }
     }
