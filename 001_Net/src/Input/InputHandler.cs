@@ -378,7 +378,7 @@ namespace Input
                     {
                         Vector3 pos, dir;
                         float speed;
-                        _currentTurnActor.Release(_downPosition, out pos, out speed, out dir);
+                        _currentTurnActor.Release(_downPosition, out dir, out speed, out pos);
                         _currentState = State.Ready;
                     }
                 }

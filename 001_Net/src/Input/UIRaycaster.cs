@@ -19,8 +19,8 @@ namespace Input
                 // Created on first use when no scene instance has run Awake yet.
                 if (_instance == null)
                 {
-                    GameObject obj = new GameObject("UIRaycaster");
-                    _instance = obj.AddComponent<UIRaycaster>();
+                    GameObject raycasterObject = new GameObject("UIRaycaster");
+                    _instance = raycasterObject.AddComponent<UIRaycaster>();
                 }
                 return _instance;
             }
