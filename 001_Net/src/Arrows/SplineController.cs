@@ -111,8 +111,8 @@ namespace Arrows
                 if (i == 0)
                     continue;
                 
-                var o = points[i - 1];
-                var dir = (points[i] - o).normalized;
+                var previous = points[i - 1];
+                var dir = (points[i] - previous).normalized;
                 // Rotating the direction 90 degrees about Y and dropping Y keeps the width flat on
                 // the ground; a purely vertical segment normalizes to zero width.
                 var normal = rotation * dir;
@@ -121,8 +121,8 @@ namespace Arrows
 
                 normal *= Width;
 
-                var left = o + normal;
-                var right = o - normal;
+                var left = previous + normal;
+                var right = previous - normal;
 
                 _vertices.Add(left);
                 _vertices.Add(right);
