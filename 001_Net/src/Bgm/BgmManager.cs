@@ -66,8 +66,8 @@ namespace Bgm
             // Starting a track stops every current track, so at most one track plays at once.
             StopAll();
 
-            var prefab = _bgmPrefabs.Take(path);
-            if (prefab == null)
+            var instance = _bgmPrefabs.Take(path);
+            if (instance == null)
             {
                 // A failed load falls through to the next queued path, skipping the missing one.
                 Debug.Log(string.Format("Bgm {0} load failed.", path));
@@ -82,7 +82,7 @@ namespace Bgm
                 return 0;
             }
 
-            var controller = prefab.GetComponent<AudioController>();
+            var controller = instance.GetComponent<AudioController>();
             controller.InitAudio(_serialIssuer.Issue());
             controller.OnFinishAudio += OnFinishAudio;
             controller.Attach(_bgmParentObject);
