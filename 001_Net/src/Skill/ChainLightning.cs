@@ -49,7 +49,7 @@ namespace Skill
             {
                 GameObject go = new GameObject("Projectile");
                 go.transform.parent = transform;
-                _missile = Helper.AddComponentByType(go, _staticInfo.ActiveMoveObject.GetType()) as Projectile.TargetProjectile;
+                _missile = Helper.AddComponentByType(go, _staticInfo.ActiveMoveObject.GetType());
                 _missile.OnArrived += OnProjectileArrived;
                 _missile.Init(_staticInfo.ActiveMoveObject);
             }
@@ -76,9 +76,9 @@ namespace Skill
             _damageList = _resultInfos.FindAll(e => e.Param.Key == Common.Types.SkillResultParameterType.CreateMoveObject);
         }
 
-        public override void ActiveSkill(Actor target)
+        public override void ActiveSkill(Actor owner)
         {
-            base.ActiveSkill(target);
+            base.ActiveSkill(owner);
 
             _currentState = State.Ready;
 
