@@ -66,9 +66,6 @@ namespace UI2.Mission {
 		/// </summary>
 		public void OnSetData(Events.OnStageResultParam param, bool isNext = false,
 			ArenaMatchType matchType = ArenaMatchType.AIMatchSingle) {
-		    // The ContainsKey checks below compare a nullable bool against this. A null
-		    // MissionClearList gives null, which never equals true, so it counts as not cleared.
-		    bool val = true;
             GameManager.Instance.BackButtonController.OnAddBack(OnOkButtonClick);
 			bool win = param.IsWin;
 			_okButton.onClick.AddListener(OnOkButtonClick);
@@ -114,7 +111,7 @@ namespace UI2.Mission {
 					// The reward shown is the one after the highest cleared id in the range. For a
 					// range of 10..12 with 10 and 11 cleared, it is 12.
 					for (int i = range.Item1; i <= range.Item2; i++) {
-						if (LobbyModel.Instance.MissionClearList?.ContainsKey(i) == val) {
+						if (LobbyModel.Instance.MissionClearList?.ContainsKey(i) == true) {
 							missionId = i + 1;
 						}
 					}
@@ -128,7 +125,7 @@ namespace UI2.Mission {
 
 				// The leading ! applies to the nullable result. With a null clear list, !null
 				// stays null, so no double reward shows.
-				var eventGetDoubleReward = LobbyModel.Instance.BestArenaPoint <= 0 && !LobbyModel.Instance.MissionClearList?.ContainsKey(2003) == val && matchType == ArenaMatchType.ArenaMissionSingle;
+				var eventGetDoubleReward = LobbyModel.Instance.BestArenaPoint <= 0 && !LobbyModel.Instance.MissionClearList?.ContainsKey(2003) == true && matchType == ArenaMatchType.ArenaMissionSingle;
 
 				MissionRewardInfo missionRewardInfo = null;
 				if (StaticInfoManager.Instance.MissionRewardInfos.Exist(missionId)) {
@@ -141,7 +138,7 @@ namespace UI2.Mission {
 
                     // A reward that was already claimed shows nothing, and the reward panel keeps
                     // its hidden-or-prefab state.
-                    var isRewarded = LobbyModel.Instance.MissionClearList?.ContainsKey(missionId) == val;
+                    var isRewarded = LobbyModel.Instance.MissionClearList?.ContainsKey(missionId) == true;
                     int rewardCount = 0;
 
 					if (!isRewarded) {

@@ -38,8 +38,6 @@ namespace UI2.Lobby.Battle.View
         /// </summary>
         public void OnShow()
         {
-            var trueobj = true;
-
             GameManager.Instance.BackButtonController.OnAddBack(Close);
             _closeButton.onClick.AddListener(Close);
             _blank.onClick.AddListener(Close);
@@ -67,7 +65,7 @@ namespace UI2.Lobby.Battle.View
                 {
                     // A null clear list counts nothing as cleared, so the comparison with true is
                     // needed.
-                    if (LobbyModel.Instance.MissionClearList?.ContainsKey(rewardId) == trueobj)
+                    if (LobbyModel.Instance.MissionClearList?.ContainsKey(rewardId) == true)
                         ++clearedCount;
                 }
                
@@ -88,7 +86,7 @@ namespace UI2.Lobby.Battle.View
 
                 element.OnSetData(aiInfo.Id, isLocked, openMysticLevel, isFirstUser, clearedCount, totalCount);
                
-                instance.SetActive(trueobj);
+                instance.SetActive(true);
 
                 ++missionCount;
             }
