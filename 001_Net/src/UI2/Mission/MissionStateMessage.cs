@@ -43,8 +43,8 @@ namespace UI2.Mission {
         public static MissionStateMessage Instance {
             get {
                 if (_instance == null) {
-                    var obj = Instantiate(BundleManager.Load<GameObject>("ui2/mission:MissionStateMessage"));
-                    _instance = obj.GetComponent<MissionStateMessage>();
+                    var instance = Instantiate(BundleManager.Load<GameObject>("ui2/mission:MissionStateMessage"));
+                    _instance = instance.GetComponent<MissionStateMessage>();
                 }
                 return _instance;
             }
@@ -232,12 +232,12 @@ namespace UI2.Mission {
         /// Hides the object after 2.3 seconds and ends the current task. If something already hid
         /// it, the task is left as it is.
         /// </summary>
-        private IEnumerator OnShowOut(GameObject obj) {
+        private IEnumerator OnShowOut(GameObject message) {
 			yield return new WaitForSeconds(2.3f);
-			if (!obj.activeSelf) {
+			if (!message.activeSelf) {
                 yield break;
 			}
-            obj.gameObject.SetActive(false);
+            message.gameObject.SetActive(false);
 			OnHide();
         }
 
