@@ -172,13 +172,13 @@ namespace Common.StaticInfo {
         /// </summary>
         StaticInfoManager() {
             foreach (var it in GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)) {
-                var o = it.GetValue(this);
-                if (o is IStaticInfo) {
-                    _staticInfos.Add(o as IStaticInfo);
-                } else if (o is ISpecificInfo) {
-                    _specificInfos.Add(o as ISpecificInfo);
-                } else if (o is IStaticTableInfo) {
-                    _staticTableInfos.Add(o as IStaticTableInfo);
+                var info = it.GetValue(this);
+                if (info is IStaticInfo) {
+                    _staticInfos.Add(info as IStaticInfo);
+                } else if (info is ISpecificInfo) {
+                    _specificInfos.Add(info as ISpecificInfo);
+                } else if (info is IStaticTableInfo) {
+                    _staticTableInfos.Add(info as IStaticTableInfo);
                 }
             }
         }

@@ -164,9 +164,9 @@ namespace Common.StaticInfo
             // A null result, for example from an empty payload, adds nothing and is not an error.
             if (infos != null)
             {
-				foreach (var i in infos)
+				foreach (var info in infos)
 				{
-					AddInfo(i, isReload);
+					AddInfo(info, isReload);
 				}
 			}
         }
