@@ -767,14 +767,14 @@ namespace Common.StaticData
                     break;
             }
 
-            var ret2 = ret.Find(item => item.Level == level);
-            if (ret2 == null)
+            var levelUpInfo = ret.Find(item => item.Level == level);
+            if (levelUpInfo == null)
             {
                 throw new StaticInfoNotFoundException<LevelUpInfo>(
                     string.Format("MonsterGrade : {0}, Level : {1}", type.ToString(), level));
             }
 
-            return ret2;
+            return levelUpInfo;
         }
 
         /// <summary>
