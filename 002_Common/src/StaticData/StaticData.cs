@@ -38,8 +38,8 @@ namespace Common.StaticData
 
     public class ActionKeyType : Tuple<int, int, ActionTableType>
     {
-        public ActionKeyType(int id, int level, ActionTableType statusType)
-            : base(id, level, statusType) { }
+        public ActionKeyType(int id, int level, ActionTableType actionTableType)
+            : base(id, level, actionTableType) { }
     }
 
     public abstract class IntegerKeyTable : ITableData<IntegerKeyType>
