@@ -38,8 +38,8 @@ namespace Common.StaticData
 
     public class ActionKeyType : Tuple<int, int, ActionTableType>
     {
-        public ActionKeyType(int id, int level, ActionTableType statusType)
-            : base(id, level, statusType) { }
+        public ActionKeyType(int id, int level, ActionTableType actionTableType)
+            : base(id, level, actionTableType) { }
     }
 
     public abstract class IntegerKeyTable : ITableData<IntegerKeyType>
@@ -767,14 +767,14 @@ namespace Common.StaticData
                     break;
             }
 
-            var ret2 = ret.Find(item => item.Level == level);
-            if (ret2 == null)
+            var levelUpInfo = ret.Find(item => item.Level == level);
+            if (levelUpInfo == null)
             {
                 throw new StaticInfoNotFoundException<LevelUpInfo>(
                     string.Format("MonsterGrade : {0}, Level : {1}", type.ToString(), level));
             }
 
-            return ret2;
+            return levelUpInfo;
         }
 
         /// <summary>
