@@ -13,7 +13,7 @@ namespace Bgm
 
 		private void Awake()
 		{
-			SingletonMonoBehaviour<BgmManager>.Instance.Play(_path);
+			BgmManager.Instance.Play(_path);
 		}
 	}
 }

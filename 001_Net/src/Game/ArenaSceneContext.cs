@@ -39,7 +39,7 @@ namespace Game
 
         protected override void AllSceneLoadComplete()
         {
-            SingletonMonoBehaviour<EffectManager>.Instance.Clear();
+            EffectManager.Instance.Clear();
 
             _dispatcher = new Net.Dispatcher.MessageDispatcher();
             _netClient = Net.NetClient.Create(_dispatcher);
@@ -93,18 +93,18 @@ namespace Game
         {
             UI2.Lobby.LobbyModel.Instance.IsReturnLobby = true;
 
-            if (SingletonMonoBehaviour<MyInfo>.Instance.CheckReconnect == MyInfo.ReconnectStateInfo.Reconnect)
+            if (MyInfo.Instance.CheckReconnect == MyInfo.ReconnectStateInfo.Reconnect)
             {
                 // Reset the flag before starting the retry coroutine so a later entry into this
                 // context makes a fresh connection unless something sets Reconnect again.
-                SingletonMonoBehaviour<MyInfo>.Instance.CheckReconnect = MyInfo.ReconnectStateInfo.None;
+                MyInfo.Instance.CheckReconnect = MyInfo.ReconnectStateInfo.None;
                 // The coroutine runs on AsyncSceneLoader rather than on this context, which is not
                 // shown to be a MonoBehaviour, and EnterContext returns without waiting for it.
-                SingletonMonoBehaviour<AsyncSceneLoader>.Instance.StartCoroutine(RefreshConnectionAsIEnumerator());
+                AsyncSceneLoader.Instance.StartCoroutine(RefreshConnectionAsIEnumerator());
             }
             else
             {
-                var gameServer = ServerSelector.GetGameServer(SingletonMonoBehaviour<MyInfo>.Instance.MatchType);
+                var gameServer = ServerSelector.GetGameServer(MyInfo.Instance.MatchType);
                 Debug.Log(string.Format("Connecting to GameServer, {0}:{1}", gameServer.IPAddress, gameServer.Port));
 
                 var connectResult = await _netClient.Connect(gameServer.IPAddress, gameServer.Port);
@@ -115,7 +115,7 @@ namespace Game
                     {
                         // After a failed first connection, going back to the lobby also sets
                         // NoNeedReconnect, so no reconnect is tried on the way out.
-                        SingletonMonoBehaviour<MyInfo>.Instance.CheckReconnect = MyInfo.ReconnectStateInfo.NoNeedReconnect;
+                        MyInfo.Instance.CheckReconnect = MyInfo.ReconnectStateInfo.NoNeedReconnect;
                         GameManager.Instance.LoadGameContext(GameContextType.Lobby);
                     }, MessageBox.ColorType.Blue);
                     MessageBox.Instance.Open(string.Empty, Localizing.Instance.GetValue("UI.DialogPopupWindow.Error.Disconnected").Replace("\\n", Environment.NewLine));
@@ -124,7 +124,7 @@ namespace Game
                 {
                     // WhoAmI identifies the player on a fresh connection, while RefreshConnection
                     // sends ReconnectInfo with the same Pid instead.
-                    _netClient.Send(new WhoAmI() { Pid = SingletonMonoBehaviour<MyInfo>.Instance.Pid }, true);
+                    _netClient.Send(new WhoAmI() { Pid = MyInfo.Instance.Pid }, true);
                     Debug.Log("Send WhoAmI");
                 }
             }
@@ -145,7 +145,7 @@ namespace Game
         {
             if (!IsConnected)
             {
-                SingletonMonoBehaviour<MyInfo>.Instance.CheckReconnect = MyInfo.ReconnectStateInfo.Reconnect;
+                MyInfo.Instance.CheckReconnect = MyInfo.ReconnectStateInfo.Reconnect;
                 GameManager.Instance.LoadGameContext(GameContextType.MatchGame);
             }
         }
@@ -165,7 +165,7 @@ namespace Game
         /// </summary>
         public override async Task RefreshConnection()
         {
-            var gameServer = ServerSelector.GetGameServer(SingletonMonoBehaviour<MyInfo>.Instance.MatchType);
+            var gameServer = ServerSelector.GetGameServer(MyInfo.Instance.MatchType);
             Debug.Log(string.Format("Reconnecting to GameServer, {0}:{1}", gameServer.IPAddress, gameServer.Port));
 
             var connectResult = await _netClient.Connect(gameServer.IPAddress, gameServer.Port);
@@ -178,7 +178,7 @@ namespace Game
             }
             else
             {
-                _netClient.Send(new ReconnectInfo() { Pid = SingletonMonoBehaviour<MyInfo>.Instance.Pid }, true);
+                _netClient.Send(new ReconnectInfo() { Pid = MyInfo.Instance.Pid }, true);
                 Debug.Log("Send Reconnect");
             }
         }
@@ -211,7 +211,7 @@ namespace Game
 
             // After all attempts fail, marking NoNeedReconnect before loading the lobby keeps the
             // next arena entry from taking the reconnect path again.
-            SingletonMonoBehaviour<MyInfo>.Instance.CheckReconnect = MyInfo.ReconnectStateInfo.NoNeedReconnect;
+            MyInfo.Instance.CheckReconnect = MyInfo.ReconnectStateInfo.NoNeedReconnect;
             GameManager.Instance.LoadGameContext(GameContextType.Lobby);
         }
     }

@@ -43,7 +43,7 @@ namespace Skill
 				// Buff is applied only when a SkillActive result exists; its HitActor becomes the
 				// tracked target.
 				_target.AddBuff(_staticInfo.BuffId, Level, 1, false);
-				SingletonMonoBehaviour<EventSystem>.Instance.SendMessage(
+				EventSystem.Instance.SendMessage(
 					EventAttributeType.OnShowSkillMarking,
 					new OnShowSkillMarkingParam(_target.Serial, _staticInfo.Id));
 			}
@@ -71,7 +71,7 @@ namespace Skill
 			{
 				if (_target != null)
 				{
-					SingletonMonoBehaviour<EventSystem>.Instance.SendMessage(
+					EventSystem.Instance.SendMessage(
 						EventAttributeType.OnSkillAttack,
 						new OnSkillAttackParam(_staticInfo.Id, _target.Serial));
 				}

@@ -110,7 +110,7 @@ namespace Skill
 			_currentState = State.Hit;
 			_target = defender;
 			_markingEffectSerial = SingletonMonoBehaviour<Effect.EffectManager>.Instance.Attach(_target.gameObject, _skillInfo.MarkingEffectPath?.GetValue());
-			SingletonMonoBehaviour<EventSystem>.Instance.SendMessage(
+			EventSystem.Instance.SendMessage(
 				EventAttributeType.OnShowSkillMarking,
 				new OnShowSkillMarkingParam(_target.Serial, _skillInfo.Id));
 		}
@@ -169,11 +169,11 @@ namespace Skill
 		{
 			// The marking effect is removed before the animation delay so it does not show during
 			// the attack.
-			SingletonMonoBehaviour<EffectManager>.Instance.Detach(_markingEffectSerial);
+			EffectManager.Instance.Detach(_markingEffectSerial);
 			_markingEffectSerial = 0;
 			yield return new WaitForSeconds(_skillInfo.ShotAction.SkillAtk_Animation_DelayTime);
 			base.DoAttackSkillAction();
-			SingletonMonoBehaviour<EventSystem>.Instance.SendMessage(EventAttributeType.OnSkillAttack,
+			EventSystem.Instance.SendMessage(EventAttributeType.OnSkillAttack,
 				new OnSkillAttackParam(Id, _target.Serial));
 			yield return new WaitForSeconds(_skillInfo.ShotAction.SkillAtk_StartTime);
 			Explosion();

@@ -14,7 +14,7 @@ namespace UI2
     }
 }
 
-// Named by a using of AIMatchPopup; none of its types is in the code yet.
+// Named by a using of AIMatchPopup.
 namespace UI2.Stages
 {
 }

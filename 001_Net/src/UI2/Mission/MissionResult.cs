@@ -48,8 +48,8 @@ namespace UI2.Mission {
             if (_isNext) {
                 // Moving on assumes the next stage id is the current one plus one, and forces an
                 // AI single match.
-                SingletonMonoBehaviour<MyInfo>.Instance.SelectedMissionId++;
-                SingletonMonoBehaviour<MyInfo>.Instance.MatchType = ArenaMatchType.AIMatchSingle;
+                MyInfo.Instance.SelectedMissionId++;
+                MyInfo.Instance.MatchType = ArenaMatchType.AIMatchSingle;
                 GameManager.Instance.SetArenaContextMainScene(StageSelector.GetStageIdInSingleArena());
                 GameManager.Instance.LoadGameContext(GameContextType.SingleArenaGame);
             } else {
@@ -94,7 +94,7 @@ namespace UI2.Mission {
 				Effect.EffectManager.Instance.PlayUISound(
 				StaticInfoManager.Instance.SoundInfo.ClearPopupSfxPath
 				);
-				var missionId = SingletonMonoBehaviour<MyInfo>.Instance.SelectedMissionId;
+				var missionId = MyInfo.Instance.SelectedMissionId;
 
 				var isFirstMissionFinish = false;
 				ArenaMissionInfo arenaMissionInfo;
@@ -119,7 +119,7 @@ namespace UI2.Mission {
 					// If the whole range is cleared, the result is range end + 1. It falls back to
 					// the selected mission.
 					if (missionId > range.Item2) {
-						missionId = SingletonMonoBehaviour<MyInfo>.Instance.SelectedMissionId;
+						missionId = MyInfo.Instance.SelectedMissionId;
 					}
 				}
 
